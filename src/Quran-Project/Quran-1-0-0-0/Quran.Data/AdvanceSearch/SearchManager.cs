@@ -1,0 +1,604 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Web.UI;
+using Lucene.Net.Analysis;
+using Lucene.Net.Analysis.Standard;
+using Lucene.Net.Documents;
+using Lucene.Net.Index;
+using Lucene.Net.QueryParsers;
+using Lucene.Net.Search;
+using Lucene.Net.Store;
+using Quran.Data.Bll;
+
+namespace Quran.Data.AdvanceSearch
+{
+    public class SearchManager
+    {
+        public WordSubjectsList PrimarySearchRequest(string searchString,int subjectId,int gender,int type,int adad,bool isPersianChar,string appPath)
+        {
+            string[] searchItems = searchString.Split(' ');
+            List<KeyValuePair<string, List<string>>> wordsMeaning = AllFieldSearch(searchItems, appPath); //First level search: wordMeanings
+            List<Pair> list = SearchPassedWordsInVerseText(wordsMeaning,subjectId,gender,type,adad,appPath);
+            List<Document> subjectSearchDocs = SubjectsSearch(subjectId.ToString(), appPath);
+            WordSubjectsList wordSubjects=new WordSubjectsList();
+            if (subjectSearchDocs.Count == 0)
+            {
+                foreach (Pair item in list)
+                {
+                    Document doc = (Document)item.First;
+                    List<int> positions = (List<int>)item.Second;
+                    int wordId = Convert.ToInt32(doc.Get("wordId").ToString());
+                    int vid = Convert.ToInt32(doc.Get("vid").ToString());
+                    string vText = doc.Get("verseText").ToString();
+                    string vInf = doc.Get("verseInf").ToString();
+                    string arabicWord = doc.Get("WordArabic").ToString();
+                    string type_Word = doc.Get("typeOfWord").ToString();
+                    string gender_of_Word = doc.Get("genderOfWord").ToString();
+                    string adad_Word = doc.Get("adadOfWord").ToString();
+                    WordSubjectsSearch wordSubject = new WordSubjectsSearch(vid, vText, vInf, 
+                        new VerseManager().GetForTranslator(vid,1).Translation, positions);
+                    wordSubjects.Add(wordSubject);
+                }
+            }
+            else if (subjectSearchDocs.Count != 0)
+            {
+                foreach (Pair item in list)
+                {
+                    Document doc = (Document)item.First;
+                    List<int> positions = (List<int>)item.Second;
+                    foreach (Document docSubject in subjectSearchDocs)
+                    {
+                        if (docSubject.Get("verseId") == doc.Get("vid"))
+                        {
+                            int wordId = Convert.ToInt32(doc.Get("wordId").ToString());
+                            int vid = Convert.ToInt32(doc.Get("vid").ToString());
+                            string vText = doc.Get("verseText").ToString();
+                            string vInf = doc.Get("verseInf").ToString();
+                            string arabicWord = doc.Get("WordArabic").ToString();
+                            string type_Word = doc.Get("typeOfWord").ToString();
+                            string gender_of_Word = doc.Get("genderOfWord").ToString();
+                            string adad_Word = doc.Get("adadOfWord").ToString();
+                            WordSubjectsSearch wordSubject = new WordSubjectsSearch(vid, vText, vInf,
+                                new VerseManager().GetForTranslator(vid, 1).Translation, positions);
+                            wordSubjects.Add(wordSubject);
+                        }                            
+                    }
+                }
+            }
+            return wordSubjects;
+        }
+        public SubjectList SubjectAutoComplete(string subject,string appPath)
+        {
+            string[] subjectItems = subject.Split(' ');
+            List<Document> list = new List<Document>();
+            list = SubjectsSearchAutoCopmlete(subjectItems, appPath);
+           SubjectList subjectList = new SubjectList();
+            foreach (Document doc in list)
+            {
+                int id = Convert.ToInt32(doc.Get("id"));
+                string name = doc.Get("name");
+                Subject subjectObj=new Subject(id,name);
+                subjectList.Add(subjectObj);
+            }
+            return subjectList;
+        }
+        private List<Pair> SearchPassedWordsInVerseText(List<KeyValuePair<string, List<string>>> passedWords, int subjectId, int gender, int type, int adad, string appPath)
+        {
+            List<Pair> retList =new List<Pair>();  
+            string path = appPath + "\\Index";
+            Directory directory = FSDirectory.GetDirectory(path,false);
+            Hashtable hshList = new Hashtable();
+            try
+            {
+                IndexSearcher searcher = new IndexSearcher(directory);
+                BooleanQuery bq = new BooleanQuery();
+                List<string> wordsForMarking = new List<string>();
+                int wordIndex = 0;
+                foreach (KeyValuePair<string,List<string>> dict in passedWords)
+                {   
+                    BooleanQuery bqOrPassedWords = new BooleanQuery();
+                    foreach (string str in dict.Value)
+                    {
+                        string newString = str.Replace("/", "");
+                        wordsForMarking.Add(newString);
+                        Analyzer analyzerVerseText = new StandardAnalyzer();
+                        QueryParser qpVerseText = new QueryParser("verseInf", analyzerVerseText);
+                        string typeQuery = GetFilters("typeOfWord", type);
+                        string genderQuery = GetFilters("genderOfWord", gender);
+                        string adadQuery = GetFilters("adadOfWord", adad);
+                        if (wordIndex != passedWords.Count-1)
+                        {
+                            string queryString = GenerateQuery(str + "/", typeQuery, genderQuery, adadQuery);
+                            Query q = qpVerseText.Parse(queryString);
+                            bqOrPassedWords.Add(q, BooleanClause.Occur.SHOULD);
+                        }
+                        else
+                        {
+                            string queryString = GenerateQuery(str, typeQuery, genderQuery, adadQuery);
+                            Query q = qpVerseText.Parse(queryString);
+                            bqOrPassedWords.Add(q, BooleanClause.Occur.SHOULD);
+                        }
+                    }
+                    bq.Add(bqOrPassedWords, BooleanClause.Occur.MUST);
+                }
+                Hits hits = searcher.Search(bq);
+                List<int> locs = null;
+                string marker = "";
+                for (int i = 0; i < hits.Length(); i++)
+                {
+                    Document doc = hits.Doc(i);
+                    string key = doc.Get("verseInf");
+                    if (!hshList.ContainsKey(key))
+                    {
+                        locs = new List<int>();
+                        Pair p = new Pair();
+                        string verseCharExact = doc.Get("wordPerChar");
+                        string verseWithPersianChar = doc.Get("verseTextPersianChar");
+                        foreach (string word in wordsForMarking)
+                        {
+                            marker = word;
+                            foreach (int loc in GetWordLocationInVerse(marker, verseWithPersianChar))
+                            {
+                                locs.Add(loc);
+                            }
+                        }
+                        p.First = doc;
+                        p.Second = locs;
+                        hshList[key] = p;
+                    }
+                    else if (hshList.ContainsKey(key))
+                    {
+                        string verseCharExact = doc.Get("wordPerChar");
+                        foreach (string word in wordsForMarking)
+                        {
+                            marker = word;
+                        }
+                    }
+                }
+                foreach (Pair pair in hshList.Values)
+                {
+                    retList.Add(pair);
+                }  
+            }
+            finally
+            {
+                directory.Close();
+            }
+            return retList;
+        }
+        
+        private List<KeyValuePair<string, List<string>>> AllFieldSearch(string[] searchItems, string appPath)
+        {
+            List<Document> wordMeanings = new  List<Document>();
+            List<KeyValuePair<string, List<string>>> retList=new List<KeyValuePair<string, List<string>>>();
+            List<string> resultForMarking = new List<string>();
+
+            StringCollection fields = new StringCollection();
+            fields.Add("persianCharRoot");
+            fields.Add("wordMeaning");
+            fields.Add("wordPersianChar");
+            foreach (string searchItem in searchItems)
+            {
+                List<Document> list = WordMeaningSearch(searchItem, appPath);
+                if (list.Count != 0)
+                {
+                    List<string> persianWords = new List<string>();
+                    foreach (Document doc in list)
+                    {
+                        string wordPersian = doc.Get("wordPersian");
+                        string wordArabic = doc.Get("wordAr");
+                        string wordId = doc.Get("wordId").ToString();
+                        persianWords.Add(wordPersian);
+                        resultForMarking.Add(wordPersian);
+                    }
+                    KeyValuePair<string, List<string>> wordMeaningCollection =
+                        new KeyValuePair<string, List<string>>("wordMeaning", persianWords);
+                }
+                List<string> relatedWords=new List<string>();
+                relatedWords =  new WordManager().GetRelatedWordsForStringRoot(searchItem);
+                if (relatedWords.Count != 0)
+                {
+                    KeyValuePair<string, List<string>> wordRootsRelCollection =
+                        new KeyValuePair<string, List<string>>("persianCharRoot", relatedWords);
+                    foreach (string Word in relatedWords)
+                    {
+                        resultForMarking.Add(Word);
+                    }
+                }
+                List<string> wordsOfPassedWords=new List<string>();
+                wordsOfPassedWords.Add(searchItem);
+                resultForMarking.Add(searchItem);
+                KeyValuePair<string, List<string>> wordWordRootsRelCollection =
+                        new KeyValuePair<string, List<string>>("wordPersianChar", wordsOfPassedWords);
+                // For all the Passed Search words
+                KeyValuePair<string, List<string>> WordResultForMarking =
+                    new KeyValuePair<string, List<string>>("word",resultForMarking );
+                retList.Add(WordResultForMarking);
+            }
+            return retList;
+        }
+        private string GenerateQuery(string item,string typeW,string genderW,string adadW)
+        {
+            string res = "";
+            string str = item;
+            if (typeW != "" && genderW != "" && adadW != "")
+            {
+                res =
+                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    " ~0.8  AND typeOfWord:" + typeW +
+                    " AND genderOfWord:" + genderW + " AND adadOfWord:" + adadW;
+            }
+            if (typeW == "" && genderW != "" && adadW != "")
+            {
+                res =
+                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    " ~0.8  AND genderOfWord:" + genderW + " AND adadOfWord:" + adadW;
+            }
+            if (typeW != "" && genderW != "" && adadW == "")
+            {
+                res =
+                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    " ~0.8  AND typeOfWord:" + typeW + " AND genderOfWord:" + genderW;
+            }
+            if (typeW != "" && genderW == "" && adadW != "")
+            {
+                res =
+                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    " ~0.8  AND typeOfWord:" + typeW + " AND adadOfWord:" + adadW;
+            }
+            if (typeW != "" && genderW == "" && adadW == "")
+            {
+                res =
+                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    " ~0.8  AND typeOfWord:" + typeW;
+            }
+            if (typeW == "" && genderW != "" && adadW == "")
+            {
+                res =
+                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    " ~0.8  AND genderOfWord:" + genderW;
+            }
+            if (typeW == "" && genderW == "" && adadW != "")
+            {
+                res =
+                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    " ~0.8  AND adadOfWord:" + adadW;
+            }
+            if (typeW == "" && genderW == "" && adadW == "")
+            {
+                res =
+                    "verseTextPersianChar:" + str + " AND wordPerChar:"+item+" ~0.8 ";
+            }
+            return res;
+        }
+        private bool ValidateFilters(string filed,KeyValuePair<int,string> kvp)
+        {
+            if (filed == "typeOfWord")
+            {
+                int key = kvp.Key;
+                string value = kvp.Value;
+                if (value == "")
+                    return false;
+                switch (key)
+                {
+                    case 0:
+                        {
+                            return true;
+                        }
+                    case 1:
+                        {
+                            if (value == "اسم")
+                                return true;
+                            else
+                                return false;
+                        }
+                    case 2:
+                        {
+                            if (value == "فعل")
+                                return true;
+                            else
+                                return false;
+                        }
+                    case 3:
+                        {
+                            if (value == "حرف")
+                                return true;
+                            else
+                                return false;
+                        }
+                    default:
+                        throw new ArgumentOutOfRangeException();
+                }
+            }
+            if (filed == "genderOfWord")
+            {
+                int key = kvp.Key;
+                string value = kvp.Value;
+                if (value == "")
+                    return false;
+                switch (key)
+                {
+                    case 0:
+                        {
+                            return true;
+                        }
+                    case 1:
+                        {
+                            if (value == "مذکر")
+                                return true;
+                            else
+                                return false;
+                        }
+                    case 2:
+                        {
+                            if (value == "مونث")
+                                return true;
+                            else
+                                return false;
+                        }
+                    default:
+                        throw new ArgumentOutOfRangeException();
+                }
+            }
+            if (filed == "adadOfWord")
+            {
+                int key = kvp.Key;
+                string value = kvp.Value;
+                if (value == "")
+                    return false;
+                switch (key)
+                {
+                    case 0:
+                        {
+                            return true;
+                        }
+                    case 1:
+                        {
+                            if (value == "مفرد")
+                                return true;
+                            else
+                                return false;
+                        }
+                    case 2:
+                        {
+                            if (value == "مثنی")
+                                return true;
+                            else
+                                return false;
+                        }
+                    case 3:
+                        {
+                            if (value == "جمع")
+                                return true;
+                            else
+                                return false;
+                        }
+                    default:
+                        throw new ArgumentOutOfRangeException();
+                }
+            }
+            return false;
+        }
+        private string GetFilters(string filed,int filedId)
+        {
+            if (filed == "typeOfWord")
+            {
+                int key = filedId;
+                switch (key)
+                {
+                    case 0:
+                        {
+                            return "";
+                        }
+                    case 1:
+                        {
+                            return "اسم";
+                        }
+                    case 2:
+                        {
+                            return "فعل";
+                        }
+                    case 3:
+                        {
+                            return "حرف";
+                        }
+                    default:
+                        throw new ArgumentOutOfRangeException();
+                }
+            }
+            if (filed == "genderOfWord")
+            {
+                int key = filedId;
+                switch (key)
+                {
+                    case 0:
+                        {
+                            return "";
+                        }
+                    case 1:
+                        {
+                            return "مذکر";
+                        }
+                    case 2:
+                        {
+                            return "مونث";
+                        }
+                    default:
+                        throw new ArgumentOutOfRangeException();
+                }
+            }
+            if (filed == "adadOfWord")
+            {
+                int key = filedId;
+                switch (key)
+                {
+                    case 0:
+                        {
+                            return "";
+                        }
+                    case 1:
+                        {
+                            return "مفرد";
+                        }
+                    case 2:
+                        {
+                            return "مثنی";
+                        }
+                    case 3:
+                        {
+                            return "جمع";
+                        }
+                    default:
+                        throw new ArgumentOutOfRangeException();
+                }
+            }
+            return "";
+        }
+        private List<int> GetWordLocationInVerse(string word, string verse)
+        {
+            List<int> locs = new List<int>();
+            string[] words = verse.Split(' ');
+            for (int i=0;i<words.GetLength(0);i++)
+            {
+                if (words[i] == word)
+                    locs.Add(i);
+            }
+            return locs;
+        }
+        private List<Document> WordMeaningSearch(string wordMeaning,string appPath)
+        {
+            List<Document> list = new List<Document>();
+            string path = appPath + "\\WordMeaning";
+            Directory directory = FSDirectory.GetDirectory(path, false);
+            
+            try
+            {
+                IndexSearcher searcher = new IndexSearcher(directory);
+                Term term=new Term("meaning","*"+wordMeaning+"*");
+                Query query=new WildcardQuery(term);
+                Analyzer analyzerWord = new StandardAnalyzer();
+                QueryParser qpWord = new QueryParser("meaning", analyzerWord);
+
+                Hits hits = searcher.Search(query);
+                for (int i = 0; i < hits.Length(); i++)
+                {
+                    Document doc = hits.Doc(i);
+                    list.Add( hits.Doc(i));
+                }
+            }
+            finally
+            {
+                directory.Close();
+            }
+            return list;
+        }
+        private List<Document> SubjectsSearchAutoCopmlete(string [] subjects,string appPath)
+        {
+            List<Document> list = new List<Document>();
+            List<KeyValuePair<int,int>> subjectsVerseIdList 
+                = new List<KeyValuePair<int, int>>();
+            string path = appPath + "\\SubjectAutoComplete";
+            Directory directory = FSDirectory.GetDirectory(path, false);
+            try
+            {
+                IndexSearcher searcher = new IndexSearcher(directory);
+                BooleanQuery booleanQuery = new BooleanQuery();
+                BooleanQuery.SetMaxClauseCount(100000);
+                for (int i = 0; i < subjects.GetLength(0); i++)
+                {
+                    if (subjects[i] != "")
+                    {
+                        Term term=new Term("name","*"+subjects[i]+"*");
+                        Query query=new WildcardQuery(term);
+                        Analyzer analyzerWord = new StandardAnalyzer();
+                        QueryParser qpWord = new QueryParser("name", analyzerWord);
+                        booleanQuery.Add(query, BooleanClause.Occur.MUST);
+                    }
+                }
+                Hits hits = searcher.Search(booleanQuery);
+                if (hits.Length() > 16)
+                {
+                    for (int i = 0; i < 17; i++)
+                    {
+                        if (i < 16)
+                        {
+                            Document doc = hits.Doc(i);
+                            list.Add(hits.Doc(i));
+                        }
+                    }
+                }
+                else
+                {
+                    for (int i = 0; i < hits.Length(); i++)
+                    {
+                        if (i < 16)
+                        {
+                            Document doc = hits.Doc(i);
+                            list.Add(hits.Doc(i));
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                directory.Close();
+            }
+            return list;
+        }
+        private List<Document> SubjectsSearch(string subjectId, string appPath)
+        {
+            List<Document> list = new List<Document>();
+            List<KeyValuePair<int, int>> subjectsVerseIdList
+                = new List<KeyValuePair<int, int>>();
+            string path = appPath + "\\SubjecsIndex";
+            Directory directory = FSDirectory.GetDirectory(path, false);
+            try
+            {
+                IndexSearcher searcher = new IndexSearcher(directory);
+                Term term = new Term("id", subjectId);
+                Query query = new FuzzyQuery(term, 0.7f);
+                Analyzer analyzerWord = new StandardAnalyzer();
+                QueryParser qpWord = new QueryParser("id", analyzerWord);
+
+                Hits hits = searcher.Search(query);
+                for (int i = 0; i < hits.Length(); i++)
+                {
+                    Document doc = hits.Doc(i);
+                    list.Add(hits.Doc(i));
+                }
+            }
+            finally
+            {
+                directory.Close();
+            }
+            return list;
+        }
+        public WordSubjectsList AdvancedSearchRequest(string searchString, int subjectId, int gender, int type, int adad, bool isPersianChar)
+        {
+            return null;
+        }
+        private List<Pair> ParseSearchString(string searchString)
+        {
+            List<Pair> returnVal = new List<Pair>();
+            var toks = from string tok in searchString.Split('/') select tok;
+            foreach (string tok in toks)
+            {
+                string[] subToks = tok.Split('#');
+                if (subToks.GetLength(0) != 3)
+                    throw new ArgumentException("Invalid search string format");
+                string word = subToks[0];
+                string category = subToks[1];
+                string conj = subToks[2];
+                KeyValuePair<string, string> pair = new KeyValuePair<string, string>(word, category);
+                Pair p=new Pair();
+                p.First = pair;
+                p.Second = conj;
+                returnVal.Add(p);
+            }
+            return returnVal;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Quran.Data.AdvanceSearch
+{
+    public enum SearchClauseType { AND, OR }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Quran.Data
+{
+    public class StoryList : List<Story>
+    {
+        public StoryList()
+        {
+
+        }
+
+        public StoryList(int capacity) : base(capacity) { }
+    }
+}
