@@ -48,7 +48,7 @@ namespace Quran.Data.Bll
         {
             PersonalProfile profile = Dal.Get(UserId);
             if (profile == null)
-                throw new Quran.Api.InvalidArgumentException("1001: User does not exist or has no personal profile", "UserId");
+                throw new InvalidArgumentException("1001: User does not exist or has no personal profile", "UserId");
             else
                 return profile;
             
@@ -69,10 +69,10 @@ namespace Quran.Data.Bll
             catch (SqlException ex)
             {
                 if (ex.Message.IndexOf("PK_profile_personal_1") > -1)
-                    throw new Quran.Api.InvalidArgumentException("1001: There is already a user profile with this UserId", "PersonalProfile.UserId");
+                    throw new InvalidArgumentException("1001: There is already a user profile with this UserId", "PersonalProfile.UserId");
                 else
                     if(ex.Message.IndexOf("FK_profile_personal_users") > -1)
-                        throw new Quran.Api.InvalidArgumentException("UserId must be ID of a registered user.", "PersonalProfile.UserId");
+                        throw new InvalidArgumentException("UserId must be ID of a registered user.", "PersonalProfile.UserId");
                     else
                         throw ex;                
             }

@@ -7,8 +7,8 @@ namespace Quran
     public enum AnswerListType { CorrectAnswers, UserAnswers}
     public enum LearningProfileStatus { NoLessonPreTestNotTaken, NoLessonPreTestTaken, AwaitingSarfMatchingResults, ClausesCreated, ExamExpired, ExamNotExpired, ExamFailed, ExamPassed }
     public enum FileType { Voice, Video}
-    public enum EventLevel { Information, Warning, Error }
-    public enum EventPriority { Low, Normal, High }
+    public enum EventLevel { Information, Warning, Error, Critical }
+    public enum EventPriority { Low, Normal, High, Error }
     public struct Constants {
         public const string PRETEST_RESULTS_SESS_KEY = "82142F11-9D7A-4991-AAEE-24CE1A883AD2";
         public const string PRETEST_ANSWERS_SESS_KEY = "78E32210-C8CF-4453-88F0-3EA9942AA0A1";

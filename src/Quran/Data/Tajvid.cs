@@ -2,12 +2,11 @@ using System.Xml.Serialization;
 
 namespace Quran.Data
 {
-		public class TajvidTraining
+		public partial class TajvidTraining
 			{
 				private int traningId;
 				private int themeId;
 				private int sectionId;
-				private string text;
 				private bool isCorrect;
 				private int score;
 
@@ -40,15 +39,6 @@ namespace Quran.Data
 					}
 			}
 
-	public string Text
-		{
-			get	 {return text;}
-				 set
-					{
-						text=value;
-					}
-			}
-
 	public bool IsCorrect
 		{
 			get	 {return isCorrect;}
@@ -67,7 +57,6 @@ namespace Quran.Data
 					}
 			}
 
-	public TajvidTraining(){	}
 	public TajvidTraining(int TraningId,int ThemeId,int SectionId,string Text,bool IsCorrect, int Score)
 					{
 						this.traningId=TraningId;

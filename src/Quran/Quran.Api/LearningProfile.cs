@@ -11,13 +11,13 @@ namespace Quran.Api
 
         public LearningProfile()
         {
-            UserId = Quran.Security.UserSettings.Default.UserId;
+            UserId = UserSettings.Default.UserId;
             lpm = new LearningProfileManager();
         }
         
         public Quran.Data.LearningProfile GetLearningProfile() {
             
-            return lpm.Get(Quran.Security.UserSettings.Default.UserId);
+            return lpm.Get(UserSettings.Default.UserId);
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Quran.Api
         public int GetUserFinalLevel()
         {
             LearningProfileManager lpm = new LearningProfileManager();
-            return lpm.GetUserLastLevel(Quran.Security.UserSettings.Default.UserId);
+            return lpm.GetUserLastLevel(UserSettings.Default.UserId);
         }
     }
 }

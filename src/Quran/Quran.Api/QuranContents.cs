@@ -14,7 +14,7 @@ namespace Quran.Api
         private Guid userId;
         public QuranContents()
         {
-            this.userId = Quran.Security.UserSettings.Default.UserId;
+            this.userId = UserSettings.Default.UserId;
         }
         public ChapterList GetPageVersesWithWords(int pageNumber)
         {

@@ -12,7 +12,7 @@ namespace Quran.Api
             un.Text = text;
             un.Location = location;
             un.NoteTime = DateTime.Now;
-            un.UserId = Quran.Security.UserSettings.Default.UserId;
+            un.UserId = UserSettings.Default.UserId;
             un.type = type;
             try
             {
@@ -25,14 +25,14 @@ namespace Quran.Api
         }
 
         public UserNoteList GetAllNotes() {
-            return new UserNotesManager().GetAllNotes(Quran.Security.UserSettings.Default.UserId);
+            return new UserNotesManager().GetAllNotes(UserSettings.Default.UserId);
         }
 
         public UserNoteList Search(string text,string type,string location) {
-            return new UserNotesManager().Search(Quran.Security.UserSettings.Default.UserId,text,type,location);
+            return new UserNotesManager().Search(UserSettings.Default.UserId,text,type,location);
         }
         public UserNoteList GetNotesByLocation(string location) {
-            return new UserNotesManager().GetNotesByLocation(Quran.Security.UserSettings.Default.UserId,location);
+            return new UserNotesManager().GetNotesByLocation(UserSettings.Default.UserId,location);
         }
         public UserNotes GetNoteByNoteId(int noteId) {
             return new UserNotesManager().GetNoteByNoteId(noteId);
@@ -70,7 +70,7 @@ namespace Quran.Api
         public int DeleteAllLocationNotes(string location) {
             try
             {
-                new UserNotesManager().DeleteAllLocationNotes(Quran.Security.UserSettings.Default.UserId, location);
+                new UserNotesManager().DeleteAllLocationNotes(UserSettings.Default.UserId, location);
                 return 1;
             }
             catch
@@ -82,7 +82,7 @@ namespace Quran.Api
         public int DeleteAllNotes() {
              try
             {
-                new UserNotesManager().DeleteAllNotes(Quran.Security.UserSettings.Default.UserId);
+                new UserNotesManager().DeleteAllNotes(UserSettings.Default.UserId);
                 return 1;
             }
             catch

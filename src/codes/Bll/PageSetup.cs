@@ -37,7 +37,7 @@ namespace Quran
     }
     public class PageSetup
     {
-        private static string connectionString = Quran.Api.UserSettings.Default.DefaultDbConnectionString;
+        private static string connectionString = UserSettings.Default.DefaultDbConnectionString;
         private static SqlConnection sqlCnn=new SqlConnection(connectionString);
         public static SqlDataAdapter sda = new SqlDataAdapter("", sqlCnn);
         public List<lineSetting> getPageSettings(int pageNumber)

@@ -8,7 +8,8 @@ using System.Collections;
 using Lucene.Net.Store;
 using Lucene.Net.Search;
 using Lucene.Net.Index;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
+using Lucene.Net.Util;
 
 namespace Quran.Data.AdvanceSearch
 {
@@ -97,12 +98,12 @@ namespace Quran.Data.AdvanceSearch
             string INDEX_DIR = appPath + @"\WordIndex";
 
             // Use default FS Lock instead of the SimpleFSLock for getting the DIR
-            Lucene.Net.Store.Directory fsDir = FSDirectory.GetDirectory(INDEX_DIR, false);
+            Lucene.Net.Store.Directory fsDir = FSDirectory.Open(INDEX_DIR);
             try
             {
-                IndexSearcher wordSearcher = new IndexSearcher(fsDir);
+                IndexSearcher wordSearcher = new IndexSearcher(DirectoryReader.Open(fsDir));
 
-                Analyzer analyzer = new Lucene.Net.Analysis.Standard.StandardAnalyzer();
+                Analyzer analyzer = new Lucene.Net.Analysis.Standard.StandardAnalyzer(LuceneVersion.LUCENE_48);
 
                 BooleanQuery rootQuery = new BooleanQuery();
                 int rootIndex = getAttrIndex("root");
@@ -116,12 +117,12 @@ namespace Quran.Data.AdvanceSearch
                             finalRootString += clauseType;
                         finalRootString += wordParams[rootIndex][k];
                     }
-                    QueryParser rootParser = new QueryParser("root", analyzer);
+                    QueryParser rootParser = new QueryParser(LuceneVersion.LUCENE_48, "root", analyzer);
                     Query localRootQuery = rootParser.Parse(finalRootString);
                     if (sign[rootIndex])
-                        rootQuery.Add(localRootQuery, BooleanClause.Occur.MUST);
+                        rootQuery.Add(localRootQuery, Occur.MUST);
                     else
-                        rootQuery.Add(localRootQuery, BooleanClause.Occur.SHOULD);
+                        rootQuery.Add(localRootQuery, Occur.SHOULD);
                 }
 
                 BooleanQuery wordQuery = new BooleanQuery();
@@ -136,12 +137,12 @@ namespace Quran.Data.AdvanceSearch
                             finalWordString += clauseType;
                         finalWordString += wordParams[wordIndex][k];
                     }
-                    QueryParser wordParser = new QueryParser("wordPersianChar", analyzer);
+                    QueryParser wordParser = new QueryParser(LuceneVersion.LUCENE_48, "wordPersianChar", analyzer);
                     Query localWordQuery = wordParser.Parse(finalWordString);
                     if (sign[wordIndex])
-                        wordQuery.Add(localWordQuery, BooleanClause.Occur.MUST);
+                        wordQuery.Add(localWordQuery, Occur.MUST);
                     else
-                        wordQuery.Add(localWordQuery, BooleanClause.Occur.SHOULD);
+                        wordQuery.Add(localWordQuery, Occur.SHOULD);
                 }
 
                 BooleanQuery wordMeaningQuery = new BooleanQuery();
@@ -156,12 +157,12 @@ namespace Quran.Data.AdvanceSearch
                             finalWordMeaningString += clauseType;
                         finalWordMeaningString += wordParams[wordMeaningIndex][k];
                     }
-                    QueryParser wordMeaningParser = new QueryParser("wordMeaning", analyzer);
+                    QueryParser wordMeaningParser = new QueryParser(LuceneVersion.LUCENE_48, "wordMeaning", analyzer);
                     Query localWordMeaningQuery = wordMeaningParser.Parse(finalWordMeaningString);
                     if (sign[wordMeaningIndex])
-                        wordMeaningQuery.Add(localWordMeaningQuery, BooleanClause.Occur.MUST);
+                        wordMeaningQuery.Add(localWordMeaningQuery, Occur.MUST);
                     else
-                        wordMeaningQuery.Add(localWordMeaningQuery, BooleanClause.Occur.SHOULD);
+                        wordMeaningQuery.Add(localWordMeaningQuery, Occur.SHOULD);
                 }
 
                 if (clauseEnability[rootIndex] || clauseEnability[wordIndex] || clauseEnability[wordMeaningIndex])
@@ -169,17 +170,17 @@ namespace Quran.Data.AdvanceSearch
                     BooleanQuery wordBQuery = new BooleanQuery();
 
                     if (clauseEnability[rootIndex])
-                        wordBQuery.Add(rootQuery, sign[rootIndex] ? BooleanClause.Occur.MUST : BooleanClause.Occur.SHOULD);
+                        wordBQuery.Add(rootQuery, sign[rootIndex] ? Occur.MUST : Occur.SHOULD);
                     if (clauseEnability[wordIndex])
-                        wordBQuery.Add(wordQuery, sign[wordIndex] ? BooleanClause.Occur.MUST : BooleanClause.Occur.SHOULD);
+                        wordBQuery.Add(wordQuery, sign[wordIndex] ? Occur.MUST : Occur.SHOULD);
                     if (clauseEnability[wordMeaningIndex])
-                        wordBQuery.Add(wordMeaningQuery, sign[wordMeaningIndex] ? BooleanClause.Occur.MUST : BooleanClause.Occur.SHOULD);  
+                        wordBQuery.Add(wordMeaningQuery, sign[wordMeaningIndex] ? Occur.MUST : Occur.SHOULD);  
 
-                    Hits wordHits = wordSearcher.Search(wordBQuery);
-                    for (int i = 0; i < wordHits.Length() && i < 100; i++)
+                    TopDocs wordHits = wordSearcher.Search(wordBQuery, Math.Max(1, wordSearcher.IndexReader.MaxDoc));
+                    for (int i = 0; i < wordHits.ScoreDocs.Length && i < 100; i++)
                     {
-                        Document d = wordHits.Doc(i);
-                        results.Add(wordHits.Doc(i));
+                        Document d = wordSearcher.Doc(wordHits.ScoreDocs[i].Doc);
+                        results.Add(wordSearcher.Doc(wordHits.ScoreDocs[i].Doc));
                     }
                 }
                 BooleanQuery wordIndexSubjectQuery = new BooleanQuery();
@@ -194,18 +195,18 @@ namespace Quran.Data.AdvanceSearch
                             finalSubjectString += clauseType;
                         finalSubjectString += wordParams[subjectIndex][k];
                     }
-                    QueryParser subjectParser = new QueryParser("name", analyzer);
+                    QueryParser subjectParser = new QueryParser(LuceneVersion.LUCENE_48, "name", analyzer);
                     Query localSubjectQuery = subjectParser.Parse(finalSubjectString);
                     if (sign[subjectIndex])
-                        wordIndexSubjectQuery.Add(localSubjectQuery, BooleanClause.Occur.MUST);
+                        wordIndexSubjectQuery.Add(localSubjectQuery, Occur.MUST);
                     else
-                        wordIndexSubjectQuery.Add(localSubjectQuery, BooleanClause.Occur.SHOULD);
+                        wordIndexSubjectQuery.Add(localSubjectQuery, Occur.SHOULD);
                     subjectResult = SubjectsSearch(wordIndexSubjectQuery, appPath);
                 }
             }
             finally
             {
-                fsDir.Close();
+                fsDir.Dispose();
             }
             
             //finally filter the results by other attributes(if any set)
@@ -281,23 +282,23 @@ namespace Quran.Data.AdvanceSearch
 
             string INDEX_DIR = appPath + @"\SubjecsIndex";
             // Use default FS Lock instead of the SimpleFSLock for getting the DIR
-            Lucene.Net.Store.Directory fsDir = FSDirectory.GetDirectory(INDEX_DIR, false);
+            Lucene.Net.Store.Directory fsDir = FSDirectory.Open(INDEX_DIR);
             try
             {
-                IndexSearcher subjectSearcher = new IndexSearcher(fsDir);
-                Hits subjectHits = subjectSearcher.Search(query);
+                IndexSearcher subjectSearcher = new IndexSearcher(DirectoryReader.Open(fsDir));
+                TopDocs subjectHits = subjectSearcher.Search(query, Math.Max(1, subjectSearcher.IndexReader.MaxDoc));
 
                 // this for is only for filling the hashtable
-                for (int subjectCounter = 0; subjectCounter < subjectHits.Length(); subjectCounter++)
+                for (int subjectCounter = 0; subjectCounter < subjectHits.ScoreDocs.Length; subjectCounter++)
                 {
-                    Document subjectRow = subjectHits.Doc(subjectCounter);
+                    Document subjectRow = subjectSearcher.Doc(subjectHits.ScoreDocs[subjectCounter].Doc);
                     int subjectId = Convert.ToInt32(subjectRow.Get("id").ToString());
                     subjects[subjectId] = subjectRow;
                 }
             }
             finally
             {
-                fsDir.Close();
+                fsDir.Dispose();
             }
             return subjects;
         }

@@ -8,7 +8,8 @@ using Lucene.Net.Analysis;
 using Lucene.Net.Analysis.Standard;
 using Lucene.Net.Documents;
 using Lucene.Net.Index;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
+using Lucene.Net.Util;
 using Lucene.Net.Search;
 using Lucene.Net.Store;
 using Quran.Data.Bll;
@@ -89,11 +90,11 @@ namespace Quran.Data.AdvanceSearch
         {
             List<Pair> retList =new List<Pair>();  
             string path = appPath + "\\Index";
-            Directory directory = FSDirectory.GetDirectory(path,false);
+            Directory directory = FSDirectory.Open(path);
             Hashtable hshList = new Hashtable();
             try
             {
-                IndexSearcher searcher = new IndexSearcher(directory);
+                IndexSearcher searcher = new IndexSearcher(DirectoryReader.Open(directory));
                 BooleanQuery bq = new BooleanQuery();
                 List<string> wordsForMarking = new List<string>();
                 int wordIndex = 0;
@@ -104,8 +105,8 @@ namespace Quran.Data.AdvanceSearch
                     {
                         string newString = str.Replace("/", "");
                         wordsForMarking.Add(newString);
-                        Analyzer analyzerVerseText = new StandardAnalyzer();
-                        QueryParser qpVerseText = new QueryParser("verseInf", analyzerVerseText);
+                        Analyzer analyzerVerseText = new StandardAnalyzer(LuceneVersion.LUCENE_48);
+                        QueryParser qpVerseText = new QueryParser(LuceneVersion.LUCENE_48, "verseInf", analyzerVerseText);
                         string typeQuery = GetFilters("typeOfWord", type);
                         string genderQuery = GetFilters("genderOfWord", gender);
                         string adadQuery = GetFilters("adadOfWord", adad);
@@ -113,23 +114,23 @@ namespace Quran.Data.AdvanceSearch
                         {
                             string queryString = GenerateQuery(str + "/", typeQuery, genderQuery, adadQuery);
                             Query q = qpVerseText.Parse(queryString);
-                            bqOrPassedWords.Add(q, BooleanClause.Occur.SHOULD);
+                            bqOrPassedWords.Add(q, Occur.SHOULD);
                         }
                         else
                         {
                             string queryString = GenerateQuery(str, typeQuery, genderQuery, adadQuery);
                             Query q = qpVerseText.Parse(queryString);
-                            bqOrPassedWords.Add(q, BooleanClause.Occur.SHOULD);
+                            bqOrPassedWords.Add(q, Occur.SHOULD);
                         }
                     }
-                    bq.Add(bqOrPassedWords, BooleanClause.Occur.MUST);
+                    bq.Add(bqOrPassedWords, Occur.MUST);
                 }
-                Hits hits = searcher.Search(bq);
+                TopDocs hits = searcher.Search(bq, Math.Max(1, searcher.IndexReader.MaxDoc));
                 List<int> locs = null;
                 string marker = "";
-                for (int i = 0; i < hits.Length(); i++)
+                for (int i = 0; i < hits.ScoreDocs.Length; i++)
                 {
-                    Document doc = hits.Doc(i);
+                    Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
                     string key = doc.Get("verseInf");
                     if (!hshList.ContainsKey(key))
                     {
@@ -165,7 +166,7 @@ namespace Quran.Data.AdvanceSearch
             }
             finally
             {
-                directory.Close();
+                directory.Dispose();
             }
             return retList;
         }
@@ -472,26 +473,26 @@ namespace Quran.Data.AdvanceSearch
         {
             List<Document> list = new List<Document>();
             string path = appPath + "\\WordMeaning";
-            Directory directory = FSDirectory.GetDirectory(path, false);
+            Directory directory = FSDirectory.Open(path);
             
             try
             {
-                IndexSearcher searcher = new IndexSearcher(directory);
+                IndexSearcher searcher = new IndexSearcher(DirectoryReader.Open(directory));
                 Term term=new Term("meaning","*"+wordMeaning+"*");
                 Query query=new WildcardQuery(term);
-                Analyzer analyzerWord = new StandardAnalyzer();
-                QueryParser qpWord = new QueryParser("meaning", analyzerWord);
+                Analyzer analyzerWord = new StandardAnalyzer(LuceneVersion.LUCENE_48);
+                QueryParser qpWord = new QueryParser(LuceneVersion.LUCENE_48, "meaning", analyzerWord);
 
-                Hits hits = searcher.Search(query);
-                for (int i = 0; i < hits.Length(); i++)
+                TopDocs hits = searcher.Search(query, Math.Max(1, searcher.IndexReader.MaxDoc));
+                for (int i = 0; i < hits.ScoreDocs.Length; i++)
                 {
-                    Document doc = hits.Doc(i);
-                    list.Add( hits.Doc(i));
+                    Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
+                    list.Add( searcher.Doc(hits.ScoreDocs[i].Doc));
                 }
             }
             finally
             {
-                directory.Close();
+                directory.Dispose();
             }
             return list;
         }
@@ -501,50 +502,50 @@ namespace Quran.Data.AdvanceSearch
             List<KeyValuePair<int,int>> subjectsVerseIdList 
                 = new List<KeyValuePair<int, int>>();
             string path = appPath + "\\SubjectAutoComplete";
-            Directory directory = FSDirectory.GetDirectory(path, false);
+            Directory directory = FSDirectory.Open(path);
             try
             {
-                IndexSearcher searcher = new IndexSearcher(directory);
+                IndexSearcher searcher = new IndexSearcher(DirectoryReader.Open(directory));
                 BooleanQuery booleanQuery = new BooleanQuery();
-                BooleanQuery.SetMaxClauseCount(100000);
+                BooleanQuery.MaxClauseCount = 100000;
                 for (int i = 0; i < subjects.GetLength(0); i++)
                 {
                     if (subjects[i] != "")
                     {
                         Term term=new Term("name","*"+subjects[i]+"*");
                         Query query=new WildcardQuery(term);
-                        Analyzer analyzerWord = new StandardAnalyzer();
-                        QueryParser qpWord = new QueryParser("name", analyzerWord);
-                        booleanQuery.Add(query, BooleanClause.Occur.MUST);
+                        Analyzer analyzerWord = new StandardAnalyzer(LuceneVersion.LUCENE_48);
+                        QueryParser qpWord = new QueryParser(LuceneVersion.LUCENE_48, "name", analyzerWord);
+                        booleanQuery.Add(query, Occur.MUST);
                     }
                 }
-                Hits hits = searcher.Search(booleanQuery);
-                if (hits.Length() > 16)
+                TopDocs hits = searcher.Search(booleanQuery, Math.Max(1, searcher.IndexReader.MaxDoc));
+                if (hits.ScoreDocs.Length > 16)
                 {
                     for (int i = 0; i < 17; i++)
                     {
                         if (i < 16)
                         {
-                            Document doc = hits.Doc(i);
-                            list.Add(hits.Doc(i));
+                            Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
+                            list.Add(searcher.Doc(hits.ScoreDocs[i].Doc));
                         }
                     }
                 }
                 else
                 {
-                    for (int i = 0; i < hits.Length(); i++)
+                    for (int i = 0; i < hits.ScoreDocs.Length; i++)
                     {
                         if (i < 16)
                         {
-                            Document doc = hits.Doc(i);
-                            list.Add(hits.Doc(i));
+                            Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
+                            list.Add(searcher.Doc(hits.ScoreDocs[i].Doc));
                         }
                     }
                 }
             }
             finally
             {
-                directory.Close();
+                directory.Dispose();
             }
             return list;
         }
@@ -554,25 +555,25 @@ namespace Quran.Data.AdvanceSearch
             List<KeyValuePair<int, int>> subjectsVerseIdList
                 = new List<KeyValuePair<int, int>>();
             string path = appPath + "\\SubjecsIndex";
-            Directory directory = FSDirectory.GetDirectory(path, false);
+            Directory directory = FSDirectory.Open(path);
             try
             {
-                IndexSearcher searcher = new IndexSearcher(directory);
+                IndexSearcher searcher = new IndexSearcher(DirectoryReader.Open(directory));
                 Term term = new Term("id", subjectId);
-                Query query = new FuzzyQuery(term, 0.7f);
-                Analyzer analyzerWord = new StandardAnalyzer();
-                QueryParser qpWord = new QueryParser("id", analyzerWord);
+                Query query = new FuzzyQuery(term, 0);
+                Analyzer analyzerWord = new StandardAnalyzer(LuceneVersion.LUCENE_48);
+                QueryParser qpWord = new QueryParser(LuceneVersion.LUCENE_48, "id", analyzerWord);
 
-                Hits hits = searcher.Search(query);
-                for (int i = 0; i < hits.Length(); i++)
+                TopDocs hits = searcher.Search(query, Math.Max(1, searcher.IndexReader.MaxDoc));
+                for (int i = 0; i < hits.ScoreDocs.Length; i++)
                 {
-                    Document doc = hits.Doc(i);
-                    list.Add(hits.Doc(i));
+                    Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
+                    list.Add(searcher.Doc(hits.ScoreDocs[i].Doc));
                 }
             }
             finally
             {
-                directory.Close();
+                directory.Dispose();
             }
             return list;
         }

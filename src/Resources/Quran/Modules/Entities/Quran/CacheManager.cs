@@ -49,7 +49,7 @@ namespace Quran.Data
                 Dictionary<int, List<int>> result = null;
                 System.Data.DataTable table = new System.Data.DataTable();
                 System.Data.SqlClient.SqlConnection connection = Dal.SqlServer.SqlConnectionFactory.GetNewConnection();
-                System.Data.SqlClient.SqlCommand command = new System.Data.SqlClient.SqlCommand("clause_sarf_relations_getAll", connection);
+                System.Data.SqlClient.SqlCommand command = new System.Data.SqlClient.SqlCommand("clause_verse_relations_getAll", connection);
 
                 try
                 {
@@ -66,15 +66,15 @@ namespace Quran.Data
                 List<int> temp;
                 foreach (System.Data.DataRow row in table.Rows)
                 {
-                    if (result.ContainsKey((int)row["sarf_id"]))
+                    if (result.ContainsKey((int)row["verse_id"]))
                     {
-                        result[(int)row["sarf_id"]].Add((int)row["clause_id"]);
+                        result[(int)row["verse_id"]].Add((int)row["clause_id"]);
                     }
                     else
                     {
                         temp = new List<int>();
                         temp.Add((int)row["clause_id"]);
-                        result.Add((int)row["sarf_id"], temp);
+                        result.Add((int)row["verse_id"], temp);
                     }
                 }
                 return result;

@@ -1,6 +1,6 @@
 namespace Quran.Data
 {
-    public class TajvidTraining
+    public partial class TajvidTraining
     {
         private int id;
         private string title;
