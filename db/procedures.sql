@@ -150,3 +150,333 @@ $$;
 create function user_notes_getLocations() returns table (location text) language sql as $$
     select distinct n.location from user_notes n order by n.location
 $$;
+
+-- Chapters and verses ---------------------------------------------------------------------------------------------------
+
+-- The words of a page, one row per word: verse, chapter and word columns with the user's score for the word's sarf.
+-- Rows of one chapter and of one verse come together. Columns 6-8 are not read.
+create function verses_getWithWords(page int, user_id uuid)
+    returns table (verse_id int, verse_inf text, chapter_id int, page int, verse_text text, joze int,
+        unused6 int, unused7 int, unused8 int, word text, word_id int,
+        sarf_id int, sarf_word text, frequency int, is_verb boolean, sarf_meaning text, root text, rank int, score int,
+        meaning text, chapter_name text, chapter_type int, new_line boolean, loc int, translation text, verse_count int,
+        chapter_starts boolean, id int)
+language sql as $$
+    select v.verse_id, v.verse_inf, v.chapter_id, v.page, v.text, v.joze, null::int, null::int, null::int, w.text, w.word_id,
+        s.sarf_id, s.sarf_word, s.frequency, s.is_verb, s.sarf_meaning, s.root, s.rank, sc.score,
+        m.meaning, c.name, c.type, case when w.new_line then true end, v.loc, coalesce(t.translation, ''), c.verse_count,
+        case when exists (select 1 from verses f where f.chapter_id = c.chapter_id and f.page = $1 and f.verse_inf = c.chapter_id || '-1')
+            then true end,
+        w.id
+    from verses v
+        join chapters c on c.chapter_id = v.chapter_id
+        join words w on w.verse_id = v.verse_id
+        join word_sarfs s on s.sarf_id = w.sarf_id
+        join meanings m on m.meaning_id = w.meaning_id
+        left join profile_edu_sarf_scores sc on sc.uid = $2 and sc.sarf_id = s.sarf_id
+        left join verse_translations t on t.verse_id = v.verse_id and t.translator_id = 1
+    where v.page = $1
+    order by v.verse_id, w.position
+$$;
+
+-- Column 1 is the translation, which VerseDal.GetVerseListByIdList puts into Verse.VerseTranslation.
+create function verses_get(verse_id int)
+    returns table (verse_id int, translation text, chapter_id int, page int, text text, joze int)
+language sql as $$
+    select v.verse_id, coalesce(t.translation, ''), v.chapter_id, v.page, v.text, v.joze
+    from verses v left join verse_translations t on t.verse_id = v.verse_id and t.translator_id = 1
+    where v.verse_id = $1
+$$;
+
+create function verses_getVerse(verse_id int)
+    returns table (verse_id int, verse_inf text, chapter_id int, page int, text text)
+language sql as $$
+    select v.verse_id, v.verse_inf, v.chapter_id, v.page, v.text from verses v where v.verse_id = $1
+$$;
+
+create function verse_getVerseId(verse_inf text) returns table (verse_id int) language sql as $$
+    select v.verse_id from verses v where v.verse_inf = $1
+$$;
+
+create function chapters_getAll() returns table (chapter_id int, name text, type int, verse_count int) language sql as $$
+    select c.chapter_id, c.name, c.type, c.verse_count from chapters c order by c.chapter_id
+$$;
+
+create function chapter_getName(chapter_id int) returns table (name text, verse_count int) language sql as $$
+    select c.name, c.verse_count from chapters c where c.chapter_id = $1
+$$;
+
+create function chapters_verses_GetChapterVerses(chapter_id int) returns table (verse_id int, text text) language sql as $$
+    select v.verse_id, v.text from verses v where v.chapter_id = $1 order by v.verse_id
+$$;
+
+-- The verses that have a poem / a story, grouped by chapter: verse, chapter, verse inf, -, -, chapter name, verse text.
+create function chapters_getAllForPoems()
+    returns table (verse_id int, chapter_id int, verse_inf text, unused3 int, unused4 int, name text, text text)
+language sql as $$
+    select v.verse_id, v.chapter_id, v.verse_inf, null::int, null::int, c.name, v.text
+    from verses v join chapters c on c.chapter_id = v.chapter_id
+    where exists (select 1 from verse_poem_relations r where r.verse_id = v.verse_id)
+    order by v.chapter_id, v.verse_id
+$$;
+
+create function chapters_verse_story_relationsGetAllForStories()
+    returns table (verse_id int, chapter_id int, verse_inf text, unused3 int, unused4 int, name text, text text)
+language sql as $$
+    select v.verse_id, v.chapter_id, v.verse_inf, null::int, null::int, c.name, v.text
+    from verses v join chapters c on c.chapter_id = v.chapter_id
+    where exists (select 1 from verse_story_relations r where r.verse_id = v.verse_id)
+    order by v.chapter_id, v.verse_id
+$$;
+
+-- The verses that have a shaan / a hadis, grouped by chapter: chapter, verse, verse inf, -, -, chapter name, verse text.
+create function chapters_shaanGetAllForShaan()
+    returns table (chapter_id int, verse_id int, verse_inf text, unused3 int, unused4 int, name text, text text)
+language sql as $$
+    select v.chapter_id, v.verse_id, v.verse_inf, null::int, null::int, c.name, v.text
+    from verses v join chapters c on c.chapter_id = v.chapter_id
+    where exists (select 1 from shaan s where s.verse_id = v.verse_id)
+    order by v.chapter_id, v.verse_id
+$$;
+
+create function chapters_getAllForHadis()
+    returns table (chapter_id int, verse_id int, verse_inf text, unused3 int, unused4 int, name text, text text)
+language sql as $$
+    select v.chapter_id, v.verse_id, v.verse_inf, null::int, null::int, c.name, v.text
+    from verses v join chapters c on c.chapter_id = v.chapter_id
+    where exists (select 1 from verse_hadis_relations r where r.verse_id = v.verse_id)
+    order by v.chapter_id, v.verse_id
+$$;
+
+-- Related content of a verse ---------------------------------------------------------------------------------------------
+
+create function verse_poem_relations_getForVerse(verse_id int) returns table (verse_id int, poem_id int, text text)
+language sql as $$
+    select r.verse_id, p.poem_id, p.text from verse_poem_relations r join poems p on p.poem_id = r.poem_id
+    where r.verse_id = $1 order by p.poem_id
+$$;
+
+create function verse_hadis_relations_getForVerse(verse_id int) returns table (verse_id int, hadis_id int, text text)
+language sql as $$
+    select r.verse_id, h.hadis_id, h.text from verse_hadis_relations r join hadis h on h.hadis_id = r.hadis_id
+    where r.verse_id = $1 order by h.hadis_id
+$$;
+
+create function verse_story_relations_getForVerse(verse_id int) returns table (verse_id int, story_id int, text text)
+language sql as $$
+    select r.verse_id, s.story_id, s.text from verse_story_relations r join stories s on s.story_id = r.story_id
+    where r.verse_id = $1 order by s.story_id
+$$;
+
+create function verses_shaan_getVerseShaan(verse_id int) returns table (verse_id int, shaan_id int, text text)
+language sql as $$
+    select s.verse_id, s.shaan_id, s.text from shaan s where s.verse_id = $1
+$$;
+
+create function verse_subject_relations_getForVerse(verse_id int)
+    returns table (subject_id int, name text, statement text, parent_id int, verse_id int)
+language sql as $$
+    select s.subject_id, s.name, s.statement, s.parent_id, r.verse_id
+    from verse_subject_relations r join subjects s on s.subject_id = r.subject_id
+    where r.verse_id = $1 order by s.subject_id
+$$;
+
+create function subjects_getAllSubject() returns table (subject_id int, name text, statement text, parent_id int, verse_id int)
+language sql as $$
+    select s.subject_id, s.name, s.statement, s.parent_id, 0 from subjects s order by s.subject_id
+$$;
+
+-- The subject whose id is parent_id (the caller passes the parent of a subject of the verse).
+create function verse_subject_relations_getParentSubjectForVerse(parent_id int)
+    returns table (subject_id int, name text, statement text, parent_id int)
+language sql as $$
+    select s.subject_id, s.name, s.statement, s.parent_id from subjects s where s.subject_id = $1
+$$;
+
+-- The verses of the subjects in list, a comma-separated list of subject ids.
+create function subjects_veres_subjects_relations_getAllVersesForSubjectGetSubjectArr(list text)
+    returns table (verse_inf text, text text, translation text)
+language sql as $$
+    select v.verse_inf, v.text, coalesce(t.translation, '')
+    from verses v left join verse_translations t on t.verse_id = v.verse_id and t.translator_id = 1
+    where v.verse_id in (select r.verse_id from verse_subject_relations r
+                         where r.subject_id in (select trim(s)::int from unnest(string_to_array($1, ',')) s where trim(s) <> ''))
+    order by v.verse_id
+$$;
+
+create function verse_translations_getVerseTranslatiosForTranslator(verse_id int, translator_id int)
+    returns table (trans_id int, translator_id int, name text, verse_id int, translation text)
+language sql as $$
+    select t.trans_id, t.translator_id, r.name, t.verse_id, t.translation
+    from verse_translations t join translators r on r.translator_id = t.translator_id
+    where t.verse_id = $1 and t.translator_id = $2
+$$;
+
+create function verse_translations_getAllVerseTranslatios(verse_id int)
+    returns table (trans_id int, verse_id int, translator_id int, translation text, name text)
+language sql as $$
+    select t.trans_id, t.verse_id, t.translator_id, t.translation, r.name
+    from verse_translations t join translators r on r.translator_id = t.translator_id
+    where t.verse_id = $1 order by r.name
+$$;
+
+create function tafsirs_getFromBook(verse_id int, book_id int)
+    returns table (tafsir_id int, text text, name text, book_id int, author text)
+language sql as $$
+    select t.tafsir_id, t.text, b.name, b.book_id, b.author
+    from tafsirs t join tafsir_books b on b.book_id = t.book_id where t.verse_id = $1 and t.book_id = $2
+$$;
+
+create function tafsirs_getAllForVerse(verse_id int)
+    returns table (tafsir_id int, verse_id int, text text, book_id int, name text, author text)
+language sql as $$
+    select t.tafsir_id, t.verse_id, t.text, b.book_id, b.name, b.author
+    from tafsirs t join tafsir_books b on b.book_id = t.book_id where t.verse_id = $1 order by b.book_id
+$$;
+
+-- Word grammar ----------------------------------------------------------------------------------------------------------
+
+-- Nahv roles of a word of a verse (words.id): word, nahv id, nahv group, description.
+create function words_getWithNahvRoles(id int) returns table (id int, nahv_id int, group_id int, nahv_description text)
+language sql as $$
+    select r.word_ref, n.nahv_id, n.group_id, n.nahv_description
+    from words_nahv_roles r join nahv n on n.nahv_id = r.nahv_id where r.word_ref = $1 order by n.nahv_id
+$$;
+
+-- Sarf roles of a word form, in the columns of words_sarf_roles.
+create function words_sarf_roles_getWordsWithSarfRoles(word_id int) returns setof words_sarf_roles language sql as $$
+    select * from words_sarf_roles r where r.word_id = $1 order by r.id
+$$;
+
+-- The nahv role of a word form in a clause.
+create function words_nahv_roles_getForClauseWord(clause_id int, word_id int) returns table (nahv_id int, nahv_description text)
+language sql as $$
+    select n.nahv_id, n.nahv_description
+    from clause_words c join words w on w.id = c.word_ref
+        join words_nahv_roles r on r.word_ref = w.id join nahv n on n.nahv_id = r.nahv_id
+    where c.clause_id = $1 and w.word_id = $2 order by n.nahv_id
+$$;
+
+-- Nahv roles of a word of a verse (words.id): the nahv group of each role and its description.
+create function words_nahv_roles_getTabloidItems(id int) returns table (group_id int, nahv_description text) language sql as $$
+    select n.group_id, n.nahv_description from words_nahv_roles r join nahv n on n.nahv_id = r.nahv_id
+    where r.word_ref = $1 order by n.nahv_id
+$$;
+
+create function nahv_groups_get(group_id int) returns table (nahv_id int, nahv_description text) language sql as $$
+    select n.nahv_id, n.nahv_description from nahv n where n.group_id = $1 order by n.nahv_id
+$$;
+
+-- Clauses ---------------------------------------------------------------------------------------------------------------
+
+create function clauses_getRandom(count int) returns table (clause_id int, text text, meaning text) language sql as $$
+    select c.clause_id, c.text, c.meaning from clauses c order by random() limit $1
+$$;
+
+create function clauses_get(clause_id int) returns table (clause_id int, text text, meaning text) language sql as $$
+    select c.clause_id, c.text, c.meaning from clauses c where c.clause_id = $1
+$$;
+
+-- A clause relates to the sarfs of its words and to the verses they stand in.
+create function clause_sarf_relations_getAll() returns table (clause_id int, sarf_id int) language sql as $$
+    select distinct c.clause_id, w.sarf_id from clause_words c join words w on w.id = c.word_ref order by 1, 2
+$$;
+
+create function clause_verse_relations_getAll() returns table (clause_id int, verse_id int) language sql as $$
+    select distinct c.clause_id, w.verse_id from clause_words c join words w on w.id = c.word_ref order by 1, 2
+$$;
+
+-- Recitations: file, verse / chapter / joza, ghari, ghari name, type ------------------------------------------------------
+
+create function verse_files_getForVerse(verse_id int, type int)
+    returns table (file_id uuid, verse_id int, ghari_id int, ghari_name text, type int)
+language sql as $$
+    select f.file_id, f.verse_id, g.ghari_id, g.ghari_name, f.type from verse_files f join gharis g on g.ghari_id = f.ghari_id
+    where f.verse_id = $1 and f.type = $2 order by g.ghari_id
+$$;
+
+create function verse_files_get(verse_id int, ghari_id int, type int)
+    returns table (file_id uuid, verse_id int, ghari_id int, ghari_name text, type int)
+language sql as $$
+    select * from verse_files_getForVerse($1, $3) f where f.ghari_id = $2
+$$;
+
+create function chapter_files_getForGhari(ghari_id int)
+    returns table (file_id uuid, chapter_id int, ghari_id int, ghari_name text, type int)
+language sql as $$
+    select f.file_id, f.chapter_id, g.ghari_id, g.ghari_name, f.type from chapter_files f join gharis g on g.ghari_id = f.ghari_id
+    where f.ghari_id = $1 order by f.chapter_id, f.type
+$$;
+
+create function chapter_files_getForChapter(chapter_id int, type int)
+    returns table (file_id uuid, chapter_id int, ghari_id int, ghari_name text, type int)
+language sql as $$
+    select f.file_id, f.chapter_id, g.ghari_id, g.ghari_name, f.type from chapter_files f join gharis g on g.ghari_id = f.ghari_id
+    where f.chapter_id = $1 and f.type = $2 order by g.ghari_id
+$$;
+
+create function chapter_files_get(chapter_id int, ghari_id int, type int)
+    returns table (file_id uuid, chapter_id int, ghari_id int, ghari_name text, type int)
+language sql as $$
+    select * from chapter_files_getForChapter($1, $3) f where f.ghari_id = $2
+$$;
+
+create function joza_files_getForJoza(joza_id int, type int)
+    returns table (file_id uuid, joza_id int, ghari_id int, ghari_name text, type int)
+language sql as $$
+    select f.file_id, f.joza_id, g.ghari_id, g.ghari_name, f.type from joza_files f join gharis g on g.ghari_id = f.ghari_id
+    where f.joza_id = $1 and f.type = $2 order by g.ghari_id
+$$;
+
+create function joza_files_get(joza_id int, ghari_id int, type int)
+    returns table (file_id uuid, joza_id int, ghari_id int, ghari_name text, type int)
+language sql as $$
+    select * from joza_files_getForJoza($1, $3) f where f.ghari_id = $2
+$$;
+
+create function tartil_files_getForGhari(ghari_id int)
+    returns table (file_id uuid, chapter_id int, ghari_id int, ghari_name text, type int)
+language sql as $$
+    select f.file_id, f.chapter_id, g.ghari_id, g.ghari_name, f.type from tartil_files f join gharis g on g.ghari_id = f.ghari_id
+    where f.ghari_id = $1 order by f.chapter_id
+$$;
+
+create function gharis_getAllForChapters() returns table (ghari_id int, ghari_name text) language sql as $$
+    select g.ghari_id, g.ghari_name from gharis g where exists (select 1 from chapter_files f where f.ghari_id = g.ghari_id)
+    order by g.ghari_id
+$$;
+
+create function gharis_getAllForTartils() returns table (ghari_id int, ghari_name text) language sql as $$
+    select g.ghari_id, g.ghari_name from gharis g where exists (select 1 from tartil_files f where f.ghari_id = g.ghari_id)
+    order by g.ghari_id
+$$;
+
+-- Training lessons ------------------------------------------------------------------------------------------------------
+
+create function sarf_lesson_GetLessonSarfs(lesson_id int) returns table (id int, title text, text text) language sql as $$
+    select l.id, l.title, l.text from sarf_lesson l where l.id = $1
+$$;
+
+create function sarf_lesson_GetAllLessonTitles() returns table (id int, title text) language sql as $$
+    select l.id, l.title from sarf_lesson l order by l.id
+$$;
+
+create function nahv_lessons_GetLessonNahvs(lesson_id int) returns table (id int, title text, text text) language sql as $$
+    select l.id, l.title, l.text from nahv_lessons l where l.id = $1
+$$;
+
+create function nahv_lessons_GetAllLessonTitles() returns table (id int, title text) language sql as $$
+    select l.id, l.title from nahv_lessons l order by l.id
+$$;
+
+create function tajvid_learning_GetTajvidLearning(id int) returns table (id int, title text, text text) language sql as $$
+    select l.id, l.title, l.text from tajvid_learning l where l.id = $1
+$$;
+
+create function tajvid_learning__GetAllTitles() returns table (id int, title text) language sql as $$
+    select l.id, l.title from tajvid_learning l order by l.id
+$$;
+
+create function tajvid_learning_voice__GetAll() returns table (id int, file_id uuid, title text) language sql as $$
+    select l.id, l.file_id, l.title from tajvid_learning_voice l order by l.id
+$$;
