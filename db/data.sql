@@ -249,3 +249,10 @@ insert into tajvid_learning values
     (2, 'ادغام', 'نون ساکن و تنوین پیش از حروف یرملون در حرف بعد ادغام می‌شوند.');
 insert into tajvid_learning_voice values
     (1, md5('tajvid-voice-1')::uuid, 'قلقله'), (2, md5('tajvid-voice-2')::uuid, 'مد');
+
+-- Each sarf correlates with the three sarfs ranked after it (the last ones with the first).
+insert into words_correlation (sarf1_id, sarf2_id, score)
+    select s1.sarf_id, s2.sarf_id, case when s1.is_verb then 1 else 0 end
+    from word_sarfs s1 cross join generate_series(1, 3) d
+        join word_sarfs s2 on s2.rank = (s1.rank + d.d - 1) % (select count(*) from word_sarfs) + 1
+    order by s1.rank, d.d;

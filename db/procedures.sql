@@ -480,3 +480,336 @@ $$;
 create function tajvid_learning_voice__GetAll() returns table (id int, file_id uuid, title text) language sql as $$
     select l.id, l.file_id, l.title from tajvid_learning_voice l order by l.id
 $$;
+
+-- Sarfs and scores -----------------------------------------------------------------------------------------------------
+-- A sarf is read as: id, word, frequency, is verb, meaning, root, rank, and the user's score (null when none).
+
+-- The sarfs ranked after from up to upto (a level L is from L*10-10 upto L*10).
+create function word_sarfs_aksar_get(uid uuid, "from" int, upto int)
+    returns table (sarf_id int, sarf_word text, frequency int, is_verb boolean, sarf_meaning text, root text, rank int, score int)
+language sql as $$
+    select s.sarf_id, s.sarf_word, s.frequency, s.is_verb, s.sarf_meaning, s.root, s.rank, sc.score
+    from word_sarfs s left join profile_edu_sarf_scores sc on sc.uid = $1 and sc.sarf_id = s.sarf_id
+    where s.rank > $2 and s.rank <= $3 order by s.rank
+$$;
+
+create function word_sarfs_getRandom(uid uuid, "from" int, upto int, count int)
+    returns table (sarf_id int, sarf_word text, frequency int, is_verb boolean, sarf_meaning text, root text, rank int, score int)
+language sql as $$
+    select * from word_sarfs_aksar_get($1, $2, $3) order by random() limit $4
+$$;
+
+-- count correlations of the sarf, chosen at random among its first count * rand: id, score, the two sarfs, their scores.
+create function words_correlation_getRandTopForSarf(uid uuid, sarfid int, count int, rand int)
+    returns table (id int, score int,
+        sarf1_id int, sarf1_word text, frequency1 int, is_verb1 boolean, sarf1_meaning text, root1 text, rank1 int,
+        sarf2_id int, sarf2_word text, frequency2 int, is_verb2 boolean, sarf2_meaning text, root2 text, rank2 int,
+        score1 int, score2 int)
+language sql as $$
+    select c.id, c.score,
+        s1.sarf_id, s1.sarf_word, s1.frequency, s1.is_verb, s1.sarf_meaning, s1.root, s1.rank,
+        s2.sarf_id, s2.sarf_word, s2.frequency, s2.is_verb, s2.sarf_meaning, s2.root, s2.rank,
+        sc1.score, sc2.score
+    from (select * from words_correlation c where $2 in (c.sarf1_id, c.sarf2_id) order by c.id limit $3 * $4) c
+        join word_sarfs s1 on s1.sarf_id = c.sarf1_id
+        join word_sarfs s2 on s2.sarf_id = c.sarf2_id
+        left join profile_edu_sarf_scores sc1 on sc1.uid = $1 and sc1.sarf_id = s1.sarf_id
+        left join profile_edu_sarf_scores sc2 on sc2.uid = $1 and sc2.sarf_id = s2.sarf_id
+    order by random() limit $3
+$$;
+
+create function profile_edu_sarf_scores_set(uid uuid, sarf_id int, score int) returns integer language sql as $$
+    with changed as (
+        insert into profile_edu_sarf_scores (uid, sarf_id, score) values ($1, $2, $3)
+        on conflict (uid, sarf_id) do update set score = excluded.score returning 1)
+    select count(*)::int from changed
+$$;
+
+-- Adds increment to the score, starting from default_score, kept between min and max.
+create function profile_edu_sarf_scores_increase(uid uuid, sarf_id int, increment int, default_score int, max int, min int)
+    returns integer language sql as $$
+    with changed as (
+        insert into profile_edu_sarf_scores as s (uid, sarf_id, score) values ($1, $2, greatest($6, least($5, $4 + $3)))
+        on conflict (uid, sarf_id) do update set score = greatest($6, least($5, s.score + $3)) returning 1)
+    select count(*)::int from changed
+$$;
+
+-- Learning profile -----------------------------------------------------------------------------------------------------
+
+-- The level of the user's next lesson: the final level of the last lesson that has one, else the pre-test's level.
+create function profile_edu_word_level(uid uuid) returns int language sql as $$
+    select coalesce(
+        (select l.final_level from profile_edu_word_lessons l where l.uid = $1 and l.final_level is not null
+         order by l.lesson_id desc limit 1),
+        (select p.initial_level from profile_personal p where p.uid = $1))
+$$;
+
+-- Level (-1: none), step length (-1: none) and status of the user: 0 no lesson and no pre-test, 1 no lesson after the
+-- pre-test, 7 the last lesson awaits its sarf matching results, 2 its clauses are created, then by its last exam:
+-- 3 expired, 4 not expired, 5 failed, 6 passed.
+create function profile_edu_word_getLearningProfile(uid uuid) returns table (level int, step int, status int)
+language sql as $$
+    select coalesce(profile_edu_word_level($1), -1), coalesce(l.final_step, -1),
+        case
+            when l.lesson_id is null then case when p.initial_level is null then 0 else 1 end
+            when not exists (select 1 from profile_edu_word_clauses c where c.lesson_id = l.lesson_id) then 7
+            when e.exam_id is null then 2
+            when e.status is null then case when e.date_expires < clock_timestamp()::timestamp then 3 else 4 end
+            when e.status then 6
+            else 5
+        end
+    from (select $1 as uid) u
+        left join profile_personal p on p.uid = u.uid
+        left join lateral (select * from profile_edu_word_lessons l where l.uid = u.uid order by l.lesson_id desc limit 1) l on true
+        left join lateral (select * from profile_edu_word_exams e where e.lesson_id = l.lesson_id order by e.exam_id desc limit 1) e
+            on true
+$$;
+
+-- 0: no such lesson, 1: another user's, 2: the user's.
+create function profile_edu_word_lessons_CheckUserOwnsLesson(user_id uuid, lesson_id int) returns table (owns int)
+language sql as $$
+    select coalesce((select case when l.uid = $1 then 2 else 1 end from profile_edu_word_lessons l where l.lesson_id = $2), 0)
+$$;
+
+create function profile_edu_word_exams_CheckUserOwnsLesson(user_id uuid, exam_id int) returns table (owns int)
+language sql as $$
+    select coalesce((select case when l.uid = $1 then 2 else 1 end
+                     from profile_edu_word_exams e join profile_edu_word_lessons l on l.lesson_id = e.lesson_id
+                     where e.exam_id = $2), 0)
+$$;
+
+create function profile_edu_word_lesson_getFinalLevel(user_id uuid) returns table (level int) language sql as $$
+    select coalesce(profile_edu_word_level($1), 0)
+$$;
+
+-- Lessons ---------------------------------------------------------------------------------------------------------------
+
+create function profile_edu_word_lessons_create(uid uuid, date_started timestamp) returns integer language sql as $$
+    with added as (insert into profile_edu_word_lessons (uid, date_started) values ($1, $2) returning 1)
+    select count(*)::int from added
+$$;
+
+create function profile_edu_word_lessons_getForUser(uid uuid)
+    returns table (lesson_id int, uid uuid, date_started timestamp, date_finished timestamp, user_notes text, final_level int,
+        final_step int)
+language sql as $$
+    select l.lesson_id, l.uid, l.date_started, l.date_finished, l.user_notes, l.final_level, l.final_step
+    from profile_edu_word_lessons l where l.uid = $1 order by l.lesson_id
+$$;
+
+create function profile_edu_word_lessons_getLastId(uid uuid) returns table (lesson_id int) language sql as $$
+    select max(l.lesson_id) from profile_edu_word_lessons l where l.uid = $1
+$$;
+
+create function profile_edu_word_lessons_setFinalLevel(uid uuid, lesson_id int, final_level int) returns integer
+language sql as $$
+    with changed as (update profile_edu_word_lessons l set final_level = $3 where l.uid = $1 and l.lesson_id = $2 returning 1)
+    select count(*)::int from changed
+$$;
+
+create function profile_edu_word_lessons_setClauseScore(lesson_id int, correct_no int, total_no int) returns integer
+language sql as $$
+    with changed as (
+        update profile_edu_word_lessons l set clause_correct_no = $2, clause_questions_no = $3 where l.lesson_id = $1 returning 1)
+    select count(*)::int from changed
+$$;
+
+-- The lesson's sarfs with its owner's scores. read_uncommitted asks to see rows an open transaction has written: SQL
+-- Server's READ UNCOMMITTED; here all sessions share one PostgreSQL connection, which sees them anyway.
+create function profile_edu_word_words_getLessonSarfs(lesson_id int, read_uncommitted boolean)
+    returns table (sarf_id int, sarf_word text, frequency int, is_verb boolean, sarf_meaning text, root text, rank int, score int)
+language sql as $$
+    select s.sarf_id, s.sarf_word, s.frequency, s.is_verb, s.sarf_meaning, s.root, s.rank, sc.score
+    from profile_edu_word_words lw
+        join profile_edu_word_lessons l on l.lesson_id = lw.lesson_id
+        join word_sarfs s on s.sarf_id = lw.sarf_id
+        left join profile_edu_sarf_scores sc on sc.uid = l.uid and sc.sarf_id = s.sarf_id
+    where lw.lesson_id = $1 order by s.rank
+$$;
+
+create function profile_edu_word_words_add(lesson_id int, sarf_id int) returns integer language sql as $$
+    with added as (insert into profile_edu_word_words (lesson_id, sarf_id) values ($1, $2) returning 1)
+    select count(*)::int from added
+$$;
+
+create function profile_edu_word_clauses_getLessonClauses(lesson_id int, read_uncommitted boolean)
+    returns table (clause_id int, text text, meaning text)
+language sql as $$
+    select c.clause_id, c.text, c.meaning from profile_edu_word_clauses lc join clauses c on c.clause_id = lc.clause_id
+    where lc.lesson_id = $1 order by c.clause_id
+$$;
+
+-- The lesson's clauses with their words: clause, text, meaning, word form, word text, word meaning, word, then the
+-- word's sarf with the lesson owner's score.
+create function profile_edu_word_clauses_getLessonClausesWithWords(lesson_id int)
+    returns table (clause_id int, text text, meaning text, word_id int, word text, word_meaning text, id int,
+        sarf_id int, sarf_word text, frequency int, is_verb boolean, sarf_meaning text, root text, rank int, score int)
+language sql as $$
+    select c.clause_id, c.text, c.meaning, w.word_id, w.text, m.meaning, w.id,
+        s.sarf_id, s.sarf_word, s.frequency, s.is_verb, s.sarf_meaning, s.root, s.rank, sc.score
+    from profile_edu_word_clauses lc
+        join profile_edu_word_lessons l on l.lesson_id = lc.lesson_id
+        join clauses c on c.clause_id = lc.clause_id
+        join clause_words cw on cw.clause_id = c.clause_id
+        join words w on w.id = cw.word_ref
+        join meanings m on m.meaning_id = w.meaning_id
+        join word_sarfs s on s.sarf_id = w.sarf_id
+        left join profile_edu_sarf_scores sc on sc.uid = l.uid and sc.sarf_id = s.sarf_id
+    where lc.lesson_id = $1 order by c.clause_id, w.verse_id, w.position
+$$;
+
+-- The lesson's clauses with their words and the words' nahv roles: lesson, position, clause, word form, word text,
+-- clause text, meaning id, nahv roles (null when none).
+create function profile_edu_word_clauses_words_nahv_roles_getLessonClausesWithWordsAndNahvRoles(lesson_id int)
+    returns table (lesson_id int, word_position int, clause_id int, word_id int, word text, clause_text text, meaning_id int,
+        nahv_role text)
+language sql as $$
+    select lc.lesson_id, w.position, c.clause_id, w.word_id, w.text, c.text, w.meaning_id,
+        (select string_agg(n.nahv_description, '، ' order by n.nahv_id)
+         from words_nahv_roles r join nahv n on n.nahv_id = r.nahv_id where r.word_ref = w.id)
+    from profile_edu_word_clauses lc
+        join clauses c on c.clause_id = lc.clause_id
+        join clause_words cw on cw.clause_id = c.clause_id
+        join words w on w.id = cw.word_ref
+    where lc.lesson_id = $1 order by c.clause_id, w.verse_id, w.position
+$$;
+
+-- The sarfs of the words of the lesson's clauses, with the lesson owner's scores.
+create function profile_edu_word_clauses_getWordSarfs(lesson_id int)
+    returns table (sarf_id int, sarf_word text, frequency int, is_verb boolean, sarf_meaning text, root text, rank int, score int)
+language sql as $$
+    select s.sarf_id, s.sarf_word, s.frequency, s.is_verb, s.sarf_meaning, s.root, s.rank, sc.score
+    from word_sarfs s
+        join profile_edu_word_lessons l on l.lesson_id = $1
+        left join profile_edu_sarf_scores sc on sc.uid = l.uid and sc.sarf_id = s.sarf_id
+    where s.sarf_id in (select w.sarf_id from profile_edu_word_clauses lc join clause_words cw on cw.clause_id = lc.clause_id
+                        join words w on w.id = cw.word_ref where lc.lesson_id = $1)
+    order by s.rank
+$$;
+
+create function profile_edu_word_clauses_add(lesson_id int, clause_id int) returns integer language sql as $$
+    with added as (insert into profile_edu_word_clauses (lesson_id, clause_id) values ($1, $2) returning 1)
+    select count(*)::int from added
+$$;
+
+create function profile_edu_word_verses_getLessonVerses(lesson_id int)
+    returns table (verse_id int, chapter_id int, page int, joze int, text text, verse_inf text, translation text)
+language sql as $$
+    select v.verse_id, v.chapter_id, v.page, v.joze, v.text, v.verse_inf, coalesce(t.translation, '')
+    from profile_edu_word_verses lv join verses v on v.verse_id = lv.verse_id
+        left join verse_translations t on t.verse_id = v.verse_id and t.translator_id = 1
+    where lv.lesson_id = $1 order by v.verse_id
+$$;
+
+create function profile_edu_word_verses_add(lesson_id int, verse_id int) returns integer language sql as $$
+    with added as (insert into profile_edu_word_verses (lesson_id, verse_id) values ($1, $2) returning 1)
+    select count(*)::int from added
+$$;
+
+-- Sarf roles of the word forms of the lesson's sarfs.
+create function words_sarf_roles_getLessonSarfRoles(lesson_id int) returns setof words_sarf_roles language sql as $$
+    select * from words_sarf_roles r
+    where r.word_id in (select w.word_id from profile_edu_word_words lw join words w on w.sarf_id = lw.sarf_id
+                        where lw.lesson_id = $1)
+    order by r.id
+$$;
+
+-- Lesson summaries: per lesson of the user, how many sarfs / clauses / verses the user has learned up to it.
+create function profile_edu_word_words_GetAllLearnedWordSarfsNoUptoLesson(uid uuid) returns table (lesson_id int, sarfs_no int)
+language sql as $$
+    select l.lesson_id, (select count(distinct w.sarf_id)::int from profile_edu_word_words w join profile_edu_word_lessons p
+                         on p.lesson_id = w.lesson_id where p.uid = $1 and p.lesson_id <= l.lesson_id)
+    from profile_edu_word_lessons l where l.uid = $1 order by l.lesson_id
+$$;
+
+create function profile_edu_word_clauses_GetAllLearnedClausesNoUptoLesson(uid uuid) returns table (lesson_id int, clauses_no int)
+language sql as $$
+    select l.lesson_id, (select count(distinct c.clause_id)::int from profile_edu_word_clauses c join profile_edu_word_lessons p
+                         on p.lesson_id = c.lesson_id where p.uid = $1 and p.lesson_id <= l.lesson_id)
+    from profile_edu_word_lessons l where l.uid = $1 order by l.lesson_id
+$$;
+
+create function profile_edu_word_clauses_GetAllLearnedVersesNoUptoLesson(uid uuid) returns table (lesson_id int, verses_no int)
+language sql as $$
+    select l.lesson_id, (select count(distinct v.verse_id)::int from profile_edu_word_verses v join profile_edu_word_lessons p
+                         on p.lesson_id = v.lesson_id where p.uid = $1 and p.lesson_id <= l.lesson_id)
+    from profile_edu_word_lessons l where l.uid = $1 order by l.lesson_id
+$$;
+
+create function profile_edu_word_lesson_getAllLessons(uid uuid) returns table (lesson_id int) language sql as $$
+    select l.lesson_id from profile_edu_word_lessons l where l.uid = $1 order by l.lesson_id
+$$;
+
+-- Each lesson of the user that has an exam, with its last exam.
+create function profile_edu_word_lesson_exam_getLessonReport(uid uuid)
+    returns table (uid uuid, exam_id int, lesson_id int, status boolean, correct_answers_no int, incorrect_answers_no int,
+        questions_no int, final_step int, final_level int)
+language sql as $$
+    select l.uid, e.exam_id, l.lesson_id, e.status, e.correct_answers_no, e.incorrect_answers_no, e.questions_no,
+        l.final_step, l.final_level
+    from profile_edu_word_lessons l
+        join lateral (select * from profile_edu_word_exams e where e.lesson_id = l.lesson_id order by e.exam_id desc limit 1) e
+            on true
+    where l.uid = $1 order by l.lesson_id
+$$;
+
+-- Exams ------------------------------------------------------------------------------------------------------------------
+
+-- exam, lesson, questions, user answers, the owner, created, expires, status.
+create function profile_edu_word_exam_get(exam_id int)
+    returns table (exam_id int, lesson_id int, questions bytea, user_answers bytea, uid uuid, date_created timestamp,
+        date_expires timestamp, status boolean)
+language sql as $$
+    select e.exam_id, e.lesson_id, e.questions, e.user_answers, l.uid, e.date_created, e.date_expires, e.status
+    from profile_edu_word_exams e join profile_edu_word_lessons l on l.lesson_id = e.lesson_id where e.exam_id = $1
+$$;
+
+create function profile_edu_word_exams_getLastForUser(uid uuid)
+    returns table (exam_id int, lesson_id int, questions bytea, user_answers bytea, date_created timestamp,
+        date_expires timestamp, status boolean)
+language sql as $$
+    select e.exam_id, e.lesson_id, e.questions, e.user_answers, e.date_created, e.date_expires, e.status
+    from profile_edu_word_exams e join profile_edu_word_lessons l on l.lesson_id = e.lesson_id
+    where l.uid = $1 order by e.exam_id desc limit 1
+$$;
+
+-- Adds the exam of a lesson that the user owns; 0 rows otherwise.
+create function profile_edu_word_exam_create(uid uuid, lesson_id int, question bytea, user_answers bytea,
+    date_created timestamp, date_expires timestamp, status boolean, correct_answers_no int, incorrect_answers_no int,
+    questions_no int) returns integer language sql as $$
+    with added as (
+        insert into profile_edu_word_exams (lesson_id, questions, user_answers, date_created, date_expires, status,
+            correct_answers_no, incorrect_answers_no, questions_no)
+        select l.lesson_id, $3, $4, $5, $6, $7, $8, $9, $10 from profile_edu_word_lessons l where l.lesson_id = $2 and l.uid = $1
+        returning 1)
+    select count(*)::int from added
+$$;
+
+create function profile_edu_word_exam_update(uid uuid, exam_id int, lesson_id int, questions bytea, user_answers bytea,
+    date_created timestamp, date_expires timestamp, status boolean, correct_answers_no int, incorrect_answers_no int,
+    questions_no int) returns integer language sql as $$
+    with changed as (
+        update profile_edu_word_exams e set lesson_id = $3, questions = $4, user_answers = $5, date_created = $6,
+            date_expires = $7, status = $8, correct_answers_no = $9, incorrect_answers_no = $10, questions_no = $11
+        from profile_edu_word_lessons l
+        where e.exam_id = $2 and l.lesson_id = e.lesson_id and l.uid = $1 returning 1)
+    select count(*)::int from changed
+$$;
+
+-- The user's passed exams: exam, lesson, questions, user answers.
+create function profile_edu_word_lesson_exam_getPassedExamDetails(uid uuid)
+    returns table (exam_id int, lesson_id int, questions bytea, user_answers bytea)
+language sql as $$
+    select e.exam_id, e.lesson_id, e.questions, e.user_answers
+    from profile_edu_word_exams e join profile_edu_word_lessons l on l.lesson_id = e.lesson_id
+    where l.uid = $1 and e.status order by e.exam_id
+$$;
+
+-- The result of the user's last answered exam: correct answers, incorrect answers, questions.
+create function profile_edu_word_exam_getLastExamForUser(uid uuid)
+    returns table (correct_answers_no int, incorrect_answers_no int, questions_no int)
+language sql as $$
+    select coalesce(e.correct_answers_no, 0), coalesce(e.incorrect_answers_no, 0), coalesce(e.questions_no, 0)
+    from profile_edu_word_exams e join profile_edu_word_lessons l on l.lesson_id = e.lesson_id
+    where l.uid = $1 and e.status is not null order by e.exam_id desc limit 1
+$$;

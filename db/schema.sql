@@ -314,3 +314,60 @@ create table tajvid_learning_voice (
     file_id uuid not null,
     title text not null
 );
+
+-- Sarf correlations: pairs of sarfs whose meanings make good wrong choices for each other.
+create table words_correlation (
+    id serial primary key,
+    sarf1_id int not null references word_sarfs,
+    sarf2_id int not null references word_sarfs,
+    score int not null                            -- 1: based on the verb, 0: on the noun
+);
+
+-- Lessons of the users: the sarfs learned, then the clauses and verses chosen for them, and the exams
+-- (src/Data/Dal/SqlServer/LessonDal.cs, src/Quran.Data/Dal/SqlServer/ExamDal.cs).
+create table profile_edu_word_lessons (
+    lesson_id serial primary key,
+    uid uuid not null constraint "FK_profile_edu_word_lessons_users" references users (uid),
+    date_started timestamp not null,
+    date_finished timestamp,
+    user_notes text,
+    final_level int,                              -- the level of the next lesson
+    final_step int,
+    clause_correct_no int,
+    clause_questions_no int
+);
+
+create table profile_edu_word_words (
+    lesson_id int not null constraint "FK_profile_edu_word_words_profile_edu_word_lessons"
+        references profile_edu_word_lessons (lesson_id),
+    sarf_id int not null constraint "FK_profile_edu_word_words_word_sarfs" references word_sarfs (sarf_id),
+    primary key (lesson_id, sarf_id)
+);
+
+create table profile_edu_word_clauses (
+    lesson_id int not null constraint "FK_profile_edu_word_clauses_profile_edu_word_lessons"
+        references profile_edu_word_lessons (lesson_id),
+    clause_id int not null constraint "FK_profile_edu_word_clauses_clauses" references clauses (clause_id),
+    primary key (lesson_id, clause_id)
+);
+
+create table profile_edu_word_verses (
+    lesson_id int not null constraint "FK_profile_edu_word_verses_profile_edu_word_lessons"
+        references profile_edu_word_lessons (lesson_id),
+    verse_id int not null constraint "FK_profile_edu_word_verses_verses" references verses (verse_id),
+    primary key (lesson_id, verse_id)
+);
+
+create table profile_edu_word_exams (
+    exam_id serial primary key,
+    lesson_id int not null constraint "FK_profile_edu_word_exams_profile_edu_word_lessons"
+        references profile_edu_word_lessons (lesson_id),
+    questions bytea not null,                     -- the QuestionList with its correct answers, as BinaryFormatter wrote it
+    user_answers bytea,                           -- the AnswerList, once answered
+    date_created timestamp not null,
+    date_expires timestamp not null,
+    status boolean,                               -- null: not answered, true: passed, false: failed
+    correct_answers_no int,
+    incorrect_answers_no int,
+    questions_no int
+);

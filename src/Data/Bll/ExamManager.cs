@@ -67,6 +67,7 @@ namespace Quran.Data.Bll
                 throw new InvalidRequestException("The exam has expired.");
 
             exam.UserAnswers = answers;
+            exam.QuestionsNo = exam.Questions.Count;
             exam.CorrectAnswersNo = AnswerList.CorrectAnswers(answers, exam.Questions.CorrectAnswers);
             exam.IncorrectAnswersNo = AnswerList.IncorrectAnswers(answers, exam.Questions.CorrectAnswers);
             exam.Status = exam.IncorrectAnswersNo <= MAX_INCORR_ANSWERS;

@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.UI;
+using Quran.Api;
+using Quran.Data;
+using Quran.Data.Bll;
+using Xunit;
+using Exam = Quran.Api.Exam;
+
+namespace Quran.Tests
+{
+    /// <summary>
+    /// A learner's path: learning profile, pre-test, lessons, exams and reports.
+    /// </summary>
+    public class LearningTests
+    {
+        private static readonly string NoAnswers = XmlFormatter.Serialize(new AnswerList());
+
+        public LearningTests()
+        {
+            Library.Init();
+        }
+
+        [Fact]
+        public void LearningProfileFollowsTheLearner()
+        {
+            Library.LogInNewUser("secret1");
+            Library.CreateProfile();
+            Api.LearningProfile profile = new Api.LearningProfile();
+            Assert.Equal("NoLessonPreTestNotTaken", profile.GetStatus());
+            Assert.Null(profile.GetLearningProfile().Level);
+            Assert.Equal(0, profile.GetUserFinalLevel());
+
+            FailPreTestTwice();
+            Assert.Equal("NoLessonPreTestTaken", profile.GetStatus());
+            Assert.Equal(1, profile.GetLearningProfile().Level);
+
+            LessonManager lessons = new LessonManager(Authenticator.GetUserId());
+            lessons.CreateNewLesson();
+            Assert.Equal(LearningProfileStatus.AwaitingSarfMatchingResults, profile.GetLearningProfile().Status);
+            int lessonId = (int)lessons.GetLastLessonId();
+            lessons.GetLessonSarfs(lessonId, false);
+            Assert.Equal(2, profile.GetUserFinalLevel());
+        }
+
+        [Fact]
+        public void PreTestMovesUpOnGoodAnswersAndDownOnBadOnes()
+        {
+            Library.LogInNewUser("secret1");
+            Library.CreateProfile();
+            PreTest preTest = new PreTest(Library.AppPath);
+
+            string first = preTest.Proceed2(NoAnswers);
+            Assert.Contains("<Progress>", first);
+            Assert.Contains("FourChoiceQuestion", first);
+
+            QuestionList questions = preTest.Proceed(NoAnswers);
+            Assert.Equal(new[] { 1, -1, -1, 2 }, preTest.GetProgress());
+            Assert.Equal(5, questions.Count);
+            Assert.Equal(5, questions.CorrectAnswers.Count);
+
+            questions = preTest.Proceed(XmlFormatter.Serialize(questions.CorrectAnswers));
+            Assert.Equal(4, preTest.GetProgress().Last());
+            questions = preTest.Proceed(XmlFormatter.Serialize(WrongAnswers(questions)));
+            Assert.Equal(3, preTest.GetProgress().Last());
+            Assert.Null(preTest.Proceed(XmlFormatter.Serialize(questions.CorrectAnswers)));
+
+            Assert.Equal(3, new Api.PersonalProfile(Library.AppPath).Get().InitialLevel);
+            Assert.Throws<InvalidRequestException>(() => new PreTest(Library.AppPath));
+        }
+
+        [Fact]
+        public void PreTestFinishesAtTheLowerBound()
+        {
+            Library.LogInNewUser("secret1");
+            Library.CreateProfile();
+            PreTest preTest = FailPreTestTwice();
+
+            Assert.Equal(new[] { 1, -1, -1, 0 }, preTest.GetProgress());
+            Assert.Equal(1, new Api.PersonalProfile(Library.AppPath).Get().InitialLevel);
+        }
+
+        [Fact]
+        public void ALesson()
+        {
+            int lessonId = LessonAfterStageOne();
+            LessonManager lessons = new LessonManager(Authenticator.GetUserId());
+
+            Lesson lesson = Assert.Single(lessons.GetLessons());
+            Assert.Equal(lessonId, lesson.LessonId);
+            Assert.Equal(2, lesson.FinalLevel);
+            SarfList sarfs = lessons.GetLessonSarfs(lessonId, false);
+            Assert.Equal(Enumerable.Range(1, 10), sarfs.Select(s => s.Rank));
+            Assert.Equal(new int?[] { 70, 30, 70, 30, 70, 30, 70, 30, 70, 30 }, sarfs.Select(s => s.Score));
+
+            ClauseList clauses = lessons.GetLessonClausesWithWords(lessonId);
+            Assert.Equal(new[] { 12, 19, 20, 23, 26, 27, 28, 29, 32, 33 }, clauses.Select(c => c.ClauseId));
+            Assert.Equal(10, lessons.GetLessonClauses(lessonId, false).Count);
+            Clause oneGod = clauses.Single(c => c.ClauseId == 23);
+            Assert.Equal("قل هو الله أحد", oneGod.Text);
+            Assert.Equal(new[] { "گفتن", "او", "خدا", "یگانه" }, oneGod.Words.Select(w => w.Meaning));
+            Assert.Equal(new int?[] { 30, Settings.DefaultSarfScore, 70, Settings.DefaultSarfScore }, oneGod.Words.Select(w => w.ParentSarf.Score));
+
+            Assert.Equal(7, lessons.ProcessClauseAnswers(lessonId, clauses.Select((c, i) => new ClauseMatchingResult(c.ClauseId, i < 7)).ToList(), false));
+
+            VerseList verses = lessons.GetLessonVerses(lessonId);
+            Assert.Equal(10, verses.Count);
+            Assert.Contains(verses, v => v.VerseInf == "112-1" && v.VerseTranslation == "بگو اوست خدای یگانه");
+
+            Assert.Contains(lessons.GetLessonSarfRoles(lessonId), r => r.SarfWord == "رب" && r.TypeOfNoun == "صفت مشبهه");
+            Clause withNahv = lessons.GetClauseWithWordsAndNahvs(lessonId).Single(c => c.ClauseId == 23);
+            Assert.Equal("قل هو الله أحد", withNahv.Text);
+            Assert.Equal(new[] { null, "مبتدا", "خبر", "خبر" }, withNahv.Words.Select(w => w.NahvRole));
+            Assert.Equal(10, new QuranContents().GetClauseWithWordsAndNahvs(lessonId).Count);
+            Assert.Contains(lessons.GetClauseWithWordsAndSarfRoles(lessonId), s => s.SarfWord == "أحد");
+        }
+
+        [Fact]
+        public void StageOneRefusesAnswersThatDoNotMatchTheLesson()
+        {
+            NewLearnerAtLevelOne();
+            LessonManager lessons = new LessonManager(Authenticator.GetUserId());
+            lessons.CreateNewLesson();
+            int lessonId = (int)lessons.GetLastLessonId();
+            SarfList sarfs = lessons.GetLessonSarfs(lessonId, false);
+
+            List<SarfMatchingResult> answers = sarfs.Select(s => new SarfMatchingResult(s.SarfId + 100, true)).ToList();
+            Assert.Throws<InvalidArgumentException>(() => lessons.ProcessStageOne(lessonId, answers, false));
+            Assert.Throws<InvalidRequestException>(() => lessons.ProcessStageOne(lessonId + 1, answers, false));
+            Assert.Equal(LearningProfileStatus.AwaitingSarfMatchingResults, new Api.LearningProfile().GetLearningProfile().Status);
+        }
+
+        [Fact]
+        public void ALessonOfAnotherUserIsRefused()
+        {
+            int lessonId = LessonAfterStageOne();
+
+            Library.LogInNewUser("secret1");
+            LessonManager lessons = new LessonManager(Authenticator.GetUserId());
+            Assert.Throws<InvalidArgumentException>(() => lessons.GetLessonSarfs(lessonId, false));
+            Assert.Throws<InvalidArgumentException>(() => lessons.GetLessonVerses(lessonId));
+            Assert.Throws<InvalidArgumentException>(() => new Exam(Library.AppPath).GetExam(lessonId));
+        }
+
+        [Fact]
+        public void CreateNewLessonNeedsThePreTestOrAPassedExam()
+        {
+            Library.LogInNewUser("secret1");
+            Library.CreateProfile();
+            LessonManager lessons = new LessonManager(Authenticator.GetUserId());
+            Assert.Throws<InvalidRequestException>(() => lessons.CreateNewLesson());
+
+            FailPreTestTwice();
+            lessons.CreateNewLesson();
+            Assert.Throws<InvalidRequestException>(() => lessons.CreateNewLesson());
+            Assert.Single(lessons.GetLessons());
+        }
+
+        [Fact]
+        public void AnExamPassed()
+        {
+            int lessonId = LessonAfterStageOne();
+            Exam exam = new Exam(Library.AppPath);
+
+            QuestionList questions = exam.GetExam(lessonId);
+            Assert.InRange(questions.Count, 15, 17);
+            Assert.Equal(questions.Count, questions.CorrectAnswers.Count);
+            Assert.Equal(questions.Select(q => q.QuestionText), exam.GetExam(lessonId).Select(q => q.QuestionText));
+            Assert.Equal(LearningProfileStatus.ExamNotExpired, new Api.LearningProfile().GetLearningProfile().Status);
+
+            exam.CorrectAnswers(lessonId, XmlFormatter.Serialize(questions.CorrectAnswers));
+            Assert.Equal(LearningProfileStatus.ExamPassed, new Api.LearningProfile().GetLearningProfile().Status);
+            Triplet result = exam.ShowLastExamResult(Authenticator.GetUserId());
+            Assert.Equal(new object[] { questions.Count, 0, questions.Count }, new[] { result.First, result.Second, result.Third });
+
+            ExamResult details = Assert.Single(exam.GetLessonExamsDetails(Authenticator.GetUserId()));
+            Assert.Equal(lessonId, details.LessonId);
+            Assert.Equal(questions.Count, details.Result.Count);
+            Assert.All(details.Result, t => Assert.Equal(t.Second, t.Third));
+            Assert.Throws<InvalidRequestException>(() => exam.CorrectAnswers(lessonId, XmlFormatter.Serialize(questions.CorrectAnswers)));
+        }
+
+        [Fact]
+        public void AnExamFailedIsTakenAgain()
+        {
+            int lessonId = LessonAfterStageOne();
+            Exam exam = new Exam(Library.AppPath);
+            QuestionList questions = exam.GetExam(lessonId);
+
+            AnswerList tooFew = new AnswerList { new FourChoiceAnswer(1) };
+            Assert.Throws<InvalidArgumentException>(() => exam.CorrectAnswers(lessonId, XmlFormatter.Serialize(tooFew)));
+            AnswerList answers = questions.CorrectAnswers;
+            for (int i = 0; i < 3; i++)
+                answers[i] = WrongAnswers(questions)[i];
+            exam.CorrectAnswers(lessonId, XmlFormatter.Serialize(answers));
+
+            Assert.Equal(LearningProfileStatus.ExamFailed, new Api.LearningProfile().GetLearningProfile().Status);
+            Triplet result = exam.ShowLastExamResult(Authenticator.GetUserId());
+            Assert.Equal(3, result.Second);
+            Assert.Empty(exam.GetLessonExamsDetails(Authenticator.GetUserId()));
+            Assert.Throws<InvalidRequestException>(() => new LessonManager(Authenticator.GetUserId()).CreateNewLesson());
+
+            exam.GetExam(lessonId);
+            Assert.Equal(LearningProfileStatus.ExamNotExpired, new Api.LearningProfile().GetLearningProfile().Status);
+        }
+
+        [Fact]
+        public void Reports()
+        {
+            int first = LessonAfterStageOne();
+            string userId = Authenticator.GetUserId().ToString();
+            Exam exam = new Exam(Library.AppPath);
+            QuestionList questions = exam.GetExam(first);
+            exam.CorrectAnswers(first, XmlFormatter.Serialize(questions.CorrectAnswers));
+            LessonManager lessons = new LessonManager(Authenticator.GetUserId());
+            lessons.CreateNewLesson();
+            int second = (int)lessons.GetLastLessonId();
+            Assert.Equal(Enumerable.Range(11, 10), lessons.GetLessonSarfs(second, false).Select(s => s.Rank));
+
+            Reports reports = new Reports();
+            Assert.Equal(new[] { first, second }, reports.GetAllLessons(userId));
+            Assert.Equal(10, reports.GetLessonSarfs(first, false).Count);
+            Assert.Equal(10, reports.GetLessonClauses(first, false).Count);
+            Assert.NotEmpty(reports.GetLessonVerses(first));
+            Assert.Equal(new object[] { first, 10, second, 20 }, reports.GetAllLearnedWordSarfsNoUptoEachLesson(userId).SelectMany(p => new[] { p.First, p.Second }));
+            Assert.Equal(new object[] { 10, 10 }, reports.GetAllLearnedClausesNoUptoEachLesson(userId).Select(p => p.Second));
+            Assert.Equal(reports.GetLessonVerses(first).Count, reports.GetAllLearnedVersesNoUptoEachLesson(userId)[1].Second);
+
+            LessonSummary summary = Assert.Single(reports.GetLessonExamReport(userId));
+            Assert.Equal(first, summary.LessonId);
+            Assert.Equal(2, summary.FinalLevel);
+            Assert.Equal(questions.Count, summary.LastExamCorrects);
+            Assert.Equal(0, summary.LastExamErrors);
+        }
+
+        private static PreTest FailPreTestTwice()
+        {
+            PreTest preTest = new PreTest(Library.AppPath);
+            QuestionList questions = preTest.Proceed(NoAnswers);
+            questions = preTest.Proceed(XmlFormatter.Serialize(WrongAnswers(questions)));
+            Assert.Equal(1, preTest.GetProgress().Last());
+            Assert.Null(preTest.Proceed(XmlFormatter.Serialize(WrongAnswers(questions))));
+            return preTest;
+        }
+
+        private static AnswerList WrongAnswers(QuestionList questions)
+        {
+            AnswerList answers = new AnswerList();
+            foreach (FourChoiceAnswer correct in questions.CorrectAnswers)
+                answers.Add(new FourChoiceAnswer((int)correct.AnswerValue % 4 + 1));
+            return answers;
+        }
+
+        private static void NewLearnerAtLevelOne()
+        {
+            Library.LogInNewUser("secret1");
+            Library.CreateProfile();
+            FailPreTestTwice();
+        }
+
+        /// <summary>
+        /// A new learner's first lesson (level 1) after its sarf matching results: every other sarf matched.
+        /// </summary>
+        private static int LessonAfterStageOne()
+        {
+            NewLearnerAtLevelOne();
+            LessonManager lessons = new LessonManager(Authenticator.GetUserId());
+            lessons.CreateNewLesson();
+            int lessonId = (int)lessons.GetLastLessonId();
+            SarfList sarfs = lessons.GetLessonSarfs(lessonId, false);
+            lessons.ProcessStageOne(lessonId, sarfs.Select((s, i) => new SarfMatchingResult(s.SarfId, i % 2 == 0)).ToList(), false);
+            return lessonId;
+        }
+    }
+}
