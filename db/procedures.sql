@@ -813,3 +813,43 @@ language sql as $$
     from profile_edu_word_exams e join profile_edu_word_lessons l on l.lesson_id = e.lesson_id
     where l.uid = $1 and e.status is not null order by e.exam_id desc limit 1
 $$;
+
+-- Search ----------------------------------------------------------------------------------------------------------------
+
+-- Arabic text as a Persian keyboard types it (also used by db/Indexer for the search indexes).
+create function persian_chars(text text) returns text language sql immutable as $$
+    select translate($1, 'يكى', 'یکی')
+$$;
+
+-- The words of the Quran whose sarf has the root (its letters, with or without spaces), in Persian characters.
+create function words_root_getRelatedWordsForStringRoot(root text) returns table (word text) language sql as $$
+    select distinct persian_chars(w.text) from words w join word_sarfs s on s.sarf_id = w.sarf_id
+    where replace(s.root, ' ', '') = replace($1, ' ', '') order by 1
+$$;
+
+-- The words of the Quran that match one of the space-separated words: by their text (search_type 0), the root of their
+-- sarf (1) or their meaning (2); type (1 اسم, 2 فعل, 3 حرف), gender (1 مذکر, 2 مونث) and adad (1 مفرد, 2 مثنی, 3 جمع)
+-- filter by the sarf role of the word and subject_id by the subjects of its verse; 0 does not filter.
+-- Rows: word, verse, subject (-1 when not filtered), subject name, verse text, verse inf, word text, type, gender, adad.
+create function words_search(words text, search_type int, type int, gender int, adad int, subject_id int)
+    returns table (id int, verse_id int, subject_id int, subject_name text, verse_text text, verse_inf text, word text,
+        type text, gender text, adad text)
+language sql as $$
+    select w.id, v.verse_id, coalesce(sub.subject_id, -1), coalesce(sub.name, '-1'), v.text, v.verse_inf, w.text,
+        coalesce(r.type_of_word, ''), coalesce(r.gender_of_word, ''), coalesce(r.adad_of_word, '')
+    from words w
+        join verses v on v.verse_id = w.verse_id
+        join word_sarfs s on s.sarf_id = w.sarf_id
+        join meanings m on m.meaning_id = w.meaning_id
+        left join words_sarf_roles r on r.word_id = w.word_id
+        left join subjects sub on sub.subject_id = $6
+    where exists (select 1 from unnest(string_to_array($1, ' ')) q (item) where q.item <> '' and case $2
+                      when 0 then persian_chars(w.text) = persian_chars(q.item)
+                      when 1 then replace(s.root, ' ', '') = q.item
+                      when 2 then m.meaning like '%' || q.item || '%' end)
+        and ($3 = 0 or r.type_of_word = (array['اسم', 'فعل', 'حرف'])[$3])
+        and ($4 = 0 or r.gender_of_word = (array['مذکر', 'مونث'])[$4])
+        and ($5 = 0 or r.adad_of_word = (array['مفرد', 'مثنی', 'جمع'])[$5])
+        and ($6 = 0 or exists (select 1 from verse_subject_relations vs where vs.verse_id = v.verse_id and vs.subject_id = $6))
+    order by w.id
+$$;

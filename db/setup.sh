@@ -1,11 +1,13 @@
 #!/usr/bin/env bash
 # Sets up what the library needs, run as root from anywhere: Mono and PostgreSQL (installed when missing), a scratch
 # PostgreSQL cluster in $QURAN_PG_DIR (/tmp/quran-pg) with db/*.sql loaded, and the SQL Server stand-in (stubs/SqlServer)
-# in front of it on 127.0.0.1:$QURAN_SQL_PORT (14333). Running it again stops what the previous run started and starts afresh.
+# in front of it on 127.0.0.1:$QURAN_SQL_PORT (14333), and the search indexes in each application folder given as an argument
+# ($QURAN_APP_DIR, /tmp/quran-app/, by default). Running it again stops what the previous run started and starts afresh.
 set -euo pipefail
 root=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 dir=${QURAN_PG_DIR:-/tmp/quran-pg}
 sqlport=${QURAN_SQL_PORT:-14333}
+[ $# -gt 0 ] || set -- "${QURAN_APP_DIR:-/tmp/quran-app/}"
 up() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 
 missing=""
@@ -36,7 +38,10 @@ for f in schema procedures data; do
     if [ -f "$root/db/$f.sql" ]; then psql -d quran -f "$root/db/$f.sql" >/dev/null; fi
 done
 
-# --- search indexes: a later step builds the Lucene indexes here ---
+# the search indexes
+dotnet build "$root/db/Indexer" -c Release -nologo -v q >"$dir/build.log" 2>&1 || { cat "$dir/build.log" >&2; exit 1; }
+for app in "$@"; do mkdir -p "$app"; done
+dotnet "$root/db/Indexer/bin/Release/net10.0/Indexer.dll" "Host=127.0.0.1;Port=$pgport;Database=quran;Username=postgres" "$@"
 
 # the SQL Server stand-in
 dotnet build "$root/stubs/SqlServer" -c Release -nologo -v q >"$dir/build.log" 2>&1 || { cat "$dir/build.log" >&2; exit 1; }

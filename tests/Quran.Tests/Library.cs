@@ -20,8 +20,7 @@ namespace Quran.Tests
         static Library()
         {
             string scratch = Path.Combine(Path.GetTempPath(), "quran-tests");
-            AppPath = Path.Combine(scratch, "app");
-            Directory.CreateDirectory(AppPath);
+            AppPath = Environment.GetEnvironmentVariable("QURAN_APP_DIR") ?? "/tmp/quran-app/";
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(scratch, "config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(scratch, "data"));
             // Mono's settings provider reads the config of the entry assembly, which a test domain lacks;
@@ -35,7 +34,7 @@ namespace Quran.Tests
         public static string ConnectionString { get; private set; }
 
         /// <summary>
-        /// The application folder that the Api classes take as appPath.
+        /// The application folder that the Api classes take as appPath, where db/setup.sh writes the search indexes.
         /// </summary>
         public static string AppPath { get; private set; }
 
