@@ -179,6 +179,13 @@ namespace Quran.Tests
             Assert.Equal(questions.Count, details.Result.Count);
             Assert.All(details.Result, t => Assert.Equal(t.Second, t.Third));
             Assert.Throws<InvalidRequestException>(() => exam.CorrectAnswers(lessonId, XmlFormatter.Serialize(questions.CorrectAnswers)));
+
+            int second = NextLessonAfterStageOne();
+            QuestionList secondQuestions = exam.GetExam(second);
+            exam.CorrectAnswers(second, XmlFormatter.Serialize(secondQuestions.CorrectAnswers));
+            ExamResultList both = exam.GetLessonExamsDetails(Authenticator.GetUserId());
+            Assert.Equal(new[] { lessonId, second }, both.Select(r => r.LessonId));
+            Assert.Equal(new[] { questions.Count, secondQuestions.Count }, both.Select(r => r.Result.Count));
         }
 
         [Fact]
@@ -265,6 +272,11 @@ namespace Quran.Tests
         private static int LessonAfterStageOne()
         {
             NewLearnerAtLevelOne();
+            return NextLessonAfterStageOne();
+        }
+
+        private static int NextLessonAfterStageOne()
+        {
             LessonManager lessons = new LessonManager(Authenticator.GetUserId());
             lessons.CreateNewLesson();
             int lessonId = (int)lessons.GetLastLessonId();

@@ -163,7 +163,6 @@ namespace Quran.Data.Dal.SqlServer
             cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
 
             ExamResultList examResultList = new ExamResultList();
-            List<Triplet> triplets = new List<Triplet>();
             MyTripletList mytriplet = new MyTripletList() ;
             QuestionList questionList;
             AnswerList answerList=null;
@@ -181,6 +180,7 @@ namespace Quran.Data.Dal.SqlServer
                         answerList = DeserializeAnswers((byte[])dr[3]);
 
                         int ID =(int) dr[1];
+                        List<Triplet> triplets = new List<Triplet>();
 
                         int counter = 0;
                         
