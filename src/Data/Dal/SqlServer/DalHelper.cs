@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
@@ -75,6 +76,14 @@ namespace Quran.Data.Dal.SqlServer
             {
                 cmd.Connection.Close();
             }
+        }
+
+        /// <summary>
+        /// The row a single-object reader keeps: the last one, or null when there is none.
+        /// </summary>
+        public static T Last<T>(List<T> rows) where T : class
+        {
+            return rows.Count == 0 ? null : rows[rows.Count - 1];
         }
 
         /// <summary>

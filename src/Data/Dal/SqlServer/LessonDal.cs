@@ -68,10 +68,7 @@ namespace Quran.Data.Dal.SqlServer
 
         public int AddLessonSarfs(int lessonId, SarfList sarfs)
         {
-            List<int> ids = new List<int>();
-            foreach (Sarf sarf in sarfs)
-                ids.Add(sarf.SarfId);
-            return AddLessonItems("profile_edu_word_words_add", "@sarf_id", lessonId, ids);
+            return AddLessonItems("profile_edu_word_words_add", "@sarf_id", lessonId, sarfs.ConvertAll(s => s.SarfId));
         }
 
         /// <summary>
@@ -119,10 +116,7 @@ namespace Quran.Data.Dal.SqlServer
         /// </summary>
         public int AddLessonClauses(int lessonId, ClauseList clauses, SqlConnection connection, SqlTransaction trans)
         {
-            List<int> ids = new List<int>();
-            foreach (Clause clause in clauses)
-                ids.Add(clause.ClauseId);
-            return AddLessonItems("profile_edu_word_clauses_add", "@clause_id", lessonId, ids, connection, trans);
+            return AddLessonItems("profile_edu_word_clauses_add", "@clause_id", lessonId, clauses.ConvertAll(c => c.ClauseId), connection, trans);
         }
 
         public int AddLessonClauses(int lessonId, List<int> clauseIds)
@@ -141,10 +135,7 @@ namespace Quran.Data.Dal.SqlServer
 
         public int AddLessonVerses(int lessonId, VerseList verses)
         {
-            List<int> ids = new List<int>();
-            foreach (Verse verse in verses)
-                ids.Add(verse.VerseId);
-            return AddLessonItems("profile_edu_word_verses_add", "@verse_id", lessonId, ids);
+            return AddLessonItems("profile_edu_word_verses_add", "@verse_id", lessonId, verses.ConvertAll(v => v.VerseId));
         }
 
         public int AddLessonVerses(int lessonId, List<int> verseIds)

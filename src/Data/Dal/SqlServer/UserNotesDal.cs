@@ -52,7 +52,7 @@ namespace Quran.Data.Dal.SqlServer
         public UserNotes GetNoteByNoteId(int noteId)
         {
             UserNoteList notes = ReadNotes(DalHelper.StoredProcedure("user_notes_get", connection, "@note_id", noteId));
-            return notes.Count == 0 ? null : notes[notes.Count - 1];
+            return DalHelper.Last(notes);
         }
 
         public int DeleteOneNote(int noteId)

@@ -23,7 +23,7 @@ namespace Quran.Data.Dal.SqlServer
         {
             VerseFileList files = ReadFiles(FileCommand("verse_files_get", "@verse_id", verseId, ghariId, type),
                 r => new VerseFile((Guid)r[0], (int)r[1], ReadGhari(r), (FileType)(int)r[4]), new VerseFileList());
-            return files.Count == 0 ? null : files[files.Count - 1];
+            return DalHelper.Last(files);
         }
 
         public VerseFileList Get(int verseId, FileType type)
@@ -35,7 +35,7 @@ namespace Quran.Data.Dal.SqlServer
         public ChapterFiles GetChapterFileForGhari(int chapterId, int ghariId, FileType type)
         {
             ChapterFileList files = ReadChapterFiles(FileCommand("chapter_files_get", "@chapter_id", chapterId, ghariId, type));
-            return files.Count == 0 ? null : files[files.Count - 1];
+            return DalHelper.Last(files);
         }
 
         public ChapterFileList GetAllChapterFilesForChapter(int chapterId, FileType type)
@@ -46,7 +46,7 @@ namespace Quran.Data.Dal.SqlServer
         public JozaFiles GetJozaFileForGhari(int jozaId, int ghariId, FileType type)
         {
             JozaFileList files = ReadJozaFiles(FileCommand("joza_files_get", "@joza_id", jozaId, ghariId, type));
-            return files.Count == 0 ? null : files[files.Count - 1];
+            return DalHelper.Last(files);
         }
 
         public JozaFileList GetJozaFileForAllJoza(int jozaId, FileType type)
