@@ -20,17 +20,43 @@ namespace Quran.Data.Dal.SqlServer
 
         public int CreateNewLesson(Lesson lesson)
         {
-            SqlCommand cmd = DalHelper.StoredProcedure("profile_edu_word_lessons_create", connection, "@uid", lesson.UserId);
+            SqlCommand cmd = new SqlCommand("profile_edu_word_lessons_create", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(lesson.UserId);
             cmd.Parameters.Add("@date_started", SqlDbType.DateTime).Value = new SqlDateTime(lesson.DateStarted);
-            return DalHelper.Execute(cmd);
+            try
+            {
+                connection.Open();
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         public LessonList GetLessonList(Guid userId)
         {
             LessonList lessons = new LessonList();
-            DalHelper.Read(DalHelper.StoredProcedure("profile_edu_word_lessons_getForUser", connection, "@uid", userId),
-                reader => lessons.Add(new Lesson((int)reader[0], (Guid)reader[1], (DateTime)reader[2], TypeConverter.GetNullableDateTime(reader[3]),
-                    TypeConverter.GetNullableString(reader[4]), TypeConverter.GetNullableInt(reader[5]), TypeConverter.GetNullableInt(reader[6]))));
+            SqlCommand cmd = new SqlCommand("profile_edu_word_lessons_getForUser", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        lessons.Add(new Lesson((int)reader[0], (Guid)reader[1], (DateTime)reader[2], TypeConverter.GetNullableDateTime(reader[3]),
+                            TypeConverter.GetNullableString(reader[4]), TypeConverter.GetNullableInt(reader[5]), TypeConverter.GetNullableInt(reader[6])));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return lessons;
         }
 
@@ -39,23 +65,57 @@ namespace Quran.Data.Dal.SqlServer
         /// </summary>
         public int? GetLastLessonId(Guid userId)
         {
-            return (int?)DalHelper.Scalar(DalHelper.StoredProcedure("profile_edu_word_lessons_getLastId", connection, "@uid", userId));
+            SqlCommand cmd = new SqlCommand("profile_edu_word_lessons_getLastId", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
+            try
+            {
+                connection.Open();
+                object lastId = cmd.ExecuteScalar();
+                if (lastId == DBNull.Value)
+                    return null;
+                return (int?)lastId;
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         public int SetLessonLevel(Guid userId, int lessonId, int finalLevel)
         {
-            SqlCommand cmd = DalHelper.StoredProcedure("profile_edu_word_lessons_setFinalLevel", connection, "@uid", userId);
+            SqlCommand cmd = new SqlCommand("profile_edu_word_lessons_setFinalLevel", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
             cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
             cmd.Parameters.Add("@final_level", SqlDbType.Int).Value = new SqlInt32(finalLevel);
-            return DalHelper.Execute(cmd);
+            try
+            {
+                connection.Open();
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         public int SetLessonClauseScore(int lessonId, int correctCount, int totalCount)
         {
-            SqlCommand cmd = DalHelper.StoredProcedure("profile_edu_word_lessons_setClauseScore", connection, "@lesson_id", lessonId);
+            SqlCommand cmd = new SqlCommand("profile_edu_word_lessons_setClauseScore", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
             cmd.Parameters.Add("@correct_no", SqlDbType.Int).Value = new SqlInt32(correctCount);
             cmd.Parameters.Add("@total_no", SqlDbType.Int).Value = new SqlInt32(totalCount);
-            return DalHelper.Execute(cmd);
+            try
+            {
+                connection.Open();
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         /// <summary>
@@ -63,12 +123,53 @@ namespace Quran.Data.Dal.SqlServer
         /// </summary>
         public SarfList GetLessonSarfs(int lessonId, bool readUncommitted)
         {
-            return ReadSarfs(ReadCommand("profile_edu_word_words_getLessonSarfs", lessonId, readUncommitted));
+            SarfList sarfs = new SarfList();
+            SqlCommand cmd = new SqlCommand("profile_edu_word_words_getLessonSarfs", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+            cmd.Parameters.Add("@read_uncommitted", SqlDbType.Bit).Value = new SqlBoolean(readUncommitted);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        sarfs.Add(new Sarf((int)reader[0], (string)reader[1], (int)reader[2], (bool)reader[3], (string)reader[4], (string)reader[5],
+                            (int)reader[6], TypeConverter.GetNullableInt(reader[7])));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return sarfs;
         }
 
+        /// <summary>
+        /// Adds each sarf to the lesson with one call of the procedure; returns the number of rows added.
+        /// </summary>
         public int AddLessonSarfs(int lessonId, SarfList sarfs)
         {
-            return AddLessonItems("profile_edu_word_words_add", "@sarf_id", lessonId, sarfs.ConvertAll(s => s.SarfId));
+            int added = 0;
+            try
+            {
+                connection.Open();
+                foreach (Sarf sarf in sarfs)
+                {
+                    SqlCommand cmd = new SqlCommand("profile_edu_word_words_add", connection);
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+                    cmd.Parameters.Add("@sarf_id", SqlDbType.Int).Value = new SqlInt32(sarf.SarfId);
+                    added += cmd.ExecuteNonQuery();
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return added;
         }
 
         /// <summary>
@@ -77,8 +178,25 @@ namespace Quran.Data.Dal.SqlServer
         public ClauseList GetLessonClauses(int lessonId, bool readUncommitted)
         {
             ClauseList clauses = new ClauseList();
-            DalHelper.Read(ReadCommand("profile_edu_word_clauses_getLessonClauses", lessonId, readUncommitted),
-                reader => clauses.Add(new Clause((int)reader[0], (string)reader[1], (string)reader[2], null)));
+            SqlCommand cmd = new SqlCommand("profile_edu_word_clauses_getLessonClauses", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+            cmd.Parameters.Add("@read_uncommitted", SqlDbType.Bit).Value = new SqlBoolean(readUncommitted);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        clauses.Add(new Clause((int)reader[0], (string)reader[1], (string)reader[2], null));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return clauses;
         }
 
@@ -89,12 +207,28 @@ namespace Quran.Data.Dal.SqlServer
         public ClauseList GetLessonClausesWithWords(int lessonId)
         {
             ClauseList clauses = new ClauseList();
-            DalHelper.Read(DalHelper.StoredProcedure("profile_edu_word_clauses_getLessonClausesWithWords", connection, "@lesson_id", lessonId), reader =>
+            SqlCommand cmd = new SqlCommand("profile_edu_word_clauses_getLessonClausesWithWords", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+            try
             {
-                if (clauses.Count == 0 || clauses[clauses.Count - 1].ClauseId != (int)reader[0])
-                    clauses.Add(new Clause((int)reader[0], (string)reader[1], (string)reader[2], new WordList()));
-                clauses[clauses.Count - 1].Words.Add(new Word((int)reader[3], (string)reader[5], (string)reader[4], DalHelper.ReadSarf(reader, 7), (int)reader[6]));
-            });
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        if (clauses.Count == 0 || clauses[clauses.Count - 1].ClauseId != (int)reader[0])
+                            clauses.Add(new Clause((int)reader[0], (string)reader[1], (string)reader[2], new WordList()));
+                        clauses[clauses.Count - 1].Words.Add(new Word((int)reader[3], (string)reader[5], (string)reader[4],
+                            new Sarf((int)reader[7], (string)reader[8], (int)reader[9], (bool)reader[10], (string)reader[11], (string)reader[12],
+                                (int)reader[13], TypeConverter.GetNullableInt(reader[14])), (int)reader[6]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return clauses;
         }
 
@@ -108,39 +242,135 @@ namespace Quran.Data.Dal.SqlServer
         /// </summary>
         public SarfList GetClauseWithWordsAndSarfRoles(int lessonId)
         {
-            return ReadSarfs(DalHelper.StoredProcedure("profile_edu_word_clauses_getWordSarfs", connection, "@lesson_id", lessonId));
+            SarfList sarfs = new SarfList();
+            SqlCommand cmd = new SqlCommand("profile_edu_word_clauses_getWordSarfs", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        sarfs.Add(new Sarf((int)reader[0], (string)reader[1], (int)reader[2], (bool)reader[3], (string)reader[4], (string)reader[5],
+                            (int)reader[6], TypeConverter.GetNullableInt(reader[7])));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return sarfs;
         }
 
         /// <summary>
-        /// Adds the clauses on the caller's connection, inside its transaction.
+        /// Adds the clauses on the caller's connection, inside its transaction; returns the number of rows added.
         /// </summary>
         public int AddLessonClauses(int lessonId, ClauseList clauses, SqlConnection connection, SqlTransaction trans)
         {
-            return AddLessonItems("profile_edu_word_clauses_add", "@clause_id", lessonId, clauses.ConvertAll(c => c.ClauseId), connection, trans);
+            int added = 0;
+            foreach (Clause clause in clauses)
+            {
+                SqlCommand cmd = new SqlCommand("profile_edu_word_clauses_add", connection, trans);
+                cmd.CommandType = CommandType.StoredProcedure;
+                cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+                cmd.Parameters.Add("@clause_id", SqlDbType.Int).Value = new SqlInt32(clause.ClauseId);
+                added += cmd.ExecuteNonQuery();
+            }
+            return added;
         }
 
         public int AddLessonClauses(int lessonId, List<int> clauseIds)
         {
-            return AddLessonItems("profile_edu_word_clauses_add", "@clause_id", lessonId, clauseIds);
+            int added = 0;
+            try
+            {
+                connection.Open();
+                foreach (int clauseId in clauseIds)
+                {
+                    SqlCommand cmd = new SqlCommand("profile_edu_word_clauses_add", connection);
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+                    cmd.Parameters.Add("@clause_id", SqlDbType.Int).Value = new SqlInt32(clauseId);
+                    added += cmd.ExecuteNonQuery();
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return added;
         }
 
         public VerseList GetLessonVerses(int lessonId)
         {
             VerseList verses = new VerseList();
-            DalHelper.Read(DalHelper.StoredProcedure("profile_edu_word_verses_getLessonVerses", connection, "@lesson_id", lessonId),
-                reader => verses.Add(new Verse((int)reader[0], (int)reader[1], (int)reader[2], (int)reader[3], (string)reader[4],
-                    (string)reader[5], (string)reader[6])));
+            SqlCommand cmd = new SqlCommand("profile_edu_word_verses_getLessonVerses", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        verses.Add(new Verse((int)reader[0], (int)reader[1], (int)reader[2], (int)reader[3], (string)reader[4],
+                            (string)reader[5], (string)reader[6]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return verses;
         }
 
         public int AddLessonVerses(int lessonId, VerseList verses)
         {
-            return AddLessonItems("profile_edu_word_verses_add", "@verse_id", lessonId, verses.ConvertAll(v => v.VerseId));
+            int added = 0;
+            try
+            {
+                connection.Open();
+                foreach (Verse verse in verses)
+                {
+                    SqlCommand cmd = new SqlCommand("profile_edu_word_verses_add", connection);
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+                    cmd.Parameters.Add("@verse_id", SqlDbType.Int).Value = new SqlInt32(verse.VerseId);
+                    added += cmd.ExecuteNonQuery();
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return added;
         }
 
         public int AddLessonVerses(int lessonId, List<int> verseIds)
         {
-            return AddLessonItems("profile_edu_word_verses_add", "@verse_id", lessonId, verseIds);
+            int added = 0;
+            try
+            {
+                connection.Open();
+                foreach (int verseId in verseIds)
+                {
+                    SqlCommand cmd = new SqlCommand("profile_edu_word_verses_add", connection);
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+                    cmd.Parameters.Add("@verse_id", SqlDbType.Int).Value = new SqlInt32(verseId);
+                    added += cmd.ExecuteNonQuery();
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return added;
         }
 
         /// <summary>
@@ -149,62 +379,51 @@ namespace Quran.Data.Dal.SqlServer
         public SarfRoleList GetLessonSarfRoles(int lessonId)
         {
             SarfRoleList roles = new SarfRoleList();
-            DalHelper.Read(DalHelper.StoredProcedure("words_sarf_roles_getLessonSarfRoles", connection, "@lesson_id", lessonId),
-                reader => roles.Add(new SarfRole((string)reader[2], (string)reader[3], (string)reader[4], (string)reader[8], (string)reader[5],
-                    (string)reader[6], (string)reader[7], (string)reader[9], TypeConverter.GetNullableBool(reader[11]), TypeConverter.GetNullableBool(reader[12]))));
+            SqlCommand cmd = new SqlCommand("words_sarf_roles_getLessonSarfRoles", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        roles.Add(new SarfRole((string)reader[2], (string)reader[3], (string)reader[4], (string)reader[8], (string)reader[5],
+                            (string)reader[6], (string)reader[7], (string)reader[9], TypeConverter.GetNullableBool(reader[11]),
+                            TypeConverter.GetNullableBool(reader[12])));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return roles;
         }
 
         public NahvGroup GetNahvGroup(int groupId)
         {
             NahvList nahvs = new NahvList();
-            DalHelper.Read(DalHelper.StoredProcedure("nahv_groups_get", connection, "@group_id", groupId),
-                reader => nahvs.Add(new Nahv((int)reader[0], (string)reader[1])));
-            return new NahvGroup(groupId, nahvs);
-        }
-
-        private SqlCommand ReadCommand(string procedure, int lessonId, bool readUncommitted)
-        {
-            SqlCommand cmd = DalHelper.StoredProcedure(procedure, connection, "@lesson_id", lessonId);
-            cmd.Parameters.Add("@read_uncommitted", SqlDbType.Bit).Value = new SqlBoolean(readUncommitted);
-            return cmd;
-        }
-
-        private SarfList ReadSarfs(SqlCommand cmd)
-        {
-            SarfList sarfs = new SarfList();
-            DalHelper.Read(cmd, reader => sarfs.Add(DalHelper.ReadSarf(reader, 0)));
-            return sarfs;
-        }
-
-        private int AddLessonItems(string procedure, string idParam, int lessonId, List<int> ids)
-        {
+            SqlCommand cmd = new SqlCommand("nahv_groups_get", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@group_id", SqlDbType.Int).Value = new SqlInt32(groupId);
             try
             {
                 connection.Open();
-                return AddLessonItems(procedure, idParam, lessonId, ids, connection, null);
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        nahvs.Add(new Nahv((int)reader[0], (string)reader[1]));
+                    }
+                }
             }
             finally
             {
                 connection.Close();
             }
-        }
-
-        /// <summary>
-        /// Adds each item to the lesson with one call of the procedure; returns the number of rows added.
-        /// </summary>
-        private int AddLessonItems(string procedure, string idParam, int lessonId, List<int> ids, SqlConnection connection, SqlTransaction trans)
-        {
-            int added = 0;
-            foreach (int id in ids)
-            {
-                SqlCommand cmd = new SqlCommand(procedure, connection, trans);
-                cmd.CommandType = CommandType.StoredProcedure;
-                cmd.Parameters.Add("@lesson_id", SqlDbType.Int).Value = new SqlInt32(lessonId);
-                cmd.Parameters.Add(idParam, SqlDbType.Int).Value = new SqlInt32(id);
-                added += cmd.ExecuteNonQuery();
-            }
-            return added;
+            return new NahvGroup(groupId, nahvs);
         }
     }
 }
