@@ -21,9 +21,25 @@ namespace Quran.Data.Dal.SqlServer
         public Nahv GetNahvRoleForClauseWords(int clauseId, int wordId)
         {
             Nahv nahv = null;
-            SqlCommand cmd = DalHelper.StoredProcedure("words_nahv_roles_getForClauseWord", connection, "@clause_id", clauseId);
+            SqlCommand cmd = new SqlCommand("words_nahv_roles_getForClauseWord", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@clause_id", SqlDbType.Int).Value = new SqlInt32(clauseId);
             cmd.Parameters.Add("@word_id", SqlDbType.Int).Value = new SqlInt32(wordId);
-            DalHelper.Read(cmd, reader => nahv = new Nahv((int)reader[0], (string)reader[1]));
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        nahv = new Nahv((int)reader[0], (string)reader[1]);
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return nahv;
         }
 
@@ -33,8 +49,24 @@ namespace Quran.Data.Dal.SqlServer
         public List<Pair> GetTabloidItemForWordNahvRoles(int wordNahvRolesId)
         {
             List<Pair> items = new List<Pair>();
-            DalHelper.Read(DalHelper.StoredProcedure("words_nahv_roles_getTabloidItems", connection, "@id", wordNahvRolesId),
-                reader => items.Add(new Pair((int)reader[0], (string)reader[1])));
+            SqlCommand cmd = new SqlCommand("words_nahv_roles_getTabloidItems", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@id", SqlDbType.Int).Value = new SqlInt32(wordNahvRolesId);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        items.Add(new Pair((int)reader[0], (string)reader[1]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return items;
         }
     }

@@ -18,7 +18,8 @@ namespace Quran.Data.Dal.SqlServer
         /// </summary>
         public SearchList SearchWords(string paramList, int searchType, int type, int gender, int adad, int subjectId)
         {
-            SqlCommand cmd = DalHelper.StoredProcedure("words_search", connection);
+            SqlCommand cmd = new SqlCommand("words_search", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@words", SqlDbType.NVarChar).Value = new SqlString(paramList);
             cmd.Parameters.Add("@search_type", SqlDbType.Int).Value = new SqlInt32(searchType);
             cmd.Parameters.Add("@type", SqlDbType.Int).Value = new SqlInt32(type);
@@ -27,8 +28,22 @@ namespace Quran.Data.Dal.SqlServer
             cmd.Parameters.Add("@subject_id", SqlDbType.Int).Value = new SqlInt32(subjectId);
 
             SearchList results = new SearchList();
-            DalHelper.Read(cmd, reader => results.Add(new WordSubjectsSearch((int)reader[0], (int)reader[1], (int)reader[2], (string)reader[3],
-                (string)reader[4], (string)reader[5], (string)reader[6], (string)reader[7], (string)reader[8], (string)reader[9])));
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        results.Add(new WordSubjectsSearch((int)reader[0], (int)reader[1], (int)reader[2], (string)reader[3],
+                            (string)reader[4], (string)reader[5], (string)reader[6], (string)reader[7], (string)reader[8], (string)reader[9]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return results;
         }
     }
