@@ -17,33 +17,92 @@ namespace Quran.Data.Dal.SqlServer
 
         public int Create(UserNotes note)
         {
-            SqlCommand cmd = DalHelper.StoredProcedure("user_notes_create", connection, "@uid", note.UserId);
+            SqlCommand cmd = new SqlCommand("user_notes_create", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(note.UserId);
             cmd.Parameters.Add("@text", SqlDbType.NVarChar).Value = new SqlString(note.Text);
             cmd.Parameters.Add("@location", SqlDbType.NVarChar).Value = new SqlString(note.Location);
             cmd.Parameters.Add("@note_time", SqlDbType.DateTime).Value = new SqlDateTime(note.NoteTime);
             cmd.Parameters.Add("@type", SqlDbType.NVarChar).Value = new SqlString(note.type);
-            return DalHelper.Execute(cmd);
+            try
+            {
+                connection.Open();
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         public int Update(UserNotes note)
         {
-            SqlCommand cmd = DalHelper.StoredProcedure("user_notes_update", connection, "@note_id", note.NoteId);
+            SqlCommand cmd = new SqlCommand("user_notes_update", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@note_id", SqlDbType.Int).Value = new SqlInt32(note.NoteId);
             cmd.Parameters.Add("@text", SqlDbType.NVarChar).Value = new SqlString(note.Text);
             cmd.Parameters.Add("@note_time", SqlDbType.DateTime).Value = new SqlDateTime(note.NoteTime);
             cmd.Parameters.Add("@type", SqlDbType.NVarChar).Value = new SqlString(note.type);
-            return DalHelper.Execute(cmd);
+            try
+            {
+                connection.Open();
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         public UserNoteList GetAllNotes(Guid userId)
         {
-            return ReadNotes(DalHelper.StoredProcedure("user_notes_getAll", connection, "@uid", userId));
+            UserNoteList notes = new UserNoteList();
+            SqlCommand cmd = new SqlCommand("user_notes_getAll", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        notes.Add(new UserNotes((Guid)reader[1], (int)reader[0], (string)reader[2], (string)reader[3], (DateTime)reader[4],
+                            TypeConverter.GetNullableString(reader[5])));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return notes;
         }
 
         public UserNoteList GetNotesByLocation(Guid userId, string location)
         {
-            SqlCommand cmd = DalHelper.StoredProcedure("user_notes_getByLocation", connection, "@uid", userId);
+            UserNoteList notes = new UserNoteList();
+            SqlCommand cmd = new SqlCommand("user_notes_getByLocation", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
             cmd.Parameters.Add("@location", SqlDbType.NVarChar).Value = new SqlString(location);
-            return ReadNotes(cmd);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        notes.Add(new UserNotes((Guid)reader[1], (int)reader[0], (string)reader[2], (string)reader[3], (DateTime)reader[4],
+                            TypeConverter.GetNullableString(reader[5])));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return notes;
         }
 
         /// <summary>
@@ -51,25 +110,76 @@ namespace Quran.Data.Dal.SqlServer
         /// </summary>
         public UserNotes GetNoteByNoteId(int noteId)
         {
-            UserNoteList notes = ReadNotes(DalHelper.StoredProcedure("user_notes_get", connection, "@note_id", noteId));
-            return DalHelper.Last(notes);
+            UserNotes note = null;
+            SqlCommand cmd = new SqlCommand("user_notes_get", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@note_id", SqlDbType.Int).Value = new SqlInt32(noteId);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        note = new UserNotes((Guid)reader[1], (int)reader[0], (string)reader[2], (string)reader[3], (DateTime)reader[4],
+                            TypeConverter.GetNullableString(reader[5]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return note;
         }
 
         public int DeleteOneNote(int noteId)
         {
-            return DalHelper.Execute(DalHelper.StoredProcedure("user_notes_delete", connection, "@note_id", noteId));
+            SqlCommand cmd = new SqlCommand("user_notes_delete", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@note_id", SqlDbType.Int).Value = new SqlInt32(noteId);
+            try
+            {
+                connection.Open();
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         public int DeleteAllLocationNotes(Guid userId, string location)
         {
-            SqlCommand cmd = DalHelper.StoredProcedure("user_notes_deleteByLocation", connection, "@uid", userId);
+            SqlCommand cmd = new SqlCommand("user_notes_deleteByLocation", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
             cmd.Parameters.Add("@location", SqlDbType.NVarChar).Value = new SqlString(location);
-            return DalHelper.Execute(cmd);
+            try
+            {
+                connection.Open();
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         public int DeleteAllNotes(Guid userId)
         {
-            return DalHelper.Execute(DalHelper.StoredProcedure("user_notes_deleteAll", connection, "@uid", userId));
+            SqlCommand cmd = new SqlCommand("user_notes_deleteAll", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
+            try
+            {
+                connection.Open();
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         /// <summary>
@@ -77,11 +187,30 @@ namespace Quran.Data.Dal.SqlServer
         /// </summary>
         public UserNoteList Search(Guid userId, string text, string type, string location)
         {
-            SqlCommand cmd = DalHelper.StoredProcedure("user_notes_search", connection, "@uid", userId);
+            UserNoteList notes = new UserNoteList();
+            SqlCommand cmd = new SqlCommand("user_notes_search", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
             cmd.Parameters.Add("@text", SqlDbType.NVarChar).Value = new SqlString(text);
             cmd.Parameters.Add("@type", SqlDbType.NVarChar).Value = new SqlString(type);
             cmd.Parameters.Add("@location", SqlDbType.NVarChar).Value = new SqlString(location);
-            return ReadNotes(cmd);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        notes.Add(new UserNotes((Guid)reader[1], (int)reader[0], (string)reader[2], (string)reader[3], (DateTime)reader[4],
+                            TypeConverter.GetNullableString(reader[5])));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return notes;
         }
 
         /// <summary>
@@ -90,16 +219,24 @@ namespace Quran.Data.Dal.SqlServer
         public List<string> GetNoteLocations()
         {
             List<string> locations = new List<string>();
-            DalHelper.Read(DalHelper.StoredProcedure("user_notes_getLocations", connection), reader => locations.Add((string)reader[0]));
+            SqlCommand cmd = new SqlCommand("user_notes_getLocations", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        locations.Add((string)reader[0]);
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return locations;
-        }
-
-        private UserNoteList ReadNotes(SqlCommand cmd)
-        {
-            UserNoteList notes = new UserNoteList();
-            DalHelper.Read(cmd, reader => notes.Add(new UserNotes((Guid)reader[1], (int)reader[0], (string)reader[2],
-                (string)reader[3], (DateTime)reader[4], TypeConverter.GetNullableString(reader[5]))));
-            return notes;
         }
     }
 }
