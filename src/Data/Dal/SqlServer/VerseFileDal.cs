@@ -21,37 +21,161 @@ namespace Quran.Data.Dal.SqlServer
 
         public VerseFile Get(int verseId, int ghariId, FileType type)
         {
-            VerseFileList files = ReadFiles(FileCommand("verse_files_get", "@verse_id", verseId, ghariId, type),
-                r => new VerseFile((Guid)r[0], (int)r[1], ReadGhari(r), (FileType)(int)r[4]), new VerseFileList());
-            return DalHelper.Last(files);
+            VerseFile file = null;
+            SqlCommand cmd = new SqlCommand("verse_files_get", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@verse_id", SqlDbType.Int).Value = new SqlInt32(verseId);
+            cmd.Parameters.Add("@ghari_id", SqlDbType.Int).Value = new SqlInt32(ghariId);
+            cmd.Parameters.Add("@type", SqlDbType.Int).Value = new SqlInt32((int)type);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        file = new VerseFile((Guid)reader[0], (int)reader[1], new Ghari((int)reader[2], (string)reader[3]),
+                            (FileType)(int)reader[4]);
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return file;
         }
 
         public VerseFileList Get(int verseId, FileType type)
         {
-            return ReadFiles(FileCommand("verse_files_getForVerse", "@verse_id", verseId, null, type),
-                r => new VerseFile((Guid)r[0], (int)r[1], ReadGhari(r), (FileType)(int)r[4]), new VerseFileList());
+            VerseFileList files = new VerseFileList();
+            SqlCommand cmd = new SqlCommand("verse_files_getForVerse", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@verse_id", SqlDbType.Int).Value = new SqlInt32(verseId);
+            cmd.Parameters.Add("@type", SqlDbType.Int).Value = new SqlInt32((int)type);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        files.Add(new VerseFile((Guid)reader[0], (int)reader[1], new Ghari((int)reader[2], (string)reader[3]),
+                            (FileType)(int)reader[4]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return files;
         }
 
         public ChapterFiles GetChapterFileForGhari(int chapterId, int ghariId, FileType type)
         {
-            ChapterFileList files = ReadChapterFiles(FileCommand("chapter_files_get", "@chapter_id", chapterId, ghariId, type));
-            return DalHelper.Last(files);
+            ChapterFiles file = null;
+            SqlCommand cmd = new SqlCommand("chapter_files_get", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@chapter_id", SqlDbType.Int).Value = new SqlInt32(chapterId);
+            cmd.Parameters.Add("@ghari_id", SqlDbType.Int).Value = new SqlInt32(ghariId);
+            cmd.Parameters.Add("@type", SqlDbType.Int).Value = new SqlInt32((int)type);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        file = new ChapterFiles((int)reader[1], (Guid)reader[0], new Ghari((int)reader[2], (string)reader[3]),
+                            (FileType)(int)reader[4]);
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return file;
         }
 
         public ChapterFileList GetAllChapterFilesForChapter(int chapterId, FileType type)
         {
-            return ReadChapterFiles(FileCommand("chapter_files_getForChapter", "@chapter_id", chapterId, null, type));
+            ChapterFileList files = new ChapterFileList();
+            SqlCommand cmd = new SqlCommand("chapter_files_getForChapter", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@chapter_id", SqlDbType.Int).Value = new SqlInt32(chapterId);
+            cmd.Parameters.Add("@type", SqlDbType.Int).Value = new SqlInt32((int)type);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        files.Add(new ChapterFiles((int)reader[1], (Guid)reader[0], new Ghari((int)reader[2], (string)reader[3]),
+                            (FileType)(int)reader[4]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return files;
         }
 
         public JozaFiles GetJozaFileForGhari(int jozaId, int ghariId, FileType type)
         {
-            JozaFileList files = ReadJozaFiles(FileCommand("joza_files_get", "@joza_id", jozaId, ghariId, type));
-            return DalHelper.Last(files);
+            JozaFiles file = null;
+            SqlCommand cmd = new SqlCommand("joza_files_get", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@joza_id", SqlDbType.Int).Value = new SqlInt32(jozaId);
+            cmd.Parameters.Add("@ghari_id", SqlDbType.Int).Value = new SqlInt32(ghariId);
+            cmd.Parameters.Add("@type", SqlDbType.Int).Value = new SqlInt32((int)type);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        file = new JozaFiles((int)reader[1], (Guid)reader[0], new Ghari((int)reader[2], (string)reader[3]),
+                            (FileType)(int)reader[4]);
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return file;
         }
 
         public JozaFileList GetJozaFileForAllJoza(int jozaId, FileType type)
         {
-            return ReadJozaFiles(FileCommand("joza_files_getForJoza", "@joza_id", jozaId, null, type));
+            JozaFileList files = new JozaFileList();
+            SqlCommand cmd = new SqlCommand("joza_files_getForJoza", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@joza_id", SqlDbType.Int).Value = new SqlInt32(jozaId);
+            cmd.Parameters.Add("@type", SqlDbType.Int).Value = new SqlInt32((int)type);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        files.Add(new JozaFiles((int)reader[1], (Guid)reader[0], new Ghari((int)reader[2], (string)reader[3]),
+                            (FileType)(int)reader[4]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return files;
         }
 
         /// <summary>
@@ -59,12 +183,50 @@ namespace Quran.Data.Dal.SqlServer
         /// </summary>
         public List<Ghari> GetAllForChapterGharies()
         {
-            return ReadGharis("gharis_getAllForChapters", new List<Ghari>());
+            List<Ghari> gharis = new List<Ghari>();
+            SqlCommand cmd = new SqlCommand("gharis_getAllForChapters", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        gharis.Add(new Ghari((int)reader[0], (string)reader[1]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return gharis;
         }
 
         public ChapterFileList GetAllChaptersForGhari(int ghariId)
         {
-            return ReadChapterFiles(DalHelper.StoredProcedure("chapter_files_getForGhari", connection, "@ghari_id", ghariId));
+            ChapterFileList files = new ChapterFileList();
+            SqlCommand cmd = new SqlCommand("chapter_files_getForGhari", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@ghari_id", SqlDbType.Int).Value = new SqlInt32(ghariId);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        files.Add(new ChapterFiles((int)reader[1], (Guid)reader[0], new Ghari((int)reader[2], (string)reader[3]),
+                            (FileType)(int)reader[4]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return files;
         }
 
         /// <summary>
@@ -72,49 +234,50 @@ namespace Quran.Data.Dal.SqlServer
         /// </summary>
         public GhariList GetAllGhaiesForTartiles()
         {
-            return ReadGharis("gharis_getAllForTartils", new GhariList());
+            GhariList gharis = new GhariList();
+            SqlCommand cmd = new SqlCommand("gharis_getAllForTartils", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        gharis.Add(new Ghari((int)reader[0], (string)reader[1]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
+            return gharis;
         }
 
         public TartilFileList GetTartilsForGhari(int ghariId)
         {
-            return ReadFiles(DalHelper.StoredProcedure("tartil_files_getForGhari", connection, "@ghari_id", ghariId),
-                r => new TartilFile((int)r[1], (Guid)r[0], ReadGhari(r), (FileType)(int)r[4]), new TartilFileList());
-        }
-
-        private SqlCommand FileCommand(string procedure, string idParam, int id, int? ghariId, FileType type)
-        {
-            SqlCommand cmd = DalHelper.StoredProcedure(procedure, connection, idParam, id);
-            if (ghariId.HasValue)
-                cmd.Parameters.Add("@ghari_id", SqlDbType.Int).Value = new SqlInt32((int)ghariId);
-            cmd.Parameters.Add("@type", SqlDbType.Int).Value = new SqlInt32((int)type);
-            return cmd;
-        }
-
-        private ChapterFileList ReadChapterFiles(SqlCommand cmd)
-        {
-            return ReadFiles(cmd, r => new ChapterFiles((int)r[1], (Guid)r[0], ReadGhari(r), (FileType)(int)r[4]), new ChapterFileList());
-        }
-
-        private JozaFileList ReadJozaFiles(SqlCommand cmd)
-        {
-            return ReadFiles(cmd, r => new JozaFiles((int)r[1], (Guid)r[0], ReadGhari(r), (FileType)(int)r[4]), new JozaFileList());
-        }
-
-        private TList ReadFiles<T, TList>(SqlCommand cmd, Func<SqlDataReader, T> read, TList files) where TList : List<T>
-        {
-            DalHelper.Read(cmd, reader => files.Add(read(reader)));
+            TartilFileList files = new TartilFileList();
+            SqlCommand cmd = new SqlCommand("tartil_files_getForGhari", connection);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.Add("@ghari_id", SqlDbType.Int).Value = new SqlInt32(ghariId);
+            try
+            {
+                connection.Open();
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        files.Add(new TartilFile((int)reader[1], (Guid)reader[0], new Ghari((int)reader[2], (string)reader[3]),
+                            (FileType)(int)reader[4]));
+                    }
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return files;
-        }
-
-        private TList ReadGharis<TList>(string procedure, TList gharis) where TList : List<Ghari>
-        {
-            DalHelper.Read(DalHelper.StoredProcedure(procedure, connection), reader => gharis.Add(new Ghari((int)reader[0], (string)reader[1])));
-            return gharis;
-        }
-
-        private static Ghari ReadGhari(SqlDataReader reader)
-        {
-            return new Ghari((int)reader[2], (string)reader[3]);
         }
     }
 }
