@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Quran.Data.Dal.SqlServer;
 
 namespace Quran.Data.Bll
@@ -27,15 +26,36 @@ namespace Quran.Data.Bll
         public ClauseList GetRelativeClausesForSarfs(SarfList sarfs, int max)
         {
             Dictionary<int, List<int>> clauseSarfRelations = CacheManager.GetClauseSarfRelations();
-            List<int> sarfIds = sarfs.Select(s => s.SarfId).ToList();
+            List<int> sarfIds = new List<int>();
+            foreach (Sarf s in sarfs)
+                sarfIds.Add(s.SarfId);
 
-            List<int> ids = clauseSarfRelations
-                .Select(rel => new KeyValuePair<int, int>(rel.Key, rel.Value.Count(sarfIds.Contains)))
-                .Where(clauseScore => clauseScore.Value > 0)
-                .OrderByDescending(clauseScore => clauseScore.Value)
-                .Take(max)
-                .Select(clauseScore => clauseScore.Key)
-                .ToList();
+            // clauses with a score, bigger scores first; clauses of equal scores stay in the order of the relations
+            List<int> relClauses = new List<int>();
+            List<int> relScores = new List<int>();
+            foreach (KeyValuePair<int, List<int>> rel in clauseSarfRelations)
+            {
+                int score = 0;
+                foreach (int sarfId in rel.Value)
+                {
+                    if (sarfIds.Contains(sarfId))
+                        score++;
+                }
+
+                if (score > 0)
+                {
+                    int i = relScores.Count;
+                    while (i > 0 && relScores[i - 1] < score)
+                        i--;
+                    relScores.Insert(i, score);
+                    relClauses.Insert(i, rel.Key);
+                }
+            }
+
+            // just select the top ones, which are at most max number of them
+            List<int> ids = new List<int>();
+            for (int i = 0; i < relClauses.Count && i < max; i++)
+                ids.Add(relClauses[i]);
 
             return dal.GetClauseListByIdList(ids);
         }
