@@ -6,6 +6,9 @@ using System.Web.UI;
 using System.Xml.Serialization;
 using Quran.Data.Dal;
 using Quran.Data.Dal.SqlServer;
+using Lucene.Net.Analysis.Standard;
+using Lucene.Net.Documents;
+using FSDirectory = Lucene.Net.Store.FSDirectory;
 
 namespace Quran.Data.Bll
 {
