@@ -33,13 +33,15 @@ namespace Quran.Tests
             Assert.Equal("خدا", allah.Meaning);
             Assert.Equal(102, allah.Id);
             Assert.Equal("الله", allah.ParentSarf.SarfWord);
-            Assert.Equal(1, allah.ParentSarf.Rank);
+            Assert.Equal(7, allah.ParentSarf.Rank);
             Assert.Equal(Settings.DefaultSarfScore, allah.ParentSarf.Score);
 
             ChapterList lastPage = contents.GetPageVersesWithWords(604);
             Assert.Equal(new[] { 112, 113, 114 }, lastPage.Select(c => c.ChapterId));
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, lastPage[2].Verses.Select(v => v.VerseNumber));
-            Assert.Equal(ChapterType.Madani, Assert.Single(contents.GetPageVersesWithWords(603)).Type);
+            ChapterList page603 = contents.GetPageVersesWithWords(603);
+            Assert.Equal(new[] { 109, 110, 111 }, page603.Select(c => c.ChapterId));
+            Assert.Equal(110, page603.Single(c => c.Type == ChapterType.Madani).ChapterId);
             Assert.Empty(contents.GetPageVersesWithWords(2));
         }
 
@@ -47,7 +49,7 @@ namespace Quran.Tests
         public void ChaptersAndVerses()
         {
             ChapterList chapters = contents.GetAllChapters();
-            Assert.Equal(new[] { 1, 103, 108, 110, 112, 113, 114 }, chapters.Select(c => c.ChapterId));
+            Assert.Equal(new[] { 1 }.Concat(Enumerable.Range(90, 25).Where(c => c != 96)), chapters.Select(c => c.ChapterId));
             Assert.Equal(ChapterType.Madani, chapters.Single(c => c.ChapterId == 110).Type);
             Assert.Equal(6, chapters.Single(c => c.ChapterId == 114).VersesCount);
 

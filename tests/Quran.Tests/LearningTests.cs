@@ -95,25 +95,68 @@ namespace Quran.Tests
             Assert.Equal(new int?[] { 70, 30, 70, 30, 70, 30, 70, 30, 70, 30 }, sarfs.Select(s => s.Score));
 
             ClauseList clauses = lessons.GetLessonClausesWithWords(lessonId);
-            Assert.Equal(new[] { 12, 19, 20, 23, 26, 27, 28, 29, 32, 33 }, clauses.Select(c => c.ClauseId));
+            Assert.Equal(new[] { 12, 19, 20, 27, 131, 136, 137, 138, 140, 157 }, clauses.Select(c => c.ClauseId));
             Assert.Equal(10, lessons.GetLessonClauses(lessonId, false).Count);
-            Clause oneGod = clauses.Single(c => c.ClauseId == 23);
-            Assert.Equal("قل هو الله أحد", oneGod.Text);
-            Assert.Equal(new[] { "گفتن", "او", "خدا", "یگانه" }, oneGod.Words.Select(w => w.Meaning));
-            Assert.Equal(new int?[] { 30, Settings.DefaultSarfScore, 70, Settings.DefaultSarfScore }, oneGod.Words.Select(w => w.ParentSarf.Score));
+            Clause help = clauses.Single(c => c.ClauseId == 19);
+            Assert.Equal("إذا جاء نصر الله", help.Text);
+            Assert.Equal(new[] { "هنگامی که", "آمدن", "یاری", "خدا" }, help.Words.Select(w => w.Meaning));
+            Assert.Equal(new int?[] { 70, Settings.DefaultSarfScore, Settings.DefaultSarfScore, 70 }, help.Words.Select(w => w.ParentSarf.Score));
 
             Assert.Equal(7, lessons.ProcessClauseAnswers(lessonId, clauses.Select((c, i) => new ClauseMatchingResult(c.ClauseId, i < 7)).ToList(), false));
 
             VerseList verses = lessons.GetLessonVerses(lessonId);
             Assert.Equal(10, verses.Count);
-            Assert.Contains(verses, v => v.VerseInf == "112-1" && v.VerseTranslation == "بگو اوست خدای یگانه");
+            Assert.Contains(verses, v => v.VerseInf == "110-1" && v.VerseTranslation == "چون یاری خدا و پیروزی فرا رسد");
 
             Assert.Contains(lessons.GetLessonSarfRoles(lessonId), r => r.SarfWord == "رب" && r.TypeOfNoun == "صفت مشبهه");
-            Clause withNahv = lessons.GetClauseWithWordsAndNahvs(lessonId).Single(c => c.ClauseId == 23);
-            Assert.Equal("قل هو الله أحد", withNahv.Text);
-            Assert.Equal(new[] { null, "مبتدا", "خبر", "خبر" }, withNahv.Words.Select(w => w.NahvRole));
+            Clause withNahv = lessons.GetClauseWithWordsAndNahvs(lessonId).Single(c => c.ClauseId == 19);
+            Assert.Equal("إذا جاء نصر الله", withNahv.Text);
+            Assert.Equal(new[] { null, null, "فاعل", "مضاف الیه" }, withNahv.Words.Select(w => w.NahvRole));
             Assert.Equal(10, new QuranContents().GetClauseWithWordsAndNahvs(lessonId).Count);
-            Assert.Contains(lessons.GetClauseWithWordsAndSarfRoles(lessonId), s => s.SarfWord == "أحد");
+            Assert.Contains(lessons.GetClauseWithWordsAndSarfRoles(lessonId), s => s.SarfWord == "جاء");
+        }
+
+        [Fact]
+        public void AStrongLearnerTakesTheLessonAndExamOfTheLastLevel()
+        {
+            Library.LogInNewUser("secret1");
+            Library.CreateProfile();
+            PreTest preTest = new PreTest(Library.AppPath);
+            QuestionList questions = preTest.Proceed(NoAnswers);
+            for (int step = 0; questions != null && step < 10; step++)
+                questions = preTest.Proceed(XmlFormatter.Serialize(questions.CorrectAnswers));
+            Assert.Null(questions);
+            Assert.Equal(40, new Api.PersonalProfile(Library.AppPath).Get().InitialLevel);
+
+            int lessonId = NextLessonAfterStageOne();
+            LessonManager lessons = new LessonManager(Authenticator.GetUserId());
+            Assert.Equal(Enumerable.Range(391, 10), lessons.GetLessonSarfs(lessonId, false).Select(s => s.Rank));
+            Assert.Equal(10, lessons.GetLessonClauses(lessonId, false).Count);
+            Assert.Equal(10, lessons.GetLessonVerses(lessonId).Count);
+
+            Exam exam = new Exam(Library.AppPath);
+            QuestionList examQuestions = exam.GetExam(lessonId);
+            exam.CorrectAnswers(lessonId, XmlFormatter.Serialize(examQuestions.CorrectAnswers));
+            Assert.Equal(LearningProfileStatus.ExamPassed, new Api.LearningProfile().GetLearningProfile().Status);
+        }
+
+        /// <summary>
+        /// A lesson needs ten clauses related to its level's sarfs (LessonManager.CreateLessonClauses loops until it has them).
+        /// </summary>
+        [Fact]
+        public void EveryLevelHasTheClausesOfALesson()
+        {
+            Library.LogInNewUser("secret1");
+            WordManager words = new WordManager();
+            ClauseManager clauses = new ClauseManager();
+            List<int> shortLevels = new List<int>();
+            for (int level = 1; level <= 40; level++)
+            {
+                SarfList sarfs = words.GetSarfList(Authenticator.GetUserId(), level * 10 - 10, level * 10);
+                if (sarfs.Count != 10 || clauses.GetRelativeClausesForSarfs(sarfs, 10).Count != 10)
+                    shortLevels.Add(level);
+            }
+            Assert.Empty(shortLevels);
         }
 
         [Fact]

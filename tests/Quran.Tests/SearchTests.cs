@@ -19,14 +19,15 @@ namespace Quran.Tests
         public void AdvancedSearchFindsWordsAndFiltersThemByTheirRoles()
         {
             WordSubjectsList found = search.SearchRequest("word:الله");
-            Assert.Equal(new[] { "1-1", "110-1", "110-2", "112-1", "112-2" }, found.Select(w => w.VerseInf).OrderBy(i => i, StringComparer.Ordinal));
+            Assert.Equal(new[] { "1-1", "104-6", "110-1", "110-2", "112-1", "112-2", "91-13", "91-13", "95-8", "98-2", "98-5", "98-8" },
+                found.Select(w => w.VerseInf).OrderBy(i => i, StringComparer.Ordinal));
             Assert.All(found, w => Assert.Equal(new[] { "الله", "اسم", "مذکر", "مفرد" }, new[] { w.Word, w.WordType, w.WordGender, w.WordAdad }));
             Assert.Equal("بسم الله الرحمن الرحيم", found.Single(w => w.VerseId == 1).VerseText);
 
             Assert.Empty(search.SearchRequest("word:الله#type:فعل"));
-            Assert.Equal(5, search.SearchRequest("word:الله#gender:مذکر#adad:مفرد").Count);
-            Assert.Equal(new[] { "الرحمن", "الرحمن", "الرحيم", "الرحيم" }, search.SearchRequest("root:رحم").Select(w => w.Word).OrderBy(w => w, StringComparer.Ordinal));
-            Assert.Equal(5, search.SearchRequest("wordmeaning:پروردگار").Count);
+            Assert.Equal(12, search.SearchRequest("word:الله#gender:مذکر#adad:مفرد").Count);
+            Assert.Equal(new[] { "الرحمن", "الرحمن", "الرحيم", "الرحيم", "بالمرحمة" }, search.SearchRequest("root:رحم").Select(w => w.Word).OrderBy(w => w, StringComparer.Ordinal));
+            Assert.Equal(19, search.SearchRequest("wordmeaning:پروردگار").Count);
             Assert.Equal("112-1", Assert.Single(search.SearchRequest("word:الله#subject:توحید")).VerseInf);
         }
 
@@ -35,7 +36,8 @@ namespace Quran.Tests
         {
             WordSubjectsList found = search.PrimarySearchRequest("خدا", 0, 0, 0, 0);
 
-            Assert.Equal(new[] { "1-1", "1-2", "110-1", "110-2", "112-1", "112-2" }, found.Select(w => w.VerseInf).OrderBy(i => i, StringComparer.Ordinal));
+            Assert.Equal(new[] { "1-1", "1-2", "104-6", "110-1", "110-2", "112-1", "112-2", "91-13", "95-8", "98-2", "98-5", "98-8" },
+                found.Select(w => w.VerseInf).OrderBy(i => i, StringComparer.Ordinal));
             WordSubjectsSearch first = found.Single(w => w.VerseInf == "1-1");
             Assert.Equal("به نام خداوند رحمتگر مهربان", first.VerseTranslation);
             Assert.Equal(new[] { 1 }, first.Positions);
@@ -57,12 +59,12 @@ namespace Quran.Tests
         public void SearchFindsWordsByTextRootOrMeaning()
         {
             SearchList found = Search.SearchRequest("الله", 0, 0, 0, 0, 0);
-            Assert.Equal(new[] { 1, 6214, 6215, 6222, 6223 }, found.Select(w => w.VerseId));
+            Assert.Equal(new[] { 1, 6056, 6056, 6106, 6132, 6135, 6138, 6185, 6214, 6215, 6222, 6223 }, found.Select(w => w.VerseId));
             Assert.Equal(-1, found[0].SubjectId);
-            Assert.Equal(4, Search.SearchRequest("رحم", 1, 0, 0, 0, 0).Count);
-            Assert.Equal(6, Search.SearchRequest("خدا", 2, 0, 0, 0, 0).Count);
+            Assert.Equal(5, Search.SearchRequest("رحم", 1, 0, 0, 0, 0).Count);
+            Assert.Equal(13, Search.SearchRequest("خدا", 2, 0, 0, 0, 0).Count);
             Assert.Empty(Search.SearchRequest("الله", 0, 2, 0, 0, 0));
-            Assert.Equal(5, Search.SearchRequest("الله", 0, 1, 1, 1, 0).Count);
+            Assert.Equal(12, Search.SearchRequest("الله", 0, 1, 1, 1, 0).Count);
             WordSubjectsSearch oneGod = Assert.Single(Search.SearchRequest("الله", 0, 0, 0, 0, 1));
             Assert.Equal("توحید", oneGod.SubjectName);
             Assert.Equal("112-1", oneGod.VerseInf);
