@@ -46,6 +46,7 @@ namespace Quran.Tests
 
             Assert.Empty(search.PrimarySearchRequest("خدا", 0, 0, 2, 0));
             Assert.Equal("112-1", Assert.Single(search.PrimarySearchRequest("خدا", 1, 0, 1, 0)).VerseInf);
+            Assert.Equal(new[] { "1-1", "1-3" }, search.PrimarySearchRequest("خدا مهربان", 0, 0, 1, 0).Select(w => w.VerseInf).OrderBy(i => i, StringComparer.Ordinal));
         }
 
         [Fact]

@@ -112,7 +112,7 @@ namespace Quran.Data.AdvanceSearch
                         string adadQuery = GetFilters("adadOfWord", adad);
                         if (wordIndex != passedWords.Count-1)
                         {
-                            string queryString = GenerateQuery(str + "/", typeQuery, genderQuery, adadQuery);
+                            string queryString = GenerateQuery(str + "\\/", typeQuery, genderQuery, adadQuery);
                             Query q = qpVerseText.Parse(queryString);
                             bqOrPassedWords.Add(q, Occur.SHOULD);
                         }
