@@ -36,10 +36,6 @@ namespace Quran.Data.Dal.SqlServer
                     }
                 }
             }
-            catch
-            {
-                return Guid.Empty;
-            }
             finally
             {
                 connection.Close();

@@ -70,10 +70,6 @@ namespace Quran.Data.Dal.SqlServer
 					}
 				}
 			}
-			catch (Exception)
-			{
-	
-			}
 			finally
 			{
 				connection.Close();
@@ -200,10 +196,6 @@ namespace Quran.Data.Dal.SqlServer
 						poemlist.Add(poem);
 					}
 				}
-			}
-			catch (Exception)
-			{
-	
 			}
 			 finally 
 			{

@@ -84,11 +84,6 @@ namespace Quran.Data.Dal.SqlServer
                     }
                 }
             }
-            catch (Exception)
-            {
-               
-            }
-            
             finally
             {
                 

@@ -113,10 +113,6 @@ namespace Quran.Data.Dal.SqlServer
                 connection.Open();
                 return cmd.ExecuteNonQuery();
             }
-            catch (Exception)
-            {
-                return 0;
-            }
             finally
             {
                 connection.Close();
@@ -144,10 +140,6 @@ namespace Quran.Data.Dal.SqlServer
             {
                 connection.Open();
                 return cmd.ExecuteNonQuery();
-            }
-            catch (Exception)
-            {
-                return 0;
             }
             finally
             {

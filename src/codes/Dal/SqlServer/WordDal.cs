@@ -189,9 +189,6 @@ namespace Quran.Data.Dal.SqlServer
                     }
                 }
             }
-            catch (Exception)
-            {
-            }
             finally
             {
                 connection.Close();
@@ -216,9 +213,6 @@ namespace Quran.Data.Dal.SqlServer
                         list.Add(nahv);
                     }
                 }
-            }
-            catch (Exception)
-            {
             }
             finally
             {
@@ -246,9 +240,6 @@ namespace Quran.Data.Dal.SqlServer
                         list.Add(sarf);
                     }
                 }
-            }
-            catch (Exception)
-            {
             }
             finally
             {
