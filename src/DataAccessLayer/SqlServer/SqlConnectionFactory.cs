@@ -4,16 +4,14 @@ namespace Quran.Data.Dal.SqlServer
 {
     public static class SqlConnectionFactory
     {
-        static SqlConnection connection = null;
-
         public static SqlConnection GetNewConnection()
         {
-            connection = new SqlConnection(Settings.DefaultDbConnectionString);
+            SqlConnection connection = new SqlConnection(Settings.DefaultDbConnectionString);
 
             return connection;
         }
 
-        public static void CloseConnection()
+        public static void CloseConnection(SqlConnection connection)
         {
             if (connection != null)
             {
