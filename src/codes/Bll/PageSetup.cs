@@ -47,33 +47,44 @@ namespace Quran
             sda.SelectCommand.Parameters.Clear();
             sda.SelectCommand.Parameters.AddWithValue("@pageNumber", pageNumber);
             sqlCnn.Open();
-            
-            SqlDataReader dr= sda.SelectCommand.ExecuteReader();
-            while (dr.Read())
+            try
             {
-                result.Add(new lineSetting(int.Parse(dr[1].ToString()), float.Parse(dr[2].ToString()), int.Parse(dr[3].ToString())));
+                SqlDataReader dr= sda.SelectCommand.ExecuteReader();
+                while (dr.Read())
+                {
+                    result.Add(new lineSetting(int.Parse(dr[1].ToString()), float.Parse(dr[2].ToString()), int.Parse(dr[3].ToString())));
+                }
             }
-            sqlCnn.Close();
+            finally
+            {
+                sqlCnn.Close();
+            }
             return result;
         }
         public void setPageSettings(int pageNumber, List<lineSetting> lineSettings)
         {
             sqlCnn.Open();
-            foreach (lineSetting ls in lineSettings)
+            try
             {
-                sda.SelectCommand.CommandText = "update page_settings set characterSpacing=@characterSpacing, fontSize=@fontSize where pageNumber=@pageNumber and lineNumber=@lineNumber";
-                sda.SelectCommand.Parameters.Clear();
-                sda.SelectCommand.Parameters.AddWithValue("@characterSpacing", ls.charachterSpacing);
-                sda.SelectCommand.Parameters.AddWithValue("@fontSize", ls.fontSize);
-                sda.SelectCommand.Parameters.AddWithValue("@pageNumber", pageNumber);
-                sda.SelectCommand.Parameters.AddWithValue("@lineNumber", ls.lineNumber);
-                if (sda.SelectCommand.ExecuteNonQuery() == 0)
+                foreach (lineSetting ls in lineSettings)
                 {
-                    sda.SelectCommand.CommandText = "insert into page_settings values (@pageNumber,@lineNumber,@characterSpacing,@fontSize)";
-                    sda.SelectCommand.ExecuteNonQuery();
+                    sda.SelectCommand.CommandText = "update page_settings set characterSpacing=@characterSpacing, fontSize=@fontSize where pageNumber=@pageNumber and lineNumber=@lineNumber";
+                    sda.SelectCommand.Parameters.Clear();
+                    sda.SelectCommand.Parameters.AddWithValue("@characterSpacing", ls.charachterSpacing);
+                    sda.SelectCommand.Parameters.AddWithValue("@fontSize", ls.fontSize);
+                    sda.SelectCommand.Parameters.AddWithValue("@pageNumber", pageNumber);
+                    sda.SelectCommand.Parameters.AddWithValue("@lineNumber", ls.lineNumber);
+                    if (sda.SelectCommand.ExecuteNonQuery() == 0)
+                    {
+                        sda.SelectCommand.CommandText = "insert into page_settings values (@pageNumber,@lineNumber,@characterSpacing,@fontSize)";
+                        sda.SelectCommand.ExecuteNonQuery();
+                    }
                 }
             }
-            sqlCnn.Close();
+            finally
+            {
+                sqlCnn.Close();
+            }
         }
     }
 }
