@@ -93,6 +93,10 @@ namespace Quran.Api
             EventManager tevent = new EventManager();
             Guid userId = manager.GetUserId(userame);
             Quran.Data.User user = manager.Get(userId, false);
+            if (user == null)
+            {
+                return 0;
+            }
             user.Password = newPwd;
             try
             {

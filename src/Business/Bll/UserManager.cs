@@ -122,7 +122,10 @@ namespace Quran.Data.Bll
         /// <param name="user"></param>
         public void Update(User user)
         {
-            ValidateUserObject(user, false);
+            if (ValidateUserObject(user, false) != INSERT_OK)
+            {
+                throw new InvalidArgumentException("User.Username, User.SecretQuestion, User.SecretAnswer or User.Email is not in a valid format.", "User");
+            }
 
             int rows;
             try
@@ -159,6 +162,10 @@ namespace Quran.Data.Bll
         public void Delete(Guid UserId)
         {
             User user = this.Get(UserId, false);
+            if (user == null)
+            {
+                throw new InvalidArgumentException("User.UserId must be ID of a registered user.", "User.UserId");
+            }
             user.IsDeleted = true;
             this.Update(user);
         }
