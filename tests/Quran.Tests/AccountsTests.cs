@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using Quran.Api;
 using Quran.Data;
+using Quran.Data.Bll;
 using Xunit;
 
 namespace Quran.Tests
@@ -55,6 +56,11 @@ namespace Quran.Tests
             Assert.Equal(1, Api.User.ChangePassword("second1", "third1"));
             Assert.Equal(2, Authenticator.Authenticate(username, "second1"));
             Assert.Equal(1, Authenticator.Authenticate(username, "third1"));
+
+            Quran.Data.User user = Api.User.Get(username);
+            user.Email = "not-an-email";
+            Assert.Throws<InvalidArgumentException>(() => new UserManager().Update(user));
+            Assert.Equal(username + "@example.com", Api.User.Get(username).Email);
         }
 
         [Fact]
@@ -68,7 +74,7 @@ namespace Quran.Tests
             Assert.True(profile.HasPersonalProfile());
             Assert.Equal(0, profile.Update("مریم", "احمدی", "دکترا", null, "+989121234567", null, null, 98, null, Gender.Female, "1365/01/01"));
             Assert.Equal(0, profile.SetScores(1, 2, 0, 2, 2, 2));
-            Assert.Equal(0, profile.SetPhoto("photo"));
+            Assert.Equal(0, profile.SetPhoto(Convert.ToBase64String(Png(90, 120))));
             profile.SetTheme(Authenticator.GetUserId(), "green");
 
             Quran.Data.PersonalProfile read = profile.Get();
@@ -77,6 +83,7 @@ namespace Quran.Tests
             Assert.Null(read.HomePhoneNo);
             Assert.Equal(new DateTime(1986, 3, 21), read.DateOfBirth);
             Assert.Equal(2, read.WordsScore);
+            Assert.Equal(Png(90, 120), read.Photo);
             Assert.Null(read.InitialLevel);
             Assert.Equal("green", profile.GetTheme(Authenticator.GetUserId()));
         }
@@ -96,6 +103,7 @@ namespace Quran.Tests
                 Assert.Equal(1, profile.Create("رضا", "کریمی", "کارشناسی", null, "0912", null, null, 98, null, Gender.Male, "1360/05/12"));
                 Assert.False(profile.HasPersonalProfile());
                 Library.CreateProfile();
+                Assert.Equal(1, profile.SetPhoto(Convert.ToBase64String(Png(120, 90))));
                 Assert.Equal(2, profile.Create("رضا", "کریمی", "کارشناسی", null, "09121234567", null, null, 98, null, Gender.Male, "1360/05/12"));
             }
         }
@@ -104,16 +112,9 @@ namespace Quran.Tests
         public void SaveUserPhotoInFileSystem()
         {
             Library.LogInNewUser("secret1");
-            byte[] png;
-            using (Bitmap bitmap = new Bitmap(90, 120))
-            using (MemoryStream stream = new MemoryStream())
-            {
-                bitmap.Save(stream, ImageFormat.Png);
-                png = stream.ToArray();
-            }
 
             Api.PersonalProfile profile = new Api.PersonalProfile(Library.AppPath);
-            Assert.Equal(1, profile.SaveUserPhotoInFileSytem(png));
+            Assert.Equal(1, profile.SaveUserPhotoInFileSytem(Png(90, 120)));
             Assert.True(File.Exists(Library.AppPath + "\\UsersPhoto\\" + Authenticator.GetUserId() + ".jpg"));
             Assert.Equal(0, profile.SaveUserPhotoInFileSytem(new byte[] { 1, 2, 3 }));
         }
@@ -144,6 +145,16 @@ namespace Quran.Tests
             Assert.Single(notes.GetAllNotes());
             Assert.Equal(1, notes.DeleteAllNotes());
             Assert.Empty(notes.GetAllNotes());
+        }
+
+        private static byte[] Png(int width, int height)
+        {
+            using (Bitmap bitmap = new Bitmap(width, height))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                bitmap.Save(stream, ImageFormat.Png);
+                return stream.ToArray();
+            }
         }
     }
 }

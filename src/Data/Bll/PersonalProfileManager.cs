@@ -188,9 +188,8 @@ namespace Quran.Data.Bll
                         (_rawimage.RawFormat.Equals(ImageFormat.Jpeg) ||
                         _rawimage.RawFormat.Equals(ImageFormat.Gif) ||
                         _rawimage.RawFormat.Equals(ImageFormat.Png)));
-
-                    if(invaliddims)
-                        throw new Exception(string.Format("Invalid Dims: {0}*{1}", _rawimage.Width, _rawimage.Height));
+                    _rawimage.Dispose();
+                    memstream.Dispose();
                 }
                 // if invalid dims then throw an exception that user has uploaded an invalid or unsafe photo
                 if (invaliddims)

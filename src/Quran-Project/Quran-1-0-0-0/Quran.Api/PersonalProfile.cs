@@ -126,7 +126,7 @@ namespace Quran.Api
 
             try
             {
-                this.pManager.Update(p);
+                this.pManager.UpdatePhoto(userId, Convert.FromBase64String(photo));
                 return 0;
             }
             catch (Data.InvalidArgumentException e)
@@ -171,8 +171,8 @@ namespace Quran.Api
             {
                 using (MemoryStream ms = new MemoryStream(imageData, 0, imageData.Length))
                 {
-                    System.Drawing.Image i = System.Drawing.Image.FromStream(ms);
-                    i.Save(appPath + "\\UsersPhoto\\" + Authenticator.GetUserId() + ".jpg");
+                    using (System.Drawing.Image i = System.Drawing.Image.FromStream(ms))
+                        i.Save(appPath + "\\UsersPhoto\\" + Authenticator.GetUserId() + ".jpg");
                 }
                 return 1;
             }
