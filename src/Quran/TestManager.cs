@@ -54,7 +54,7 @@ namespace Quran.Data.Bll
                     Event ev = new Event(null, "Quran.Data.Bll.TestManager", EventLevel.Critical, EventPriority.Error, null, "Failed to generate choices for sarf question. Sarf ID: " + sarf.SarfId + " Could only retrieve " + scl.Count + " correlatives. Using random sarfs from a random level instead.", DateTime.Now);
                     em.Add(ev);
                     int countt = 3 - scl.Count;
-                    System.Random rnd = new Random();
+                    System.Random rnd = new Random(Guid.NewGuid().GetHashCode());
                     SarfList sl1;
                     Sarf tmpSarf;
                     SarfCorrelation tmpSarfCor;
@@ -97,7 +97,7 @@ namespace Quran.Data.Bll
                     Event ev = new Event(null, "Quran.Data.Bll.TestManager", EventLevel.Critical, EventPriority.Error, null, "Failed to generate choices for sarf question. Sarf ID: " + sarf.SarfId + " Could only retrieve " + scl.Count + " correlatives. Using random sarfs from a random level instead.", DateTime.Now);
                     em.Add(ev);
                     int countt = 3 - scl.Count;
-                    System.Random rnd = new Random();
+                    System.Random rnd = new Random(Guid.NewGuid().GetHashCode());
                     SarfList sl1;
                     Sarf tmpSarf;
                     SarfCorrelation tmpSarfCor;
@@ -147,7 +147,7 @@ namespace Quran.Data.Bll
             {
                 for(int i=0;i<count;i++)
                 {
-                    int num = GetRandomNumber(0, sl.Count-1);
+                    int num = GetRandomNumber(0, sl.Count);
                     bool DupOfBeforeQ = CheckDuplicateSarf(RandomSarfOfBeforeQ, num);
                     bool DupOfSoon = CheckDuplicateSarf(nums, num);
                     if (!DupOfBeforeQ && !DupOfSoon)
@@ -200,7 +200,7 @@ namespace Quran.Data.Bll
             ClauseList fixedCl = cm.GetRelativeClausesForSarfs(sl, 2 * max);
 			
             ClauseList sortedCl = new ClauseList();
-			for( int i = 0; i < max; i++)
+			for( int i = 0; i < max && i < fixedCl.Count; i++)
 			{
 				sortedCl.Add(fixedCl[i]);
 			}
@@ -265,14 +265,15 @@ namespace Quran.Data.Bll
                     int maxx = max + ((increaser + 1) * fark);
                     fixedCl = cm.GetRelativeClausesForSarfs(sl, max + ((increaser + 1) * fark));
                     increaser++;
-                    
+                    if (fixedCl.Count <= max - fark)
+                        break;   // the sarfs have no more related clauses
                 }
                 else if (fixedCl.Count > max)
                 {
                     int fark = fixedCl.Count - max;
                     for (int i = 0; i < fark; i++)
                     {
-                        fixedCl.RemoveAt(fixedCl.Count - (i + 1));
+                        fixedCl.RemoveAt(fixedCl.Count - 1);
                     } 
                 }
             }
@@ -316,9 +317,9 @@ namespace Quran.Data.Bll
 			}
 			QuestionList ql = new QuestionList(srl.Count);
 			AnswerList al = new AnswerList(srl.Count);
-            List<int> rndInt = GetRandomNumbers(0, srl.Count - 1, 3);
 			for(int i = 0; i < count; i++)
 			{
+                List<int> rndInt = GetRandomNumbers(0, srl.Count, 3);
                 int num1 = rndInt[0];
                 int num2 = rndInt[1];
                 int num3 = rndInt[2];
@@ -417,9 +418,9 @@ namespace Quran.Data.Bll
 			}
 			QuestionList ql = new QuestionList(srl.Count);
 			AnswerList al = new AnswerList(srl.Count);
-			List<int> rndInt = GetRandomNumbers(0, srl.Count - 1, 4);
             for(int i = 0; i < count; i++)
 			{
+                List<int> rndInt = GetRandomNumbers(0, srl.Count, 4);
                 int rndn = rndInt[0];
                 int rndn1 = rndInt[1];
                 int rndn2 = rndInt[2];
@@ -462,12 +463,12 @@ namespace Quran.Data.Bll
 			ChoiceList clist = new ChoiceList(4);
 			
 			//1)random script
-			int crand = GetRandomNumber(0, cl.Count - 1);
+			int crand = GetRandomNumber(0, cl.Count);
 			Clause claus = cl[crand];
 			string SubClause = claus.Text;
 			WordList wl = claus.Words;
 			//2)random script
-			int wrand = GetRandomNumber(0, wl.Count - 1);
+			int wrand = GetRandomNumber(0, wl.Count);
 			Word word = wl[wrand];
 			int wordId = word.Id;
 			//get related roles
@@ -505,7 +506,7 @@ namespace Quran.Data.Bll
 					if (nahvNew.RoleTabloidDescription == nahvGroupItem)
 						nhavList.RemoveAt(i);
 				}
-				List<int> randList = GetRandomNumbers(0, nhavList.Count, 3);
+				List<int> randList = GetRandomNumbers(0, nhavList.Count, Math.Min(3, nhavList.Count));
 				if (incri < nahvGroup.Count)
 				{
 					for (int i = 0; i < randList.Count; i++)
@@ -567,7 +568,7 @@ namespace Quran.Data.Bll
 
 		private List<int> GetRandomNumbers(int from, int upto, int count)
 		{
-			Random rnd = new Random();
+			Random rnd = new Random(Guid.NewGuid().GetHashCode());
 			List<int> temp = new List<int>();
 
 			while (temp.Count < count)
@@ -580,7 +581,7 @@ namespace Quran.Data.Bll
 		}
 		private int GetRandomNumber(int from, int upto)
 		{
-			Random rnd = new Random();
+			Random rnd = new Random(Guid.NewGuid().GetHashCode());
 			int num = rnd.Next(from, upto);
 			
 			return num;

@@ -5,6 +5,7 @@ using System.Web.UI;
 using Quran.Api;
 using Quran.Data;
 using Quran.Data.Bll;
+using Quran.Data.Dal.SqlServer;
 using Xunit;
 using Exam = Quran.Api.Exam;
 
@@ -157,6 +158,65 @@ namespace Quran.Tests
                     shortLevels.Add(level);
             }
             Assert.Empty(shortLevels);
+        }
+
+        [Fact]
+        public void ALessonTakesTheFewClausesItsSarfsHave()
+        {
+            NewLearnerAtLevelOne();
+            LessonManager lessons = new LessonManager(Authenticator.GetUserId());
+            lessons.CreateNewLesson();
+            int lessonId = (int)lessons.GetLastLessonId();
+            SarfList rare = new WordManager().GetSarfList(Authenticator.GetUserId(), 127, 128);   // rank 128: one related clause
+            new LessonDal().AddLessonSarfs(lessonId, rare);
+
+            Library.Finishes(() => lessons.ProcessStageOne(lessonId, new List<SarfMatchingResult> { new SarfMatchingResult(rare[0].SarfId, true) }, false));
+            Assert.Single(lessons.GetLessonClauses(lessonId, false));
+        }
+
+        /// <summary>
+        /// The question makers of the pre-test and the exams, with fewer related clauses or sarf roles than they ask for.
+        /// </summary>
+        [Fact]
+        public void QuestionsAreMadeFromTheFewClausesAndSarfsThereAre()
+        {
+            Library.LogInNewUser("secret1");
+            Guid userId = Authenticator.GetUserId();
+            TestManager tests = new TestManager(userId, Library.AppPath);
+            WordManager words = new WordManager();
+
+            SarfList rare = words.GetSarfList(userId, 127, 128);
+            Assert.Single(tests.GetFourChoiceClauseQuestionsForSarfs(rare, 4, 50));
+            Library.Finishes(() => Assert.Empty(tests.GetSingleChoiceClauseQuestionsForSarfs(rare, 8, true)));
+
+            SarfList levelOne = words.GetSarfList(userId, 0, 10);
+            ClauseList topEight = new ClauseManager().GetRelativeClausesForSarfs(levelOne, 8);
+            Assert.Equal(topEight.Skip(4).Select(c => c.Text), tests.GetSingleChoiceClauseQuestionsForSarfs(levelOne, 8, false).Select(q => q.QuestionText));
+
+            QuestionList last = null;
+            Library.Finishes(() => last = tests.GetSingleChoiceQuestionsForSarfs(words.GetSarfList(userId, 0, 3), 1, false, new List<int> { 0, 1 }));
+            Assert.Equal(words.GetSarfList(userId, 2, 3)[0].SarfWord, Assert.Single(last).QuestionText);
+
+            // both words of clause 1 have their roles in a group of two: one other role is left for the wrong choices
+            Clause bismillah = new Clause(1, "بسم الله", new WordList { new Word(1, "به نام", "بسم", null, 101), new Word(2, "خدا", "الله", null, 102) });
+            Library.Finishes(() => Assert.Single(tests.GetFourChoiceQuestionsForNahvRoles(new ClauseList { bismillah }, 1)));
+        }
+
+        [Fact]
+        public void SarfRoleQuestionsAreEachMadeOfTheirOwnRoles()
+        {
+            Library.LogInNewUser("secret1");
+            TestManager tests = new TestManager(Authenticator.GetUserId(), Library.AppPath);
+            SarfRoleList roles = new SarfRoleList();
+            foreach (int wordId in new[] { 22, 88, 90, 91, 115, 127, 150, 185, 208, 247 })
+                roles.AddRange(new QuranContents().GetWordSarfRoles(wordId));
+
+            Assert.NotEqual(1, tests.GetCombinedFourChoiceQuestionsForSarfRoles(roles, 10).Select(q => q.QuestionText).Distinct().Count());
+            Assert.NotEqual(1, tests.GetFourChoiceQuestionsForSarfRolesType2(roles, 10).Select(q => q.QuestionText).Distinct().Count());
+            roles.RemoveRange(4, 6);
+            Library.Finishes(() => tests.GetFourChoiceQuestionsForSarfRolesType2(roles, 4));
+            roles.RemoveAt(3);
+            Library.Finishes(() => tests.GetCombinedFourChoiceQuestionsForSarfRoles(roles, 3));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Web;
 using System.Web.Hosting;
 using Quran.Api;
@@ -40,6 +41,14 @@ namespace Quran.Tests
 
         public static void Init()
         {
+        }
+
+        /// <summary>
+        /// Runs the action and fails if it has not finished within half a minute, so that a call that never ends fails its test.
+        /// </summary>
+        public static void Finishes(Action action)
+        {
+            Assert.True(Task.Run(action).Wait(TimeSpan.FromSeconds(30)), "did not finish within half a minute");
         }
 
         /// <summary>

@@ -22,12 +22,12 @@ namespace Quran.Data.Bll
         /// <returns>The choice id of the new corrent answer (because it's alwayes at the first in the database)</returns>
         public static int OrganizeQuestionChoices(Question q, int corrAnswer)
         {
-            Random rnd = new Random();
+            Random rnd = new Random(Guid.NewGuid().GetHashCode());
             int ret = corrAnswer - 1;
 
             for (int i = 0; i < q.Choices.Count; i++)
             {
-                int temp = rnd.Next(0, q.Choices.Count - 1);
+                int temp = rnd.Next(0, q.Choices.Count);
                 if (temp != i)
                 {
                     if (i == ret)

@@ -245,14 +245,7 @@ namespace Quran.Data.Bll
                     correctCount++;
             }
 
-            int result = 88;
-            try
-            {
-                result = dal.SetLessonClauseScore(lessonId, correctCount, answers.Count);
-            }
-            catch (SqlException)
-            {
-            }
+            int result = dal.SetLessonClauseScore(lessonId, correctCount, answers.Count);
 
             if (result == 0)
                 throw new Exception("Failed to insert lesson clause score for an unknown reason.");
@@ -317,7 +310,7 @@ namespace Quran.Data.Bll
         {
             ValidateUserOwnership(lessonId);
             ClauseList clauses = new ClauseList();
-            clauses = dal.GetLessonClauses(lessonId, true);
+            clauses = dal.GetLessonClauses(lessonId, readuncommitted);
 
             if (clauses.Count == 0)
                 throw new InvalidRequestException("Clauses for the lesson are not created yet or the lesson does not exist.");
@@ -379,13 +372,15 @@ namespace Quran.Data.Bll
                     int limit = 10 + (c + 1) * procured;
                     clauses = cm.GetRelativeClausesForSarfs(sarfs, 10 + (c + 1) * procured);
                     c++;
+                    if (clauses.Count <= 10 - procured)
+                        break;   // the sarfs have no more related clauses: the lesson takes those there are
                 }
                 else if (clauses.Count > 10)
                 {
                     int extra = clauses.Count - 10;
                     for (int i = 0; i < extra; i++)
                     {
-                        clauses.RemoveAt(clauses.Count - (i + 1));   // from the back
+                        clauses.RemoveAt(clauses.Count - 1);   // from the back
                     }
                 }
             }
