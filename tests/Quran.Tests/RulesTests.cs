@@ -55,6 +55,18 @@ namespace Quran.Tests
                 Assert.Equal("right", question.Choices[answer - 1].ChoiceText);
                 Assert.Equal(4, question.Choices.Count);
             }
+
+            int[] places = new int[4];
+            for (int i = 0; i < 4000; i++)
+                places[TestGenerationHelper.OrganizeQuestionChoices(new FourChoiceQuestion("?", new ChoiceList { new Choice("a"), new Choice("b"), new Choice("c"), new Choice("d") }), 1) - 1]++;
+            Assert.All(places, n => Assert.InRange(n, 850, 1150));   // each place about a quarter of the time
+        }
+
+        [Fact]
+        public void EqualAnswersAreOneInAHashSet()
+        {
+            Assert.Single(new HashSet<Answer> { new SingleChoiceAnswer(true), new SingleChoiceAnswer(true) });
+            Assert.Single(new HashSet<Answer> { new FourChoiceAnswer(2), new FourChoiceAnswer(2) });
         }
 
         [Theory]
@@ -68,13 +80,14 @@ namespace Quran.Tests
         [Fact]
         public void XmlFormatterRoundTripsAnAnswerList()
         {
-            AnswerList answers = new AnswerList { new FourChoiceAnswer(4), new SingleChoiceAnswer(false) };
+            AnswerList answers = new AnswerList { new FourChoiceAnswer(4), new SingleChoiceAnswer(false, "نمی‌دانم") };
 
             AnswerList read;
             XmlFormatter.Deserialize(XmlFormatter.Serialize(answers), out read);
 
             Assert.True(read == answers);
             Assert.Equal(4, read[0].AnswerValue);
+            Assert.Equal("نمی‌دانم", read[1].AnswerText);
         }
 
         [Fact]

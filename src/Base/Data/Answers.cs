@@ -121,6 +121,18 @@ namespace Quran.Data
             }
         }
 
+        public override object AnswerText
+        {
+            get
+            {
+                return this.answerText;
+            }
+            set
+            {
+                this.answerText = (string)value;
+            }
+        }
+
         #endregion
 
         #region Public Methods
@@ -146,7 +158,7 @@ namespace Quran.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.answer.GetHashCode();
         }
 
         #endregion

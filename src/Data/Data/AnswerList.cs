@@ -145,7 +145,10 @@ namespace Quran.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = this.Count;
+            foreach (Answer answer in this)
+                hash = hash * 31 + (answer == null ? 0 : answer.GetHashCode());
+            return hash;
         }
 
         public static bool operator ==(AnswerList a, AnswerList b)

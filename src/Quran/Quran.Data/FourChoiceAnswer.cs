@@ -49,7 +49,7 @@ namespace Quran.Data
         #endregion
 
         public override int GetHashCode() {
-            return base.GetHashCode();
+            return answer.GetHashCode();
         }
 
         public static bool operator == (FourChoiceAnswer a, FourChoiceAnswer b) {
