@@ -71,7 +71,7 @@ namespace Quran.Data.Bll
         /// <returns>a list of word sarfs represented as SarfList sarfList</returns>
         public SarfList GetLessonSarfs(int lessonId, bool readuncommitted)
         {
-            return new LessonDal().GetLessonSarfs(lessonId, false);
+            return new LessonDal().GetLessonSarfs(lessonId, readuncommitted);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Quran.Data.Bll
         /// <returns>a list of clauses represented as ClauseList</returns>
         public ClauseList GetLessonClauses(int lessonId, bool readuncommitted)
         {
-            return new LessonDal().GetLessonClauses(lessonId, false);
+            return new LessonDal().GetLessonClauses(lessonId, readuncommitted);
         }
 
         /// <summary>

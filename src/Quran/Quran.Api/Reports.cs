@@ -12,11 +12,11 @@ namespace Quran.Api {
         }
 
         public SarfList GetLessonSarfs(int lessonId,Boolean readuncommitted) {
-            return new LessonSummeryManager().GetLessonSarfs(lessonId,false);
+            return new LessonSummeryManager().GetLessonSarfs(lessonId,readuncommitted);
         }
 
         public ClauseList GetLessonClauses(int lessonId,Boolean readuncommitted) {
-            return new LessonSummeryManager().GetLessonClauses(lessonId,false);
+            return new LessonSummeryManager().GetLessonClauses(lessonId,readuncommitted);
         }
 
         public VerseList GetLessonVerses(int lessonId) {
