@@ -28,7 +28,8 @@ namespace Quran.Tests
             Assert.Equal(12, search.SearchRequest("word:الله#gender:مذکر#adad:مفرد").Count);
             Assert.Equal(new[] { "الرحمن", "الرحمن", "الرحيم", "الرحيم", "بالمرحمة" }, search.SearchRequest("root:رحم").Select(w => w.Word).OrderBy(w => w, StringComparer.Ordinal));
             Assert.Equal(19, search.SearchRequest("wordmeaning:پروردگار").Count);
-            Assert.Equal("112-1", Assert.Single(search.SearchRequest("word:الله#subject:توحید")).VerseInf);
+            WordSubjectsSearch oneGod = Assert.Single(search.SearchRequest("word:الله#subject:توحید"));
+            Assert.Equal(new object[] { "112-1", "توحید" }, new object[] { oneGod.VerseInf, oneGod.SubjectName });
         }
 
         [Fact]

@@ -52,6 +52,8 @@ namespace Quran.Data.AdvanceSearch
 
                 string attrName = v[0];
                 int attrIndex = getAttrIndex(attrName);
+                if (attrIndex == -1)
+                    throwSearchStringFormatException();
 
                 string stypeChar = "";
 
@@ -99,9 +101,11 @@ namespace Quran.Data.AdvanceSearch
 
             // Use default FS Lock instead of the SimpleFSLock for getting the DIR
             Lucene.Net.Store.Directory fsDir = FSDirectory.Open(INDEX_DIR);
+            DirectoryReader reader = null;
             try
             {
-                IndexSearcher wordSearcher = new IndexSearcher(DirectoryReader.Open(fsDir));
+                reader = DirectoryReader.Open(fsDir);
+                IndexSearcher wordSearcher = new IndexSearcher(reader);
 
                 Analyzer analyzer = new Lucene.Net.Analysis.Standard.StandardAnalyzer(LuceneVersion.LUCENE_48);
 
@@ -206,6 +210,8 @@ namespace Quran.Data.AdvanceSearch
             }
             finally
             {
+                if (reader != null)
+                    reader.Dispose();
                 fsDir.Dispose();
             }
             
@@ -265,7 +271,7 @@ namespace Quran.Data.AdvanceSearch
                                 continue;
                             if (clauseEnability[adadIndex] && !wordParams[adadIndex].Contains(wordAdad))
                                 continue;
-                            WordSubjectsSearch wss = new WordSubjectsSearch(id, verseId, -1, "-1", versetext, verseInf, wordStr, wordType, wordGender, wordAdad);
+                            WordSubjectsSearch wss = new WordSubjectsSearch(id, verseId, wId, wName, versetext, verseInf, wordStr, wordType, wordGender, wordAdad);
                             wordList.Add(wss);
                         }
                     }
@@ -283,9 +289,11 @@ namespace Quran.Data.AdvanceSearch
             string INDEX_DIR = appPath + @"\SubjecsIndex";
             // Use default FS Lock instead of the SimpleFSLock for getting the DIR
             Lucene.Net.Store.Directory fsDir = FSDirectory.Open(INDEX_DIR);
+            DirectoryReader reader = null;
             try
             {
-                IndexSearcher subjectSearcher = new IndexSearcher(DirectoryReader.Open(fsDir));
+                reader = DirectoryReader.Open(fsDir);
+                IndexSearcher subjectSearcher = new IndexSearcher(reader);
                 TopDocs subjectHits = subjectSearcher.Search(query, Math.Max(1, subjectSearcher.IndexReader.MaxDoc));
 
                 // this for is only for filling the hashtable
@@ -298,6 +306,8 @@ namespace Quran.Data.AdvanceSearch
             }
             finally
             {
+                if (reader != null)
+                    reader.Dispose();
                 fsDir.Dispose();
             }
             return subjects;

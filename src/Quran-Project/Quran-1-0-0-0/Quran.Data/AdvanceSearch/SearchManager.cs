@@ -91,10 +91,12 @@ namespace Quran.Data.AdvanceSearch
             List<Pair> retList =new List<Pair>();  
             string path = appPath + "\\Index";
             Directory directory = FSDirectory.Open(path);
+            DirectoryReader reader = null;
             Hashtable hshList = new Hashtable();
             try
             {
-                IndexSearcher searcher = new IndexSearcher(DirectoryReader.Open(directory));
+                reader = DirectoryReader.Open(directory);
+                IndexSearcher searcher = new IndexSearcher(reader);
                 BooleanQuery bq = new BooleanQuery();
                 List<string> wordsForMarking = new List<string>();
                 int wordIndex = 0;
@@ -112,18 +114,19 @@ namespace Quran.Data.AdvanceSearch
                         string adadQuery = GetFilters("adadOfWord", adad);
                         if (wordIndex != passedWords.Count-1)
                         {
-                            string queryString = GenerateQuery(str + "\\/", typeQuery, genderQuery, adadQuery);
+                            string queryString = GenerateQuery(QueryParserBase.Escape(str) + "\\/", typeQuery, genderQuery, adadQuery);
                             Query q = qpVerseText.Parse(queryString);
                             bqOrPassedWords.Add(q, Occur.SHOULD);
                         }
                         else
                         {
-                            string queryString = GenerateQuery(str, typeQuery, genderQuery, adadQuery);
+                            string queryString = GenerateQuery(QueryParserBase.Escape(str), typeQuery, genderQuery, adadQuery);
                             Query q = qpVerseText.Parse(queryString);
                             bqOrPassedWords.Add(q, Occur.SHOULD);
                         }
                     }
                     bq.Add(bqOrPassedWords, Occur.MUST);
+                    wordIndex++;
                 }
                 TopDocs hits = searcher.Search(bq, Math.Max(1, searcher.IndexReader.MaxDoc));
                 List<int> locs = null;
@@ -166,6 +169,8 @@ namespace Quran.Data.AdvanceSearch
             }
             finally
             {
+                if (reader != null)
+                    reader.Dispose();
                 directory.Dispose();
             }
             return retList;
@@ -474,10 +479,11 @@ namespace Quran.Data.AdvanceSearch
             List<Document> list = new List<Document>();
             string path = appPath + "\\WordMeaning";
             Directory directory = FSDirectory.Open(path);
-            
+            DirectoryReader reader = null;
             try
             {
-                IndexSearcher searcher = new IndexSearcher(DirectoryReader.Open(directory));
+                reader = DirectoryReader.Open(directory);
+                IndexSearcher searcher = new IndexSearcher(reader);
                 Term term=new Term("meaning","*"+wordMeaning+"*");
                 Query query=new WildcardQuery(term);
                 Analyzer analyzerWord = new StandardAnalyzer(LuceneVersion.LUCENE_48);
@@ -492,6 +498,8 @@ namespace Quran.Data.AdvanceSearch
             }
             finally
             {
+                if (reader != null)
+                    reader.Dispose();
                 directory.Dispose();
             }
             return list;
@@ -503,9 +511,11 @@ namespace Quran.Data.AdvanceSearch
                 = new List<KeyValuePair<int, int>>();
             string path = appPath + "\\SubjectAutoComplete";
             Directory directory = FSDirectory.Open(path);
+            DirectoryReader reader = null;
             try
             {
-                IndexSearcher searcher = new IndexSearcher(DirectoryReader.Open(directory));
+                reader = DirectoryReader.Open(directory);
+                IndexSearcher searcher = new IndexSearcher(reader);
                 BooleanQuery booleanQuery = new BooleanQuery();
                 BooleanQuery.MaxClauseCount = 100000;
                 for (int i = 0; i < subjects.GetLength(0); i++)
@@ -545,6 +555,8 @@ namespace Quran.Data.AdvanceSearch
             }
             finally
             {
+                if (reader != null)
+                    reader.Dispose();
                 directory.Dispose();
             }
             return list;
@@ -556,9 +568,11 @@ namespace Quran.Data.AdvanceSearch
                 = new List<KeyValuePair<int, int>>();
             string path = appPath + "\\SubjecsIndex";
             Directory directory = FSDirectory.Open(path);
+            DirectoryReader reader = null;
             try
             {
-                IndexSearcher searcher = new IndexSearcher(DirectoryReader.Open(directory));
+                reader = DirectoryReader.Open(directory);
+                IndexSearcher searcher = new IndexSearcher(reader);
                 Term term = new Term("id", subjectId);
                 Query query = new FuzzyQuery(term, 0);
                 Analyzer analyzerWord = new StandardAnalyzer(LuceneVersion.LUCENE_48);
@@ -573,6 +587,8 @@ namespace Quran.Data.AdvanceSearch
             }
             finally
             {
+                if (reader != null)
+                    reader.Dispose();
                 directory.Dispose();
             }
             return list;
