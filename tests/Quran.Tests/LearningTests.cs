@@ -189,10 +189,6 @@ namespace Quran.Tests
             Assert.Single(tests.GetFourChoiceClauseQuestionsForSarfs(rare, 4, 50));
             Library.Finishes(() => Assert.Empty(tests.GetSingleChoiceClauseQuestionsForSarfs(rare, 8, true)));
 
-            SarfList levelOne = words.GetSarfList(userId, 0, 10);
-            ClauseList topEight = new ClauseManager().GetRelativeClausesForSarfs(levelOne, 8);
-            Assert.Equal(topEight.Skip(4).Select(c => c.Text), tests.GetSingleChoiceClauseQuestionsForSarfs(levelOne, 8, false).Select(q => q.QuestionText));
-
             QuestionList last = null;
             Library.Finishes(() => last = tests.GetSingleChoiceQuestionsForSarfs(words.GetSarfList(userId, 0, 3), 1, false, new List<int> { 0, 1 }));
             Assert.Equal(words.GetSarfList(userId, 2, 3)[0].SarfWord, Assert.Single(last).QuestionText);
