@@ -1,6 +1,6 @@
 -- Quran database schema (PostgreSQL, behind the SQL Server stand-in in stubs/SqlServer).
 
--- Page layout settings (src/codes/Bll/PageSetup.cs): one row per line of a Quran page.
+-- Page layout settings (src/PageSetup.cs): one row per line of a Quran page.
 create table page_settings (
     pageNumber int not null,
     lineNumber int not null,
@@ -9,7 +9,7 @@ create table page_settings (
     primary key (pageNumber, lineNumber)
 );
 
--- Users, roles and events (src/Base/Dal/User.cs, src/Quran.Data/Dal/SqlServer/EventDal.cs).
+-- Users, roles and events (src/Data/Dal/SqlServer/UserDal.cs, src/Data/Dal/SqlServer/EventDal.cs).
 -- Constraints carry the names that the managers look for in the error messages.
 create table roles (
     role_id int primary key,
@@ -74,7 +74,7 @@ create table user_notes (
     type text
 );
 
--- The Quran: chapters, verses and their words (src/Dal/SqlServer/VerseDal.cs, src/codes/Dal/SqlServer/WordDal.cs).
+-- The Quran: chapters, verses and their words (src/Data/Dal/SqlServer/VerseDal.cs, src/Data/Dal/SqlServer/WordDal.cs).
 create table chapters (
     chapter_id int primary key,
     name text not null,
@@ -324,7 +324,7 @@ create table words_correlation (
 );
 
 -- Lessons of the users: the sarfs learned, then the clauses and verses chosen for them, and the exams
--- (src/Data/Dal/SqlServer/LessonDal.cs, src/Quran.Data/Dal/SqlServer/ExamDal.cs).
+-- (src/Data/Dal/SqlServer/LessonDal.cs, src/Data/Dal/SqlServer/ExamDal.cs).
 create table profile_edu_word_lessons (
     lesson_id serial primary key,
     uid uuid not null constraint "FK_profile_edu_word_lessons_users" references users (uid),
