@@ -11,9 +11,9 @@ using System.Collections.Generic;
 
 namespace Quran.Data.Bll
 {
-    public class LessonSummeryManager
+    public class LessonSummaryManager
     {
-        public LessonSummeryManager() { }
+        public LessonSummaryManager() { }
 
         /// <summary>
         /// Gets all the train lessons from start untill the user's final reached lesson
