@@ -15,7 +15,7 @@ namespace Quran.Data.Bll
         {
             { "type_of_word", new[] { "اسم", "فعل", "حرف" } },
             { "adad_of_word", new[] { "مفرد", "مثنی", "جمع" } },
-            { "gender_if_word", new[] { "مذکر", "مونث" } },
+            { "gender_of_word", new[] { "مذکر", "مونث" } },
             { "maloom_majhool_verb", new[] { "معلوم", "مجهول" } },
             { "mot_mokh_gh_verb", new[] { "متکلم", "مخاطب", "غائب" } },
             { "type_of_noun", new[] { "مصدر", "اسم فاعل", "اسم مفعول", "صفت مشبهه", "اسم تفضیل", "اسم زمان و مکان" } },

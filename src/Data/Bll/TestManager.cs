@@ -632,7 +632,7 @@ namespace Quran.Data.Bll
 			if (role.Adad != "")
 				q = q + "-adad_of_word";
 			if (role.Gender != "")
-				q = q + "-gender_if_word";
+				q = q + "-gender_of_word";
 			if (role.MaloomMajhoolVerb != "")
 				q = q + "-maloom_majhool_verb";
 			if (role.MotMokhGhVerb != "")
@@ -699,7 +699,7 @@ namespace Quran.Data.Bll
 				case "adad_of_word":
 					return role.Adad;
 
-				case "gender_if_word":
+				case "gender_of_word":
 					return role.Gender;
 
 				case "maloom_majhool_verb":
