@@ -40,7 +40,7 @@ namespace Quran.Data.Bll
         /// <param name="items">The role items of the question, separated by '-'.</param>
         /// <param name="existingChoices">The choices the question already has.</param>
         /// <returns>The new choice, or "" when it equals an existing choice (the caller asks again).</returns>
-        public string GetRandonChoicesForSarfRolesQuestions(string items, List<string> existingChoices)
+        public string GetRandomChoicesForSarfRolesQuestions(string items, List<string> existingChoices)
         {
             List<string> values = new List<string>();
             foreach (string item in items.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries))

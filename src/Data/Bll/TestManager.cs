@@ -343,7 +343,7 @@ namespace Quran.Data.Bll
 				for(int j = 0; j < 3; j++)
 				{
 					
-					String randChoice = new SarfRoleManager(appPath).GetRandonChoicesForSarfRolesQuestions(choice, RandomChoiceItems);
+					String randChoice = new SarfRoleManager(appPath).GetRandomChoicesForSarfRolesQuestions(choice, RandomChoiceItems);
 					if(randChoice != "")
 					{
 						RandomChoiceItems.Add(randChoice);
@@ -391,7 +391,7 @@ namespace Quran.Data.Bll
 				RandomChoiceItems.Add(choice);
 				for(int j = 0; j < 3; j++)
 				{
-					String randChoice = new SarfRoleManager(appPath).GetRandonChoicesForSarfRolesQuestions(items, RandomChoiceItems); 
+					String randChoice = new SarfRoleManager(appPath).GetRandomChoicesForSarfRolesQuestions(items, RandomChoiceItems); 
 					if(randChoice != "")
 					{
 						RandomChoiceItems.Add(randChoice);
