@@ -22,10 +22,10 @@ namespace Quran.Api
             return vm.GetPageWithWords(UserSettings.Default.UserId, pageNumber);
         }
 
-        public Tafsir GetTafsirFromBook(int verseId,int bookName)
+        public Tafsir GetTafsirFromBook(int verseId,int bookId)
         {
             TafsirManager tm = new TafsirManager();
-            return tm.GetFromBook(verseId, bookName);
+            return tm.GetFromBook(verseId, bookId);
         }
 
         public TafsirList GetAllTafsirsForVerse(int verseId)

@@ -20,11 +20,11 @@ namespace Quran.Data.Bll
         /// returns a tafsir from the passed in book name which contains the passed in verse
         /// </summary>
         /// <param name="verseId">Verse Unique Identifier</param>
-        /// <param name="bookName">Teh Id representing the tafsir book </param>
+        /// <param name="bookId">The Id representing the tafsir book </param>
         /// <returns>a tafsir object</returns>
-        public Tafsir GetFromBook(int verseId,int bookName)
+        public Tafsir GetFromBook(int verseId,int bookId)
         {
-            return dal.GetFromBook(verseId,bookName);
+            return dal.GetFromBook(verseId,bookId);
         }
 
         /// <summary>

@@ -14,14 +14,14 @@ namespace Quran.Data.Dal.SqlServer
             connection = SqlConnectionFactory.GetNewConnection();
 		}
 
-        public Tafsir GetFromBook(int verseId, int bookName)
+        public Tafsir GetFromBook(int verseId, int bookId)
         {
             TafsirList tafsirs = new TafsirList();
             
             SqlCommand cmd = new SqlCommand("tafsirs_getFromBook", connection);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@verse_id", SqlDbType.Int).Value = new System.Data.SqlTypes.SqlInt32(verseId);
-            cmd.Parameters.Add("@book_id", SqlDbType.Int).Value = new System.Data.SqlTypes.SqlInt32(bookName);
+            cmd.Parameters.Add("@book_id", SqlDbType.Int).Value = new System.Data.SqlTypes.SqlInt32(bookId);
 
             Tafsir tafsir = null;
             try
