@@ -32,12 +32,11 @@ namespace Quran.Data.Dal.SqlServer
                 {
                     while (reader.Read())
                     {
-                        Guid uid = UserId;
-                        int? eocid = (int)reader[0] == -1 ? (int?)null : (int)reader[0];
-                        int? unycid = (int)reader[1] == -1 ? (int?)null : (int)reader[1];
+                        int? level = (int)reader[0] == -1 ? (int?)null : (int)reader[0];
+                        int? stepLength = (int)reader[1] == -1 ? (int?)null : (int)reader[1];
                         LearningProfileStatus status = ReadStatus((int)reader[2]);
 
-                        LP = new LearningProfile(uid, eocid, unycid, status);
+                        LP = new LearningProfile(UserId, level, stepLength, status);
                     }
                 }
             }
