@@ -38,7 +38,7 @@ namespace Quran
             get { return bool.Parse(AppSettingsProvider.Get("BypassCache")); }
         }
 
-        public static bool EnableAlgotithmValidation
+        public static bool EnableAlgorithmValidation
         {
             get { return bool.Parse(AppSettingsProvider.Get("EnableAlgorithmValidation")); }
         }
