@@ -83,9 +83,6 @@ namespace Quran.Data.Bll
                 int finishResult;
                 int finalLevel;
                 string debugMsg;
-                int o;
-                EventManager eventManag;
-                Event evenT;
                 int lvlInRangeCode, boundReached;
                 if (QualificationMet)
                 {//stage rising
@@ -106,12 +103,11 @@ namespace Quran.Data.Bll
                         debugMsg = "";
                         foreach (int j in progress)
                         {
-                            o = j;
-                            debugMsg += o + ", ";
+                            debugMsg += j + ", ";
                         }
-                        eventManag = new EventManager();
-                        evenT = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Finishing with the following progress list: " + debugMsg, DateTime.Now);
-                        eventManag.Add(evenT);
+                        eventManager = new EventManager();
+                        myEvent = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Finishing with the following progress list: " + debugMsg, DateTime.Now);
+                        eventManager.Add(myEvent);
                         
                     }else{ 
                         //Part 3: Inner bounds setting for new level
@@ -121,9 +117,9 @@ namespace Quran.Data.Bll
                             
                             //user is too good, finish the test
                             SetUserLevel(LEVEL_UPPER_BOUND);
-                            eventManag = new EventManager();
-                            evenT = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Finishing with the upper bound.", DateTime.Now);
-                            eventManag.Add(evenT);
+                            eventManager = new EventManager();
+                            myEvent = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Finishing with the upper bound.", DateTime.Now);
+                            eventManager.Add(myEvent);
                         }else{
 
                             //Part 4: Success
@@ -135,12 +131,11 @@ namespace Quran.Data.Bll
                                 debugMsg = "";
                                 foreach (int j in progress)
                                 {
-                                    o = j;
-                                    debugMsg += o + ", ";
+                                    debugMsg += j + ", ";
                                 }
-                                eventManag = new EventManager();
-                                evenT = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Proceeding with the following progress list: " + debugMsg, DateTime.Now);
-                                eventManag.Add(evenT);
+                                eventManager = new EventManager();
+                                myEvent = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Proceeding with the following progress list: " + debugMsg, DateTime.Now);
+                                eventManager.Add(myEvent);
                                 return nextQuestions;
                             
 
@@ -159,16 +154,16 @@ namespace Quran.Data.Bll
                         {
                             //finish with lower bound
                             SetUserLevel(LEVEL_LOWER_BOUND);
-                                eventManag = new EventManager();
-                                evenT = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Finishing pre-test with the lower bound." + progress[3], DateTime.Now);
-                                eventManag.Add(evenT);
+                                eventManager = new EventManager();
+                                myEvent = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Finishing pre-test with the lower bound." + progress[3], DateTime.Now);
+                                eventManager.Add(myEvent);
                         }else{
                             //start pre-test over
                             nextQuestions = GenerateQuestions(progress[3]);
                             UserSettings.Default.PreTestCorrectAnswers = nextQuestions.CorrectAnswers;
-                            eventManag = new EventManager();
-                            evenT = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Starting pre-test over with the follwing intial level: " + progress[3], DateTime.Now);
-                            eventManag.Add(evenT);
+                            eventManager = new EventManager();
+                            myEvent = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Starting pre-test over with the follwing intial level: " + progress[3], DateTime.Now);
+                            eventManager.Add(myEvent);
                             return nextQuestions;
                         }
                     }else{//normal execution resumes here
@@ -196,12 +191,11 @@ namespace Quran.Data.Bll
                             debugMsg = "";
                             foreach (int j in progress)
                             {
-                                o = j;
-                                debugMsg += o + ", ";
+                                debugMsg += j + ", ";
                             }
-                            eventManag = new EventManager();
-                            evenT = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Finishing with the following progress list: " + debugMsg, DateTime.Now);
-                            eventManag.Add(evenT);
+                            eventManager = new EventManager();
+                            myEvent = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Finishing with the following progress list: " + debugMsg, DateTime.Now);
+                            eventManager.Add(myEvent);
                         }
                         else
                         { //if not
@@ -214,12 +208,11 @@ namespace Quran.Data.Bll
                             debugMsg = "";
                             foreach (int j in progress)
                             {
-                                o = j;
-                                debugMsg += o + ", ";
+                                debugMsg += j + ", ";
                             }
-                            eventManag = new EventManager();
-                            evenT = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Proceeding with the following progress list: " + debugMsg, DateTime.Now);
-                            eventManag.Add(evenT);
+                            eventManager = new EventManager();
+                            myEvent = new Event(null, "PreTest Debugger", EventLevel.Information, EventPriority.Normal, null, "Proceeding with the following progress list: " + debugMsg, DateTime.Now);
+                            eventManager.Add(myEvent);
                             return nextQuestions;
                         }
                     }
@@ -236,8 +229,8 @@ namespace Quran.Data.Bll
         {
             level *= 10;
             SarfList sList = wm.GetSarfList(userId, level - 10, level );
-            QuestionList SQList = tm.GetFourChoiceQuestionsForSarfs(sList, 3, 1);
-            QuestionList CQList = tm.GetFourChoiceClauseQuestionsForSarfs(sList, 2, 50);
+            QuestionList SQList = tm.GetFourChoiceQuestionsForSarfs(sList, SARF_Q_COUNT, SARF_Q_PER);
+            QuestionList CQList = tm.GetFourChoiceClauseQuestionsForSarfs(sList, CLAUSE_Q_COUNT, CLAUSE_Q_PER_PERCENT);
             QuestionList Qs = new QuestionList(SQList.Count + CQList.Count);
             
             AnswerList Ans = new AnswerList( SQList.CorrectAnswers.Count + CQList.CorrectAnswers.Count, Qs.TestId);
@@ -324,11 +317,10 @@ namespace Quran.Data.Bll
             
             PersonalProfileManager ppm = new PersonalProfileManager();
             PersonalProfile pp = ppm.Get(userId);
-            int wordScore;
             if (pp.SavingScore == null || pp.ReadingScore == null)
             {
                 Quran.Api.PersonalProfile api = new Quran.Api.PersonalProfile(this.appPath);
-                wordScore = api.SetScores(1, 2, 0, 2, 2, 2);
+                api.SetScores(1, 2, 0, 2, 2, 2);
                 pp = ppm.Get(UserSettings.Default.UserId);
             }
                 float savingScore = (float)pp.SavingScore * (1F / 9);
@@ -339,7 +331,7 @@ namespace Quran.Data.Bll
             float hugeWordsScore = (float)pp.HugeWordsScore * (2F / 9);
             float level = savingScore + readingScore + classesScore + grammarScore + wordsScore + hugeWordsScore;
 
-            return RoundFloat(level); ;
+            return RoundFloat(level);
         }
 
         private void SetUserLevel(int level)
