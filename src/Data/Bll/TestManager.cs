@@ -53,18 +53,14 @@ namespace Quran.Data.Bll
                     EventManager em = new EventManager();
                     Event ev = new Event(null, "Quran.Data.Bll.TestManager", EventLevel.Critical, EventPriority.Error, null, "Failed to generate choices for sarf question. Sarf ID: " + sarf.SarfId + " Could only retrieve " + scl.Count + " correlatives. Using random sarfs from a random level instead.", DateTime.Now);
                     em.Add(ev);
-                    int countt = 3 - scl.Count;
+                    int missingCount = 3 - scl.Count;
                     System.Random rnd = new Random(Guid.NewGuid().GetHashCode());
                     SarfList sl1;
-                    Sarf tmpSarf;
-                    SarfCorrelation tmpSarfCor;
                     int randNum = rnd.Next(1, 30) * 10;
-                    sl1 = wm.GetRandomSarfList(userId, randNum - 10, randNum, countt);
-                    foreach (Sarf Sarf in sl1)
+                    sl1 = wm.GetRandomSarfList(userId, randNum - 10, randNum, missingCount);
+                    foreach (Sarf randomSarf in sl1)
                     {
-                        tmpSarf = Sarf;
-                        tmpSarfCor = new SarfCorrelation(0, sarf, tmpSarf, 0);
-                        scl.Add(tmpSarfCor);
+                        scl.Add(new SarfCorrelation(0, sarf, randomSarf, 0));
                     }
 
                 }
@@ -77,8 +73,7 @@ namespace Quran.Data.Bll
                 cl.AddChoice(1, new Choice(sarf.SarfMeaning));
                 foreach (SarfCorrelation scor in scl)
                 {
-                    SarfCorrelation sc = scor;
-                    cl.Add(new Choice(sc.Sarf2.SarfMeaning));
+                    cl.Add(new Choice(scor.Sarf2.SarfMeaning));
                 }
 
                 fc.Choices = cl;
@@ -96,18 +91,14 @@ namespace Quran.Data.Bll
                     EventManager em = new EventManager();
                     Event ev = new Event(null, "Quran.Data.Bll.TestManager", EventLevel.Critical, EventPriority.Error, null, "Failed to generate choices for sarf question. Sarf ID: " + sarf.SarfId + " Could only retrieve " + scl.Count + " correlatives. Using random sarfs from a random level instead.", DateTime.Now);
                     em.Add(ev);
-                    int countt = 3 - scl.Count;
+                    int missingCount = 3 - scl.Count;
                     System.Random rnd = new Random(Guid.NewGuid().GetHashCode());
                     SarfList sl1;
-                    Sarf tmpSarf;
-                    SarfCorrelation tmpSarfCor;
                     int randNum = rnd.Next(1, 30) ;
-                    sl1 = wm.GetRandomSarfList(userId, randNum, randNum+10, countt);
-                    foreach (Sarf Sarf in sl1)
+                    sl1 = wm.GetRandomSarfList(userId, randNum, randNum+10, missingCount);
+                    foreach (Sarf randomSarf in sl1)
                     {
-                        tmpSarf = Sarf;
-                        tmpSarfCor = new SarfCorrelation(0, sarf, tmpSarf, 0);
-                        scl.Add(tmpSarfCor);
+                        scl.Add(new SarfCorrelation(0, sarf, randomSarf, 0));
                     }
 
                 }
@@ -120,8 +111,7 @@ namespace Quran.Data.Bll
                 cl.AddChoice(1, new Choice(sarf.SarfWord));
                 foreach (SarfCorrelation scor in scl)
                 {
-                    SarfCorrelation sc = scor;
-                    cl.Add(new Choice(sc.Sarf2.SarfWord));
+                    cl.Add(new Choice(scor.Sarf2.SarfWord));
                 }
 
                 fc.Choices = cl;
@@ -191,7 +181,7 @@ namespace Quran.Data.Bll
             return ret;
         }
 
-		public QuestionList GetFourChoiceClauseQuestionsForSarfs(SarfList sl, int max, int persianToArabiPercent)
+		public QuestionList GetFourChoiceClauseQuestionsForSarfs(SarfList sl, int max, int persianToArabicPercent)
 		{
 			ClauseManager cm = new ClauseManager();
 			QuestionList ql = new QuestionList();
@@ -204,7 +194,7 @@ namespace Quran.Data.Bll
 			{
 				sortedCl.Add(fixedCl[i]);
 			}
-			int persianToArabicCount = (sortedCl.Count * persianToArabiPercent) / 100;
+			int persianToArabicCount = (sortedCl.Count * persianToArabicPercent) / 100;
             for( int i = 0; i < (sortedCl.Count - persianToArabicCount); i++)
             {
 				ClauseList cl = cm.GetRandomClauseList(3);
@@ -212,9 +202,8 @@ namespace Quran.Data.Bll
 
                 chl.AddChoice(1, new Choice(sortedCl[i].Meaning));
 
-				foreach( Clause coor in cl)
+				foreach( Clause c in cl)
 				{
-					Clause c = coor;
 					chl.Add(new Choice(c.Meaning));
 				}
 
@@ -231,9 +220,8 @@ namespace Quran.Data.Bll
 
                 chl.AddChoice(1, new Choice(sortedCl[i].Text));
 
-                foreach (Clause coor in cl)
+                foreach (Clause c in cl)
                 {
-                    Clause c = coor;
                     chl.Add(new Choice(c.Text));
                 }
 
@@ -262,7 +250,6 @@ namespace Quran.Data.Bll
                 if (fixedCl.Count < max)
                 {
                     int fark = max - fixedCl.Count;
-                    int maxx = max + ((increaser + 1) * fark);
                     fixedCl = cm.GetRelativeClausesForSarfs(sl, max + ((increaser + 1) * fark));
                     increaser++;
                     if (fixedCl.Count <= max - fark)
@@ -427,19 +414,18 @@ namespace Quran.Data.Bll
                 int rndn3 = rndInt[3];
 
 				SarfRole role = srl[rndn];
-				SarfRole rolee = srl[rndn1];
-				SarfRole roleee = srl[rndn2];
-				SarfRole roleeee = srl[rndn3];
+				SarfRole role1 = srl[rndn1];
+				SarfRole role2 = srl[rndn2];
+				SarfRole role3 = srl[rndn3];
 				FourChoiceQuestion fc = new FourChoiceQuestion();
 				ChoiceList cl = new ChoiceList(4);
 
 				fc.QuestionText = "نقش صرفی \"" + GetSarfRoleItemsForChoicesWithValue(role) + "\" با کدام گزینه منطبق است؟ ";
-				String sarfText = role.SarfWord;
-				cl.AddChoice(1, new Choice(sarfText));
+				cl.AddChoice(1, new Choice(role.SarfWord));
 
-				cl.Add(new Choice(rolee.SarfWord));
-				cl.Add(new Choice(roleee.SarfWord));
-				cl.Add(new Choice(roleeee.SarfWord));
+				cl.Add(new Choice(role1.SarfWord));
+				cl.Add(new Choice(role2.SarfWord));
+				cl.Add(new Choice(role3.SarfWord));
 				
 				
 				fc.Choices = cl;
@@ -464,9 +450,8 @@ namespace Quran.Data.Bll
 			
 			//1)random script
 			int crand = GetRandomNumber(0, cl.Count);
-			Clause claus = cl[crand];
-			string SubClause = claus.Text;
-			WordList wl = claus.Words;
+			Clause clause = cl[crand];
+			WordList wl = clause.Words;
 			//2)random script
 			int wrand = GetRandomNumber(0, wl.Count);
 			Word word = wl[wrand];
@@ -488,7 +473,7 @@ namespace Quran.Data.Bll
 			}
 			
 			//make question
-			fq.QuestionText = "نقش یا نقش های کلمه \"" + word.WordText + "\" در عبارت \"" + claus.Text + "\" کدام گزینه میباشد؟   ";
+			fq.QuestionText = "نقش یا نقش های کلمه \"" + word.WordText + "\" در عبارت \"" + clause.Text + "\" کدام گزینه میباشد؟   ";
 			clist.AddChoice(1, new Choice(nahvGroupItem));
 			
 
@@ -499,14 +484,14 @@ namespace Quran.Data.Bll
 			foreach (NahvGroup ng in nahvGroup)
 			{
 				incri++;
-				NahvList nhavList = ng.NahvList;
-				for (int i = 0; i < nhavList.Count; i++)
+				NahvList nahvList = ng.NahvList;
+				for (int i = 0; i < nahvList.Count; i++)
 				{
-					Nahv nahvNew = nhavList[i];
+					Nahv nahvNew = nahvList[i];
 					if (nahvNew.RoleTabloidDescription == nahvGroupItem)
-						nhavList.RemoveAt(i);
+						nahvList.RemoveAt(i);
 				}
-				List<int> randList = GetRandomNumbers(0, nhavList.Count, Math.Min(3, nhavList.Count));
+				List<int> randList = GetRandomNumbers(0, nahvList.Count, Math.Min(3, nahvList.Count));
 				if (incri < nahvGroup.Count)
 				{
 					for (int i = 0; i < randList.Count; i++)
@@ -514,13 +499,13 @@ namespace Quran.Data.Bll
 						switch (i)
 						{
 							case 0:
-								RandomchoicesOne = RandomchoicesOne + nhavList[randList[0]].RoleTabloidDescription + "،";
+								RandomchoicesOne = RandomchoicesOne + nahvList[randList[0]].RoleTabloidDescription + "،";
 								break;
 							case 1:
-								RandomchoicesTwo = RandomchoicesTwo + nhavList[randList[1]].RoleTabloidDescription + "،";
+								RandomchoicesTwo = RandomchoicesTwo + nahvList[randList[1]].RoleTabloidDescription + "،";
 								break;
 							case 2:
-								RandomchoicesThree = RandomchoicesThree + nhavList[randList[2]].RoleTabloidDescription + "،";
+								RandomchoicesThree = RandomchoicesThree + nahvList[randList[2]].RoleTabloidDescription + "،";
 								break;
 							default:
 								throw new ArgumentException();
@@ -535,13 +520,13 @@ namespace Quran.Data.Bll
 						switch (i)
 						{
 							case 0:
-								RandomchoicesOne +=nhavList[randList[0]].RoleTabloidDescription ;
+								RandomchoicesOne +=nahvList[randList[0]].RoleTabloidDescription ;
 								break;
 							case 1:
-								RandomchoicesTwo += nhavList[randList[1]].RoleTabloidDescription;
+								RandomchoicesTwo += nahvList[randList[1]].RoleTabloidDescription;
 								break;
 							case 2:
-								RandomchoicesThree +=nhavList[randList[2]].RoleTabloidDescription;
+								RandomchoicesThree +=nahvList[randList[2]].RoleTabloidDescription;
 								break;
 							default:
 								throw new ArgumentException();
@@ -558,8 +543,8 @@ namespace Quran.Data.Bll
 
 
 			fq.Choices = clist;
-			int tureChAns = TestGenerationHelper.OrganizeQuestionChoices(fq, 1);
-			al.Add(new FourChoiceAnswer(tureChAns));
+			int index = TestGenerationHelper.OrganizeQuestionChoices(fq, 1);
+			al.Add(new FourChoiceAnswer(index));
 
 			ql.Add(fq);
 			ql.CorrectAnswers = al;
@@ -582,9 +567,7 @@ namespace Quran.Data.Bll
 		private int GetRandomNumber(int from, int upto)
 		{
 			Random rnd = new Random(Guid.NewGuid().GetHashCode());
-			int num = rnd.Next(from, upto);
-			
-			return num;
+			return rnd.Next(from, upto);
 		}
 		private string GetTrueChoiceSarfRoleItems(SarfRole role)
 		{
@@ -735,11 +718,10 @@ namespace Quran.Data.Bll
 		}
 		private string GetRandomRoleItem(SarfRole role)
 		{
-			String a = GetSarfRoleItemsForChoices(role);
-			String[] b = a.Split('-');
-			List<int> c=GetRandomNumbers(0, b.GetLength(0), 1);
-			int num = c[0];
-			return b[num];
+			String items = GetSarfRoleItemsForChoices(role);
+			String[] itemList = items.Split('-');
+			List<int> picked = GetRandomNumbers(0, itemList.GetLength(0), 1);
+			return itemList[picked[0]];
 		}
 
 	}
