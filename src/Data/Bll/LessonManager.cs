@@ -58,7 +58,7 @@ namespace Quran.Data.Bll
         {
             return dal.GetLessonList(UserSettings.Default.UserId);
         }
-        #endregion.
+        #endregion
 
         #region Sarf Related Member
 
@@ -87,7 +87,7 @@ namespace Quran.Data.Bll
 
                 if (answers.Count != 10)
                 {
-                    answers = RemoveDoplicateItems(answers);
+                    answers = RemoveDuplicateItems(answers);
                 }
 
                 // status must be awaiting lesson answers
@@ -167,11 +167,10 @@ namespace Quran.Data.Bll
             }
         }
 
-        private List<SarfMatchingResult> RemoveDoplicateItems(List<SarfMatchingResult> list)
+        private List<SarfMatchingResult> RemoveDuplicateItems(List<SarfMatchingResult> list)
         {
             List<int> dupIndexes = new List<int>();
             List<SarfMatchingResult> nlist = new List<SarfMatchingResult>();
-            int n = list.Count - 1;
 
             for (int i = 0; i < list.Count; i++)
             {
@@ -309,8 +308,7 @@ namespace Quran.Data.Bll
         public ClauseList GetLessonClauses(int lessonId, bool readuncommitted)
         {
             ValidateUserOwnership(lessonId);
-            ClauseList clauses = new ClauseList();
-            clauses = dal.GetLessonClauses(lessonId, readuncommitted);
+            ClauseList clauses = dal.GetLessonClauses(lessonId, readuncommitted);
 
             if (clauses.Count == 0)
                 throw new InvalidRequestException("Clauses for the lesson are not created yet or the lesson does not exist.");
@@ -321,8 +319,7 @@ namespace Quran.Data.Bll
         public ClauseList GetLessonClausesWithWords(int lessonId)
         {
             ValidateUserOwnership(lessonId);
-            ClauseList clauses = new ClauseList();
-            clauses = dal.GetLessonClausesWithWords(lessonId);
+            ClauseList clauses = dal.GetLessonClausesWithWords(lessonId);
 
             foreach (Clause c in clauses)
             {
@@ -369,7 +366,6 @@ namespace Quran.Data.Bll
                 if (clauses.Count < 10)
                 {
                     int procured = 10 - clauses.Count;
-                    int limit = 10 + (c + 1) * procured;
                     clauses = cm.GetRelativeClausesForSarfs(sarfs, 10 + (c + 1) * procured);
                     c++;
                     if (clauses.Count <= 10 - procured)
@@ -462,8 +458,7 @@ namespace Quran.Data.Bll
         public VerseList GetLessonVerses(int lessonId)
         {
             ValidateUserOwnership(lessonId);
-            VerseList verses = new VerseList();
-            verses = dal.GetLessonVerses(lessonId);
+            VerseList verses = dal.GetLessonVerses(lessonId);
 
             if (verses.Count == 0)
                 throw new InvalidRequestException("Verses for the lesson are not created yet or the lesson does not exist.");
