@@ -17,8 +17,7 @@ namespace Quran.Api
             {
                 Guid userId = userMan.GetUserId(username);
                 Quran.Data.User user = userMan.Get(userId, false);
-                Guid newU = user.UserId;
-                UserSettings.Default.UserId = newU;
+                UserSettings.Default.UserId = user.UserId;
                 UserSettings.Default.Save();
                 return 1;
             }

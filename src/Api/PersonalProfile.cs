@@ -52,7 +52,6 @@ namespace Quran.Api
             try
             {
                 this.pManager.Create(p);
-                Guid userId2 = UserSettings.Default.UserId;
                 return 0;
             }
             catch (Data.InvalidArgumentException e)
@@ -183,8 +182,7 @@ namespace Quran.Api
         }
         public string GetTheme(Guid userId) 
         {
-            string theme = this.pManager.GetTheme(userId);
-            return theme;
+            return this.pManager.GetTheme(userId);
         }
         public void SetTheme(Guid userId,string theme)
         {          

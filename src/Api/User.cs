@@ -59,8 +59,7 @@ namespace Quran.Api
         /// <returns>an int which tells if the validation succeeded or failed.</returns>
         public static int ValidateRecoverPassword(string username, string secretQ, string secretA)
         {
-            Quran.Data.User user = new Quran.Data.User();
-            user = User.Get(username);
+            Quran.Data.User user = User.Get(username);
             if (user == null)
             {
                 return 0;
@@ -90,7 +89,6 @@ namespace Quran.Api
         public static int UpdatePassword(string userame, string newPwd)
         {
             UserManager manager = new UserManager();
-            EventManager tevent = new EventManager();
             Guid userId = manager.GetUserId(userame);
             Quran.Data.User user = manager.Get(userId, false);
             if (user == null)

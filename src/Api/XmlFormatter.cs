@@ -28,14 +28,12 @@ namespace Quran.Api
         public static string Serialize<T>(T input)
         {
             string retVal = "";
-            string encodedXml = "";
             XmlSerializer serializer = new XmlSerializer(typeof(T));
             using (MemoryStream memStream = new MemoryStream())
             {
                 serializer.Serialize(memStream, input);
                 memStream.Close();
-                encodedXml = System.Text.Encoding.UTF8.GetString(memStream.ToArray());
-                retVal = encodedXml;
+                retVal = System.Text.Encoding.UTF8.GetString(memStream.ToArray());
             }
             return retVal;
         }

@@ -116,8 +116,7 @@ namespace Quran.Data.Bll
         /// <returns>Theme of the user.</returns>
         public string GetTheme(Guid userId)
         {
-            string theme = Dal.GetTheme(userId);
-            return theme;
+            return Dal.GetTheme(userId);
         }
 
 

@@ -89,8 +89,7 @@ namespace Quran.Data.Bll
             {
                 try
                 {
-                    int ct = Dal.Create(user);
-                    return ct;
+                    return Dal.Create(user);
                 }
                 catch (SqlException ex)
                 {

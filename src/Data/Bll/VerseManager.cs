@@ -43,20 +43,17 @@ namespace Quran.Data.Bll
 
         public PoemList GetPoemsForVerses(int versId)
         {
-            PoemList c = dal.GetPoemsForVerses(versId);
-            return c;
+            return dal.GetPoemsForVerses(versId);
         }
 
         public HadisList GetHadisForVerses(int versId)
         {
-            HadisList ret = dal.GetHadisForVerses(versId);
-            return ret;
+            return dal.GetHadisForVerses(versId);
         }
 
         public SubjectList GetSubjectForVerses(int versId)
         {
-            SubjectList list = dal.GetSubjectForVerses(versId);
-            return list;
+            return dal.GetSubjectForVerses(versId);
         }
 
         public SubjectList GetAllSubject()
@@ -66,8 +63,7 @@ namespace Quran.Data.Bll
 
         public Subject GetParentSubjectForVerses(int versId, int parentId)
         {
-            Subject sub = dal.GetParentSubjectForVerses(versId, parentId);
-            return sub;
+            return dal.GetParentSubjectForVerses(versId, parentId);
         }
 
         /// <summary>
@@ -83,8 +79,7 @@ namespace Quran.Data.Bll
 
         public VerseTranslationList GetAllTranslations(int verseId)
         {
-            VerseTranslationList list = dal.GetAllTranslations(verseId);
-            return list;
+            return dal.GetAllTranslations(verseId);
         }
 
         /// <summary>
@@ -97,8 +92,6 @@ namespace Quran.Data.Bll
         /// <returns>List of relative verses.</returns>
         public VerseList GetRelativeVersesForClauses(ClauseList cl, int max)
         {
-            VerseList relativeVerses = new VerseList();
-
             Dictionary<int, List<int>> clauseVerseRelations = CacheManager.GetClauseVerseRelations();
             Dictionary<int, int> relVersesToScoresMap = new Dictionary<int, int>();
 
@@ -171,9 +164,7 @@ namespace Quran.Data.Bll
             }
 
             // finally read mode details here:
-            VerseList vl = GetVersesListByIdList(ids);
-
-            return vl;
+            return GetVersesListByIdList(ids);
         }
 
         private int minVal(Dictionary<int, int>.ValueCollection valCollection)
