@@ -66,7 +66,7 @@ namespace Quran.Data.Dal.SqlServer
                     {
                         while (reader.Read())
                         {
-                            Clause clause = new Clause((int)clauseIds[i], (string)reader[1], (string)reader[2], null);
+                            Clause clause = new Clause(clauseIds[i], (string)reader[1], (string)reader[2], null);
                             clauses.Add(clause);
                         }
                     }
@@ -112,16 +112,14 @@ namespace Quran.Data.Dal.SqlServer
 
                         if (currentClauseIndex == clauseIndex)
                         {
-                            Word word = new Word();               // a word that will hold all the data until it is  inserted into the clause
-                            word = GetWords(reader);
+                            Word word = GetWords(reader);               // a word that will hold all the data until it is  inserted into the clause
                             words.Add(word);
                         }
                         else if (currentClauseIndex != clauseIndex)
                         {
                             Clause theClause = new Clause(clauseIndex, nahvRole, words);     // A new clause that is has its words complete and its nahv read from the database
                             clauses.Add(theClause);
-                            Word word = new Word();                         // a new instance of a new word
-                            word = GetWords(reader);
+                            Word word = GetWords(reader);                         // a new instance of a new word
                             words = new WordList();
                             words.Add(word);
                         }

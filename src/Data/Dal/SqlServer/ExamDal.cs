@@ -155,7 +155,6 @@ namespace Quran.Data.Dal.SqlServer
             cmd.Parameters.Add("@uid", SqlDbType.UniqueIdentifier).Value = new SqlGuid(userId);
 
             ExamResultList examResultList = new ExamResultList();
-            MyTripletList mytriplet = new MyTripletList() ;
             QuestionList questionList;
             AnswerList answerList=null;
              
@@ -182,8 +181,6 @@ namespace Quran.Data.Dal.SqlServer
                             Triplet t = new Triplet();
                             
                             t.First = q.QuestionText;
-                            List<string> par = new List<string>();
-                            par.Add(q.Choices[0].ChoiceText);
 
                             if (questionList.CorrectAnswers[counter].GetType() == typeof(FourChoiceAnswer))
                             {

@@ -123,8 +123,7 @@ namespace Quran.Data.Dal.SqlServer
             try
             {
                 connection.Open();
-                int finalLevel = (int)cmd.ExecuteScalar();
-                return finalLevel;
+                return (int)cmd.ExecuteScalar();
             }
 
             finally

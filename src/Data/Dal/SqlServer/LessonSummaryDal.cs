@@ -78,7 +78,6 @@ namespace Quran.Data.Dal.SqlServer
                 {
                     while (reader.Read())
                     {
-                        KeyValuePair<int, int> KeyValuepair = new KeyValuePair<int, int>((int)reader[0], (int)reader[1]);
                         Pair pair = new Pair();
                         pair.First = (int)reader[0];               // lesson_id
                         pair.Second = (int)reader[1];              // clauses_no
@@ -186,8 +185,6 @@ namespace Quran.Data.Dal.SqlServer
                 {
                     while (reader.Read())
                     {
-                        int lessonId = (int)reader[2];
-                        
                         lesson = new LessonSummary((int)reader[1], (int)reader[2], TypeConverter.GetNullableInt(reader[8]), TypeConverter.GetNullableInt(reader[7]), TypeConverter.GetNullableInt(reader[5]), TypeConverter.GetNullableInt(reader[4]),TypeConverter.GetNullableInt(reader[6]));
 
                         list.Add(lesson);

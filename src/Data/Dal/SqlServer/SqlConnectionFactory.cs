@@ -6,9 +6,7 @@ namespace Quran.Data.Dal.SqlServer
     {
         public static SqlConnection GetNewConnection()
         {
-            SqlConnection connection = new SqlConnection(Settings.DefaultDbConnectionString);
-
-            return connection;
+            return new SqlConnection(Settings.DefaultDbConnectionString);
         }
 
         public static void CloseConnection(SqlConnection connection)

@@ -16,8 +16,6 @@ namespace Quran.Data.Dal.SqlServer
 
         public Tafsir GetFromBook(int verseId, int bookId)
         {
-            TafsirList tafsirs = new TafsirList();
-            
             SqlCommand cmd = new SqlCommand("tafsirs_getFromBook", connection);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@verse_id", SqlDbType.Int).Value = new System.Data.SqlTypes.SqlInt32(verseId);

@@ -529,7 +529,7 @@ namespace Quran.Data.Dal.SqlServer
 
 			Chapter c;
 			
-			VerseList vl = new VerseList();
+			VerseList vl;
 
 
 			try
