@@ -55,17 +55,13 @@ namespace Quran.Data.AdvanceSearch
                 if (attrIndex == -1)
                     throwSearchStringFormatException();
 
-                string stypeChar = "";
-
                 if (v[1].StartsWith("&"))
                 {
                     types[attrIndex] = SearchClauseType.AND;
-                    stypeChar = "&";
                 }
                 else if (v[1].StartsWith("|"))
                 {
                     types[attrIndex] = SearchClauseType.OR;
-                    stypeChar = "|";
                 }
                 else 
                 {
@@ -74,8 +70,7 @@ namespace Quran.Data.AdvanceSearch
                     else
                     {
                         types[attrIndex] = SearchClauseType.AND;
-                        stypeChar = "&";
-                    }
+                        }
                 }
 
                 // add to clause enability list
@@ -183,7 +178,6 @@ namespace Quran.Data.AdvanceSearch
                     TopDocs wordHits = wordSearcher.Search(wordBQuery, Math.Max(1, wordSearcher.IndexReader.MaxDoc));
                     for (int i = 0; i < wordHits.ScoreDocs.Length && i < 100; i++)
                     {
-                        Document d = wordSearcher.Doc(wordHits.ScoreDocs[i].Doc);
                         results.Add(wordSearcher.Doc(wordHits.ScoreDocs[i].Doc));
                     }
                 }
@@ -222,9 +216,8 @@ namespace Quran.Data.AdvanceSearch
             WordSubjectsList wordList = new WordSubjectsList();
             if (subjectResult == null)
             {
-                foreach (Document d in results)
+                foreach (Document result in results)
                 {
-                    Document result = d as Document;
                     int id = Convert.ToInt32(result.Get("id").ToString());
                     int verseId = Convert.ToInt32(result.Get("vId").ToString());
                     string versetext = result.Get("Versetext").ToString();
@@ -245,9 +238,8 @@ namespace Quran.Data.AdvanceSearch
             }
             else
             {
-                foreach (Document d in results)
+                foreach (Document result in results)
                 {
-                    Document result = d as Document;
                     foreach (int k in subjectResult.Keys)
                     {
                         Document subjectDoc = subjectResult[k] as Document;
@@ -284,7 +276,6 @@ namespace Quran.Data.AdvanceSearch
         private Hashtable SubjectsSearch(BooleanQuery query, string appPath)
         {
             Hashtable subjects = new Hashtable();
-            List<KeyValuePair<int,int>> orderedSubject = new List<KeyValuePair<int,int>>();
 
             string INDEX_DIR = appPath + @"\SubjecsIndex";
             // Use default FS Lock instead of the SimpleFSLock for getting the DIR

@@ -31,14 +31,9 @@ namespace Quran.Data.AdvanceSearch
                 {
                     Document doc = (Document)item.First;
                     List<int> positions = (List<int>)item.Second;
-                    int wordId = Convert.ToInt32(doc.Get("wordId").ToString());
                     int vid = Convert.ToInt32(doc.Get("vid").ToString());
                     string vText = doc.Get("verseText").ToString();
                     string vInf = doc.Get("verseInf").ToString();
-                    string arabicWord = doc.Get("WordArabic").ToString();
-                    string type_Word = doc.Get("typeOfWord").ToString();
-                    string gender_of_Word = doc.Get("genderOfWord").ToString();
-                    string adad_Word = doc.Get("adadOfWord").ToString();
                     WordSubjectsSearch wordSubject = new WordSubjectsSearch(vid, vText, vInf, 
                         new VerseManager().GetForTranslator(vid,1).Translation, positions);
                     wordSubjects.Add(wordSubject);
@@ -54,14 +49,9 @@ namespace Quran.Data.AdvanceSearch
                     {
                         if (docSubject.Get("verseId") == doc.Get("vid"))
                         {
-                            int wordId = Convert.ToInt32(doc.Get("wordId").ToString());
                             int vid = Convert.ToInt32(doc.Get("vid").ToString());
                             string vText = doc.Get("verseText").ToString();
                             string vInf = doc.Get("verseInf").ToString();
-                            string arabicWord = doc.Get("WordArabic").ToString();
-                            string type_Word = doc.Get("typeOfWord").ToString();
-                            string gender_of_Word = doc.Get("genderOfWord").ToString();
-                            string adad_Word = doc.Get("adadOfWord").ToString();
                             WordSubjectsSearch wordSubject = new WordSubjectsSearch(vid, vText, vInf,
                                 new VerseManager().GetForTranslator(vid, 1).Translation, positions);
                             wordSubjects.Add(wordSubject);
@@ -74,8 +64,7 @@ namespace Quran.Data.AdvanceSearch
         public SubjectList SubjectAutoComplete(string subject,string appPath)
         {
             string[] subjectItems = subject.Split(' ');
-            List<Document> list = new List<Document>();
-            list = SubjectsSearchAutoCopmlete(subjectItems, appPath);
+            List<Document> list = SubjectsSearchAutoComplete(subjectItems, appPath);
            SubjectList subjectList = new SubjectList();
             foreach (Document doc in list)
             {
@@ -130,7 +119,6 @@ namespace Quran.Data.AdvanceSearch
                 }
                 TopDocs hits = searcher.Search(bq, Math.Max(1, searcher.IndexReader.MaxDoc));
                 List<int> locs = null;
-                string marker = "";
                 for (int i = 0; i < hits.ScoreDocs.Length; i++)
                 {
                     Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
@@ -139,12 +127,10 @@ namespace Quran.Data.AdvanceSearch
                     {
                         locs = new List<int>();
                         Pair p = new Pair();
-                        string verseCharExact = doc.Get("wordPerChar");
                         string verseWithPersianChar = doc.Get("verseTextPersianChar");
                         foreach (string word in wordsForMarking)
                         {
-                            marker = word;
-                            foreach (int loc in GetWordLocationInVerse(marker, verseWithPersianChar))
+                            foreach (int loc in GetWordLocationInVerse(word, verseWithPersianChar))
                             {
                                 locs.Add(loc);
                             }
@@ -152,14 +138,6 @@ namespace Quran.Data.AdvanceSearch
                         p.First = doc;
                         p.Second = locs;
                         hshList[key] = p;
-                    }
-                    else if (hshList.ContainsKey(key))
-                    {
-                        string verseCharExact = doc.Get("wordPerChar");
-                        foreach (string word in wordsForMarking)
-                        {
-                            marker = word;
-                        }
                     }
                 }
                 foreach (Pair pair in hshList.Values)
@@ -178,47 +156,28 @@ namespace Quran.Data.AdvanceSearch
         
         private List<KeyValuePair<string, List<string>>> AllFieldSearch(string[] searchItems, string appPath)
         {
-            List<Document> wordMeanings = new  List<Document>();
             List<KeyValuePair<string, List<string>>> retList=new List<KeyValuePair<string, List<string>>>();
             List<string> resultForMarking = new List<string>();
-
-            StringCollection fields = new StringCollection();
-            fields.Add("persianCharRoot");
-            fields.Add("wordMeaning");
-            fields.Add("wordPersianChar");
             foreach (string searchItem in searchItems)
             {
                 List<Document> list = WordMeaningSearch(searchItem, appPath);
                 if (list.Count != 0)
                 {
-                    List<string> persianWords = new List<string>();
                     foreach (Document doc in list)
                     {
                         string wordPersian = doc.Get("wordPersian");
-                        string wordArabic = doc.Get("wordAr");
-                        string wordId = doc.Get("wordId").ToString();
-                        persianWords.Add(wordPersian);
                         resultForMarking.Add(wordPersian);
                     }
-                    KeyValuePair<string, List<string>> wordMeaningCollection =
-                        new KeyValuePair<string, List<string>>("wordMeaning", persianWords);
                 }
-                List<string> relatedWords=new List<string>();
-                relatedWords =  new WordManager().GetRelatedWordsForStringRoot(searchItem);
+                List<string> relatedWords = new WordManager().GetRelatedWordsForStringRoot(searchItem);
                 if (relatedWords.Count != 0)
                 {
-                    KeyValuePair<string, List<string>> wordRootsRelCollection =
-                        new KeyValuePair<string, List<string>>("persianCharRoot", relatedWords);
                     foreach (string Word in relatedWords)
                     {
                         resultForMarking.Add(Word);
                     }
                 }
-                List<string> wordsOfPassedWords=new List<string>();
-                wordsOfPassedWords.Add(searchItem);
                 resultForMarking.Add(searchItem);
-                KeyValuePair<string, List<string>> wordWordRootsRelCollection =
-                        new KeyValuePair<string, List<string>>("wordPersianChar", wordsOfPassedWords);
                 // For all the Passed Search words
                 KeyValuePair<string, List<string>> WordResultForMarking =
                     new KeyValuePair<string, List<string>>("word",resultForMarking );
@@ -229,60 +188,59 @@ namespace Quran.Data.AdvanceSearch
         private string GenerateQuery(string item,string typeW,string genderW,string adadW)
         {
             string res = "";
-            string str = item;
             if (typeW != "" && genderW != "" && adadW != "")
             {
                 res =
-                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    "verseTextPersianChar:" + item + " AND wordPerChar:" + item +
                     " ~0.8  AND typeOfWord:" + typeW +
                     " AND genderOfWord:" + genderW + " AND adadOfWord:" + adadW;
             }
             if (typeW == "" && genderW != "" && adadW != "")
             {
                 res =
-                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    "verseTextPersianChar:" + item + " AND wordPerChar:" + item +
                     " ~0.8  AND genderOfWord:" + genderW + " AND adadOfWord:" + adadW;
             }
             if (typeW != "" && genderW != "" && adadW == "")
             {
                 res =
-                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    "verseTextPersianChar:" + item + " AND wordPerChar:" + item +
                     " ~0.8  AND typeOfWord:" + typeW + " AND genderOfWord:" + genderW;
             }
             if (typeW != "" && genderW == "" && adadW != "")
             {
                 res =
-                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    "verseTextPersianChar:" + item + " AND wordPerChar:" + item +
                     " ~0.8  AND typeOfWord:" + typeW + " AND adadOfWord:" + adadW;
             }
             if (typeW != "" && genderW == "" && adadW == "")
             {
                 res =
-                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    "verseTextPersianChar:" + item + " AND wordPerChar:" + item +
                     " ~0.8  AND typeOfWord:" + typeW;
             }
             if (typeW == "" && genderW != "" && adadW == "")
             {
                 res =
-                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    "verseTextPersianChar:" + item + " AND wordPerChar:" + item +
                     " ~0.8  AND genderOfWord:" + genderW;
             }
             if (typeW == "" && genderW == "" && adadW != "")
             {
                 res =
-                    "verseTextPersianChar:" + str + " AND wordPerChar:" + item +
+                    "verseTextPersianChar:" + item + " AND wordPerChar:" + item +
                     " ~0.8  AND adadOfWord:" + adadW;
             }
             if (typeW == "" && genderW == "" && adadW == "")
             {
                 res =
-                    "verseTextPersianChar:" + str + " AND wordPerChar:"+item+" ~0.8 ";
+                    "verseTextPersianChar:" + item + " AND wordPerChar:"+item+" ~0.8 ";
             }
             return res;
         }
-        private bool ValidateFilters(string filed,KeyValuePair<int,string> kvp)
+        private bool ValidateFilters(string field,KeyValuePair<int,string> kvp)
         {
-            if (filed == "typeOfWord")
+            if (field == "typeOfWord")
             {
                 int key = kvp.Key;
                 string value = kvp.Value;
@@ -319,7 +277,7 @@ namespace Quran.Data.AdvanceSearch
                         throw new ArgumentOutOfRangeException();
                 }
             }
-            if (filed == "genderOfWord")
+            if (field == "genderOfWord")
             {
                 int key = kvp.Key;
                 string value = kvp.Value;
@@ -349,7 +307,7 @@ namespace Quran.Data.AdvanceSearch
                         throw new ArgumentOutOfRangeException();
                 }
             }
-            if (filed == "adadOfWord")
+            if (field == "adadOfWord")
             {
                 int key = kvp.Key;
                 string value = kvp.Value;
@@ -388,12 +346,11 @@ namespace Quran.Data.AdvanceSearch
             }
             return false;
         }
-        private string GetFilters(string filed,int filedId)
+        private string GetFilters(string field,int fieldId)
         {
-            if (filed == "typeOfWord")
+            if (field == "typeOfWord")
             {
-                int key = filedId;
-                switch (key)
+                switch (fieldId)
                 {
                     case 0:
                         {
@@ -415,10 +372,9 @@ namespace Quran.Data.AdvanceSearch
                         throw new ArgumentOutOfRangeException();
                 }
             }
-            if (filed == "genderOfWord")
+            if (field == "genderOfWord")
             {
-                int key = filedId;
-                switch (key)
+                switch (fieldId)
                 {
                     case 0:
                         {
@@ -436,10 +392,9 @@ namespace Quran.Data.AdvanceSearch
                         throw new ArgumentOutOfRangeException();
                 }
             }
-            if (filed == "adadOfWord")
+            if (field == "adadOfWord")
             {
-                int key = filedId;
-                switch (key)
+                switch (fieldId)
                 {
                     case 0:
                         {
@@ -486,13 +441,10 @@ namespace Quran.Data.AdvanceSearch
                 IndexSearcher searcher = new IndexSearcher(reader);
                 Term term=new Term("meaning","*"+wordMeaning+"*");
                 Query query=new WildcardQuery(term);
-                Analyzer analyzerWord = new StandardAnalyzer(LuceneVersion.LUCENE_48);
-                QueryParser qpWord = new QueryParser(LuceneVersion.LUCENE_48, "meaning", analyzerWord);
 
                 TopDocs hits = searcher.Search(query, Math.Max(1, searcher.IndexReader.MaxDoc));
                 for (int i = 0; i < hits.ScoreDocs.Length; i++)
                 {
-                    Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
                     list.Add( searcher.Doc(hits.ScoreDocs[i].Doc));
                 }
             }
@@ -504,11 +456,9 @@ namespace Quran.Data.AdvanceSearch
             }
             return list;
         }
-        private List<Document> SubjectsSearchAutoCopmlete(string [] subjects,string appPath)
+        private List<Document> SubjectsSearchAutoComplete(string [] subjects,string appPath)
         {
             List<Document> list = new List<Document>();
-            List<KeyValuePair<int,int>> subjectsVerseIdList 
-                = new List<KeyValuePair<int, int>>();
             string path = appPath + "\\SubjectAutoComplete";
             Directory directory = FSDirectory.Open(path);
             DirectoryReader reader = null;
@@ -524,8 +474,6 @@ namespace Quran.Data.AdvanceSearch
                     {
                         Term term=new Term("name","*"+subjects[i]+"*");
                         Query query=new WildcardQuery(term);
-                        Analyzer analyzerWord = new StandardAnalyzer(LuceneVersion.LUCENE_48);
-                        QueryParser qpWord = new QueryParser(LuceneVersion.LUCENE_48, "name", analyzerWord);
                         booleanQuery.Add(query, Occur.MUST);
                     }
                 }
@@ -536,7 +484,6 @@ namespace Quran.Data.AdvanceSearch
                     {
                         if (i < 16)
                         {
-                            Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
                             list.Add(searcher.Doc(hits.ScoreDocs[i].Doc));
                         }
                     }
@@ -547,7 +494,6 @@ namespace Quran.Data.AdvanceSearch
                     {
                         if (i < 16)
                         {
-                            Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
                             list.Add(searcher.Doc(hits.ScoreDocs[i].Doc));
                         }
                     }
@@ -564,8 +510,6 @@ namespace Quran.Data.AdvanceSearch
         private List<Document> SubjectsSearch(string subjectId, string appPath)
         {
             List<Document> list = new List<Document>();
-            List<KeyValuePair<int, int>> subjectsVerseIdList
-                = new List<KeyValuePair<int, int>>();
             string path = appPath + "\\SubjecsIndex";
             Directory directory = FSDirectory.Open(path);
             DirectoryReader reader = null;
@@ -575,13 +519,10 @@ namespace Quran.Data.AdvanceSearch
                 IndexSearcher searcher = new IndexSearcher(reader);
                 Term term = new Term("id", subjectId);
                 Query query = new FuzzyQuery(term, 0);
-                Analyzer analyzerWord = new StandardAnalyzer(LuceneVersion.LUCENE_48);
-                QueryParser qpWord = new QueryParser(LuceneVersion.LUCENE_48, "id", analyzerWord);
 
                 TopDocs hits = searcher.Search(query, Math.Max(1, searcher.IndexReader.MaxDoc));
                 for (int i = 0; i < hits.ScoreDocs.Length; i++)
                 {
-                    Document doc = searcher.Doc(hits.ScoreDocs[i].Doc);
                     list.Add(searcher.Doc(hits.ScoreDocs[i].Doc));
                 }
             }
