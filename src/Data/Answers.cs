@@ -25,7 +25,7 @@ namespace Quran.Data
 
         public bool Equals(Answer other)
         {
-            if (other == (Answer)null)
+            if (other == null)
                 return false;
 
             if (other.GetType() != this.GetType())
@@ -150,7 +150,7 @@ namespace Quran.Data
 
         public bool Equals(SingleChoiceAnswer other)
         {
-            if (other == (SingleChoiceAnswer)null)
+            if (other == null)
                 return false;
 
             return other.answer == this.answer;

@@ -25,7 +25,6 @@ namespace Quran.Data {
         public Clause(Int32 clauseId, string text, WordList wl) {
             this.clauseId= clauseId;
             this.text = text;
-            this.meaning = meaning;
             this.wl = wl;
         }
 
