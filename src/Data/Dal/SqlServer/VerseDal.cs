@@ -49,8 +49,8 @@ namespace Quran.Data.Dal.SqlServer
 					{
 						int chapterId =(int)reader[ 2];
 						int verseId = (int)reader[0];
-						Chapter appropirtechapter = GetAppropirateChapter(result, chapterId, reader);
-						Verse appropriateverse=GetAppropriateVerse(appropirtechapter, verseId, reader);
+						Chapter appropriatechapter = GetAppropriateChapter(result, chapterId, reader);
+						Verse appropriateverse=GetAppropriateVerse(appropriatechapter, verseId, reader);
 						
 						Sarf sarf=new Sarf((int)reader[11],(string)reader[12], (int)reader[13], (bool)reader[14], (string)reader[15],(string)reader[16],(int)reader[17],TypeConverter.GetNullableInt(reader[18]));
 						Word word;
@@ -78,7 +78,7 @@ namespace Quran.Data.Dal.SqlServer
 			return result;
 		}
 
-		private Chapter GetAppropirateChapter(ChapterList cl, int chapterId, SqlDataReader reader)
+		private Chapter GetAppropriateChapter(ChapterList cl, int chapterId, SqlDataReader reader)
 		{
 			if (cl.Count>0 && cl[cl.Count-1].ChapterId == chapterId)
 				return cl[cl.Count-1];
@@ -535,7 +535,7 @@ namespace Quran.Data.Dal.SqlServer
 			try
 			{				
 				connection.Open();
-				vl= ChapterVesseList(chapterId);
+				vl= ChapterVerseList(chapterId);
 				using(SqlDataReader reader2=commad.ExecuteReader())
 				{
 					reader2.Read();	  
@@ -559,7 +559,7 @@ namespace Quran.Data.Dal.SqlServer
 		/// <summary>
 		/// This method will return all the verses of a chapter given a chapter id  
 		/// </summary>
-		private VerseList ChapterVesseList(int chapterId)
+		private VerseList ChapterVerseList(int chapterId)
 		{
 			SqlCommand commad = new SqlCommand("chapters_verses_GetChapterVerses", connection);
 			commad.CommandType = CommandType.StoredProcedure;
