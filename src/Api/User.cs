@@ -82,14 +82,14 @@ namespace Quran.Api
         /// <summary>
         /// Updates the password of a specific registered user.
         /// </summary>
-        /// <param name="userame">the username of the user.</param>
+        /// <param name="username">the username of the user.</param>
         /// <param name="newPwd">the password to be saved instead of his current password.</param>
         /// <returns>an int which tells if the password update succeeded 
         /// with the result or it faild representing the reason</returns>
-        public static int UpdatePassword(string userame, string newPwd)
+        public static int UpdatePassword(string username, string newPwd)
         {
             UserManager manager = new UserManager();
-            Guid userId = manager.GetUserId(userame);
+            Guid userId = manager.GetUserId(username);
             Quran.Data.User user = manager.Get(userId, false);
             if (user == null)
             {

@@ -56,10 +56,10 @@ namespace Quran.Data.Bll
             dal.DeleteAllNotes(userId);
         }
 
-        public UserNoteList Search(Guid guid, string text, string type, string location)
+        public UserNoteList Search(Guid userId, string text, string type, string location)
         {
             UserNotesDal dal = new UserNotesDal();
-            return dal.Search(guid, text, type, location);
+            return dal.Search(userId, text, type, location);
         }
 
         public List<string> GetNoteLocations()

@@ -212,8 +212,8 @@ namespace Quran.Data.Dal.SqlServer
                             triplets.Add(t);
                         }
 
-                        ExamResult ExamResult = new ExamResult(ID, triplets);
-                        examResultList.Add(ExamResult);
+                        ExamResult examResult = new ExamResult(ID, triplets);
+                        examResultList.Add(examResult);
                         
                     }
 
