@@ -70,7 +70,7 @@ namespace Quran.Data.AdvanceSearch
                     else
                     {
                         types[attrIndex] = SearchClauseType.AND;
-                        }
+                    }
                 }
 
                 // add to clause enability list
